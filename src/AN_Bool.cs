@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum AN_Bool
+{
+	Yes = 0,
+	No = 1
+}

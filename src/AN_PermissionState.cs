@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum AN_PermissionState
+{
+	PERMISSION_GRANTED = 0,
+	PERMISSION_DENIED = -1
+}

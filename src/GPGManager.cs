@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public static class GPGManager 
+{
+	public const string achievement_1star_gambler = "ACHIEVEMENT_ID_1STAR_GAMBLER";
+	public const string achievement_4star_sea_prince = "ACHIEVEMENT_ID_4STAR_SEA_PRINCE";
+	public const string achievement_1star_tuna_king = "ACHIEVEMENT_ID_1STAR_TUNA_KING";
+	public const string achievement_2star_way_of_nature = "ACHIEVEMENT_ID_2STAR_WAY_OF_NATURE";
+	public const string achievement_5star_treasure_hunter = "ACHIEVEMENT_ID_5STAR_TREASURE_HUNTER";
+	public const string achievement_3star_gambler = "ACHIEVEMENT_ID_3STAR_GAMBLER";
+	public const string achievement_1star_fisher = "ACHIEVEMENT_ID_1STAR_FISHER";
+	public const string achievement_4star_quest_king = "ACHIEVEMENT_ID_4STAR_QUEST_KING";
+	public const string achievement_4star_tuna_king = "ACHIEVEMENT_ID_4STAR_TUNA_KING";
+	public const string achievement_5star_island_explorer = "ACHIEVEMENT_ID_5STAR_ISLAND_EXPLORER";
+	public const string achievement_5star_sea_prince = "ACHIEVEMENT_ID_5STAR_SEA_PRINCE";
+	public const string achievement_4star_way_of_nature = "ACHIEVEMENT_ID_4STAR_WAY_OF_NATURE";
+	public const string achievement_2star_fisher = "ACHIEVEMENT_ID_2STAR_FISHER";
+	public const string achievement_4star_wealth_builder = "ACHIEVEMENT_ID_4STAR_WEALTH_BUILDER";
+	public const string achievement_1star_treasure_hunter = "ACHIEVEMENT_ID_1STAR_TREASURE_HUNTER";
+	public const string achievement_5star_gambler = "ACHIEVEMENT_ID_5STAR_GAMBLER";
+	public const string achievement_3star_fisher = "ACHIEVEMENT_ID_3STAR_FISHER";
+	public const string achievement_5star_quest_king = "ACHIEVEMENT_ID_5STAR_QUEST_KING";
+	public const string achievement_3star_tuna_king = "ACHIEVEMENT_ID_3STAR_TUNA_KING";
+	public const string achievement_1star_way_of_nature = "ACHIEVEMENT_ID_1STAR_WAY_OF_NATURE";
+	public const string achievement_3star_wealth_builder = "ACHIEVEMENT_ID_3STAR_WEALTH_BUILDER";
+	public const string achievement_2star_wealth_builder = "ACHIEVEMENT_ID_2STAR_WEALTH_BUILDER";
+	public const string achievement_5star_wealth_builder = "ACHIEVEMENT_ID_5STAR_WEALTH_BUILDER";
+	public const string achievement_1star_wealth_builder = "ACHIEVEMENT_ID_1STAR_WEALTH_BUILDER";
+	public const string achievement_2star_tuna_king = "ACHIEVEMENT_ID_2STAR_TUNA_KING";
+	public const string achievement_4star_fisher = "ACHIEVEMENT_ID_4STAR_FISHER";
+	public const string achievement_2star_treasure_hunter = "ACHIEVEMENT_ID_2STAR_TREASURE_HUNTER";
+	public const string achievement_1star_sea_prince = "ACHIEVEMENT_ID_1STAR_SEA_PRINCE";
+	public const string achievement_2star_gambler = "ACHIEVEMENT_ID_2STAR_GAMBLER";
+	public const string achievement_2star_monster_hunter = "ACHIEVEMENT_ID_2STAR_MONSTER_HUNTER";
+	public const string achievement_3star_way_of_nature = "ACHIEVEMENT_ID_3STAR_WAY_OF_NATURE";
+	public const string achievement_3star_monster_hunter = "ACHIEVEMENT_ID_3STAR_MONSTER_HUNTER";
+	public const string achievement_5star_fisher = "ACHIEVEMENT_ID_5STAR_FISHER";
+	public const string achievement_5star_tuna_king = "ACHIEVEMENT_ID_5STAR_TUNA_KING";
+	public const string achievement_5star_monster_hunter = "ACHIEVEMENT_ID_5STAR_MONSTER_HUNTER";
+	public const string achievement_1star_monster_hunter = "ACHIEVEMENT_ID_1STAR_MONSTER_HUNTER";
+	public const string achievement_1star_quest_king = "ACHIEVEMENT_ID_1STAR_QUEST_KING";
+	public const string achievement_3star_quest_king = "ACHIEVEMENT_ID_3STAR_QUEST_KING";
+	public const string achievement_3star_treasure_hunter = "ACHIEVEMENT_ID_3STAR_TREASURE_HUNTER";
+	public const string achievement_4star_monster_hunter = "ACHIEVEMENT_ID_4STAR_MONSTER_HUNTER";
+	public const string achievement_2star_sea_prince = "ACHIEVEMENT_ID_2STAR_SEA_PRINCE";
+	public const string achievement_3star_island_explorer = "ACHIEVEMENT_ID_3STAR_ISLAND_EXPLORER";
+	public const string achievement_1star_island_explorer = "ACHIEVEMENT_ID_1STAR_ISLAND_EXPLORER";
+	public const string achievement_3star_sea_prince = "ACHIEVEMENT_ID_3STAR_SEA_PRINCE";
+	public const string achievement_4star_gambler = "ACHIEVEMENT_ID_4STAR_GAMBLER";
+	public const string achievement_5star_way_of_nature = "ACHIEVEMENT_ID_5STAR_WAY_OF_NATURE";
+	public const string achievement_2star_quest_king = "ACHIEVEMENT_ID_2STAR_QUEST_KING";
+	public const string achievement_4star_treasure_hunter = "ACHIEVEMENT_ID_4STAR_TREASURE_HUNTER";
+	public const string achievement_4star_island_explorer = "ACHIEVEMENT_ID_4STAR_ISLAND_EXPLORER";
+	public const string achievement_2star_island_explorer = "ACHIEVEMENT_ID_2STAR_ISLAND_EXPLORER";
+}
