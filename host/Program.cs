@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The start program: loads scLogo, runs frames on the virtual clock and plays the player's input,
+/// one line each: "Type.method [args]" taps a button, "wait N" lets N seconds pass,
+/// "type Type.field text" types into a UIInput, "quit" ends. It prints what a player would see.
+/// </summary>
+public static class Program
+{
+	static TextWriter output = Console.Out;
+
+	/// <summary>Prints one thing the player sees, after the game time it happened at.</summary>
+	static void Print(string what) { output.WriteLine("@" + Time.time.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " " + what); }
+
+	public static int Main(string[] args)
+	{
+		Console.OutputEncoding = System.Text.Encoding.UTF8;
+		if (Environment.GetEnvironmentVariable("GAME_FRAME_STEP") is string step && step.Length > 0)
+			Engine.FrameStep = float.Parse(step, System.Globalization.CultureInfo.InvariantCulture);
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		new SceneTable(Path.Combine(AppContext.BaseDirectory, "scenes.txt")).Install();
+		Watch();
+		Engine.LoadScene("scLogo");
+		Engine.Run(2);
+		string line;
+		while (!Application.Quitting && (line = input.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			output.WriteLine("> " + line);
+			if (line == "quit") break;
+			try { Play(line); }
+			catch (Exception ex) { output.WriteLine("! " + (ex is TargetInvocationException t ? t.InnerException : ex).Message); }
+		}
+		output.Flush();
+		return 0;
+	}
+
+	static string PathOf(GameObject go)
+	{
+		var names = new List<string>();
+		for (Transform t = go.transform; t != null; t = t.parent) names.Insert(0, t.name);
+		return string.Join("/", names);
+	}
+
+	/// <summary>Prints what a player sees: scenes, shown and hidden objects, sounds and label texts.</summary>
+	static void Watch()
+	{
+		Engine.SceneLoaded = scene => Print("scene: " + scene);
+		Engine.ActiveChanged = (go, shown) => Print((shown ? "show: " : "hide: ") + PathOf(go));
+		AudioSource.Played = (source, clip) => Print("sound: " + clip);
+		Type label = typeof(GameObject).Assembly.GetType("UILabel");
+		FieldInfo changed = label?.GetField("TextChanged", BindingFlags.Public | BindingFlags.Static);
+		changed?.SetValue(null, (Action<Component, string>)((c, text) => Print("label: " + PathOf(c.gameObject) + " = " + text)));
+	}
+
+	static void Play(string line)
+	{
+		string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words[0] == "wait")
+		{
+			Engine.Run(double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			return;
+		}
+		if (words[0] == "type")
+		{
+			(Component c, string field) = Target(words[1]);
+			object ui = c.GetType().GetField(field).GetValue(c);
+			ui.GetType().GetProperty("value").SetValue(ui, string.Join(" ", words.Skip(2)));
+			Engine.Frame();
+			return;
+		}
+		(Component target, string method) = Target(words[0]);
+		string[] rest = words.Skip(1).ToArray();
+		MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == rest.Length)
+			?? throw new ArgumentException(target.GetType().Name + " has no " + method + " taking " + rest.Length);
+		object[] values = m.GetParameters().Select((p, i) => Argument(target, rest[i], p.ParameterType)).ToArray();
+		m.Invoke(target, values);
+		Engine.Frame();
+	}
+
+	/// <summary>"Type.member" or "Type[n].member": the n-th live component of that type (1 by default).</summary>
+	static (Component, string) Target(string word)
+	{
+		int dot = word.IndexOf('.');
+		string typeName = word.Substring(0, dot);
+		int index = 1;
+		int bracket = typeName.IndexOf('[');
+		if (bracket >= 0)
+		{
+			index = int.Parse(typeName.Substring(bracket + 1).TrimEnd(']'));
+			typeName = typeName.Substring(0, bracket);
+		}
+		Type type = SceneTable.FindType(typeName);
+		List<Component> live = Engine.AllObjects()
+			.SelectMany(g => g.GetComponents<Component>()).Where(c => type.IsInstanceOfType(c))
+			.OrderByDescending(c => c.gameObject.activeInHierarchy).ToList();
+		if (live.Count < index) throw new ArgumentException("no live " + typeName + (index > 1 ? " #" + index : ""));
+		return (live[index - 1], word.Substring(dot + 1));
+	}
+
+	/// <summary>A number, a text, or the name of a field of the component whose object is passed.</summary>
+	static object Argument(Component target, string word, Type type)
+	{
+		FieldInfo f = target.GetType().GetField(word, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		if (f != null && !f.FieldType.IsValueType && f.FieldType != typeof(string))
+		{
+			object v = f.GetValue(target);
+			if (type == typeof(GameObject) && v is Component vc) return vc.gameObject;
+			if (v is GameObject vg && typeof(Component).IsAssignableFrom(type)) return vg.GetComponent(type);
+			return v;
+		}
+		return SceneTable.Convert(word, type);
+	}
+}
