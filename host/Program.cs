@@ -23,6 +23,7 @@ public static class Program
 		if (Environment.GetEnvironmentVariable("GAME_FRAME_STEP") is string step && step.Length > 0)
 			Engine.FrameStep = float.Parse(step, System.Globalization.CultureInfo.InvariantCulture);
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		if (EngineSettings.ServerUrl == null) EngineSettings.ServerUrl = GameServer.Start();
 		new SceneTable(Path.Combine(AppContext.BaseDirectory, "scenes.txt")).Install();
 		Watch();
 		Engine.LoadScene("scLogo");
