@@ -26,6 +26,14 @@ public static class Program
 		if (EngineSettings.ServerUrl == null) EngineSettings.ServerUrl = GameServer.Start();
 		new SceneTable(Path.Combine(AppContext.BaseDirectory, "scenes.txt")).Install();
 		Watch();
+		// the game's task continuations (Parse) run on the frame loop, as on Unity's main thread
+		MainThreadTasks.Run(() => PlayAll(input));
+		output.Flush();
+		return 0;
+	}
+
+	static void PlayAll(TextReader input)
+	{
 		Engine.LoadScene("scLogo");
 		Engine.Run(2);
 		string line;
@@ -38,8 +46,6 @@ public static class Program
 			try { Play(line); }
 			catch (Exception ex) { output.WriteLine("! " + (ex is TargetInvocationException t ? t.InnerException : ex).Message); }
 		}
-		output.Flush();
-		return 0;
 	}
 
 	static string PathOf(GameObject go)
