@@ -13,6 +13,8 @@ public class jUserData : MonoSingleton<jUserData> {
 
     private const string ES2_Password = "?encrypt=true&password=<ES2_PASSWORD>";
 
+    public enum Fish_Type { Fish_Type_Normal, Fish_Type_Special, Fish_Type_Material };
+
 
     //유저 기본 정보
     public static int Fishery_Level_Max = 16;
