@@ -112,17 +112,21 @@ public static class Program
 		return (live[index - 1], word.Substring(dot + 1));
 	}
 
-	/// <summary>A number, a text, or the name of a field of the component whose object is passed.</summary>
+	/// <summary>A number, a text, or the name of a field of the component whose object is passed ("field[n]": its n-th item).</summary>
 	static object Argument(Component target, string word, Type type)
 	{
-		FieldInfo f = target.GetType().GetField(word, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		int at = word.IndexOf('[');
+		FieldInfo f = target.GetType().GetField(at < 0 ? word : word.Substring(0, at), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		if (f != null && !f.FieldType.IsValueType && f.FieldType != typeof(string))
 		{
 			object v = f.GetValue(target);
+			if (at >= 0) v = ((System.Collections.IList)v)[int.Parse(word.Substring(at + 1).TrimEnd(']')) - 1];
 			if (type == typeof(GameObject) && v is Component vc) return vc.gameObject;
 			if (v is GameObject vg && typeof(Component).IsAssignableFrom(type)) return vg.GetComponent(type);
 			return v;
 		}
+		// a button that is no field of the component: the scene's object of that name (one is made if none)
+		if (type == typeof(GameObject)) return Engine.AllObjects().FirstOrDefault(g => g.name == word) ?? new GameObject(word) { isPlaceholder = true };
 		return SceneTable.Convert(word, type);
 	}
 }

@@ -13,6 +13,8 @@ public class SceneTable
 	readonly Dictionary<(string, string), int> lengths = new Dictionary<(string, string), int>();
 	readonly List<(string type, string field, string value)> values = new List<(string, string, string)>();
 	readonly List<(string type, string field)> shown = new List<(string, string)>();
+	readonly List<(string kind, string type, string field, string[] rest)> wiring = new List<(string, string, string, string[])>();
+	readonly List<(string type, string field, string member, string[] values)> items = new List<(string, string, string, string[])>();
 
 	public SceneTable(string file)
 	{
@@ -28,6 +30,9 @@ public class SceneTable
 				case "length": lengths[Split(words[1])] = int.Parse(words[2]); break;
 				case "set": values.Add((Split(words[1]).Item1, Split(words[1]).Item2, string.Join(" ", words.Skip(2)))); break;
 				case "active": shown.Add(Split(words[1])); break;
+				case "with": case "onchange": wiring.Add((words[0], Split(words[1]).Item1, Split(words[1]).Item2, words.Skip(2).ToArray())); break;
+				case "each": items.Add((Split(words[1]).Item1, Split(words[1]).Item2, words[2], line.Contains('|')
+					? line.Substring(line.IndexOf(words[2]) + words[2].Length).Split('|').Select(v => v.Trim()).ToArray() : words.Skip(3).ToArray())); break;
 				default: throw new FormatException("scenes.txt: " + line);
 			}
 		}
@@ -93,16 +98,48 @@ public class SceneTable
 	{
 		string typeName = c.GetType().Name;
 		foreach (var v in values.Where(v => v.type == typeName)) SetField(c, v.field, v.value);
-		foreach (var p in pending.Where(p => p.c == c).ToList()) { SetField(c, p.field, p.value); pending.Remove(p); }
 		foreach (var s in shown.Where(s => s.type == typeName))
-			(c.GetType().GetField(s.field)?.GetValue(c) as GameObject)?.SetActive(true);
+			foreach (object g in c.GetType().GetField(s.field)?.GetValue(c) as GameObject[] ?? new[] { c.GetType().GetField(s.field)?.GetValue(c) }) (g as GameObject)?.SetActive(true);
+		Engine.BeginBatch();	// components added by "with" wake after their "each" values, as a scene's do
+		foreach (var w in wiring.Where(w => w.type == typeName))
+		{
+			object v = c.GetType().GetField(w.field).GetValue(c);
+			if (v is UIInput input && !input.onChange.Any(d => d.target == c && d.methodName == w.rest[0]))
+				input.onChange.Add(new EventDelegate((MonoBehaviour)c, w.rest[0]));
+			else if (w.kind == "with")
+				foreach (GameObject g in v as GameObject[] ?? new[] { (GameObject)v })
+					foreach (Type t in w.rest.Select(FindType)) if (g.GetComponent(t) == null) g.AddComponent(t);
+		}
+		foreach (var e in items.Where(e => e.type == typeName))
+		{	// on GameObject items: the component (added by "with") that has the member
+			var list = (System.Collections.IList)c.GetType().GetField(e.field).GetValue(c);
+			for (int i = 0; i < list.Count && i < e.values.Length; i++)
+				SetField(list[i] is GameObject g ? g.GetComponents<Component>().First(k => k.GetType().GetField(e.member) != null) : list[i], e.member, e.values[i]);
+		}
+		Engine.EndBatch();
+		foreach (var p in pending.Where(p => p.c == c).ToList()) { SetField(c, p.field, p.value); pending.Remove(p); }
 	}
 
 	public static void SetField(object target, string field, string text)
 	{
+		int dot = field.IndexOf('.');
+		if (dot > 0)
+		{	// "label_Name.text": a property of the object a field holds
+			object inner = target.GetType().GetField(field.Substring(0, dot)).GetValue(target);
+			PropertyInfo p = inner.GetType().GetProperty(field.Substring(dot + 1));
+			p.SetValue(inner, Convert(text, p.PropertyType));
+			return;
+		}
 		FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		if (f == null) throw new ArgumentException(target.GetType().Name + " has no field " + field);
-		f.SetValue(target, Convert(text, f.FieldType));
+		int b = text.IndexOf('[');
+		FieldInfo own = b > 0 ? target.GetType().GetField(text.Substring(0, b)) : null;
+		if (own != null)
+		{	// "field[2]": the 2nd item of an array field of the same component
+			object item = ((Array)own.GetValue(target)).GetValue(int.Parse(text.Substring(b + 1).TrimEnd(']')) - 1);
+			f.SetValue(target, item is GameObject g && f.FieldType != typeof(GameObject) ? g.GetComponent(f.FieldType) : item);
+		}
+		else f.SetValue(target, Convert(text, f.FieldType));
 	}
 
 	public static object Convert(string text, Type type)
@@ -110,6 +147,12 @@ public class SceneTable
 		if (type == typeof(string)) return text;
 		if (type.IsEnum) return Enum.Parse(type, text);
 		if (type == typeof(bool)) return bool.Parse(text);
+		if (typeof(Component).IsAssignableFrom(type) && text.EndsWith("]"))
+		{	// "jPet[2]": the 2nd live component of that type in the scene
+			int b = text.IndexOf('[');
+			Type t = FindType(text.Substring(0, b));
+			return Engine.AllObjects().SelectMany(g => g.GetComponents<Component>()).Where(c => t.IsInstanceOfType(c)).ElementAt(int.Parse(text.Substring(b + 1).TrimEnd(']')) - 1);
+		}
 		return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 }

@@ -100,7 +100,14 @@ public class jCouponQuizManager : MonoSingleton<jCouponQuizManager> {
                 
             }
 		}
-        if (isCorrect == false)
+        if (isCorrect == false && answer.Length == 14 && answer[4] == '-')
+        {
+            // partner and reservation coupons (XXXX-XXXX-XXXX) are checked by the coupon server
+            couponType = CouponType.CouponType_Reservation;
+            currentAnswer = answer;
+            StartCoroutine(PurchaseVerification(ServerURL_Cert, answer, PurchaseCallback));
+        }
+        else if (isCorrect == false)
         {
             if (MonoSingleton<jUIManager>.inst.isJapanese())
             {

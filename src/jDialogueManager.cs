@@ -329,11 +329,11 @@ public class jDialogueManager : MonoSingleton<jDialogueManager>
 		input_Field.gameObject.SetActive(false);
 	}
 
-	/// <summary>The typed gold, or 0 when it is not a positive number.</summary>
+	/// <summary>The typed gold, or 0 when it is not a number of at least the minimum stake.</summary>
 	public long getInputFieldValue()
 	{
 		long value;
-		if (!long.TryParse(input_Field.value.Replace(",", string.Empty).Trim(), out value) || value < 0)
+		if (!long.TryParse(input_Field.value.Replace(",", string.Empty).Trim(), out value) || value < jUserData.Gamble_Input_Min)
 			return 0;
 
 		return value;

@@ -25,6 +25,8 @@ public class jStartManager : MonoSingleton<jStartManager>
 
     public UIButton[] button_OnOff;
 
+    public jDataBackupManager dataBackupManager;
+
     public GameObject object_PremiumPurchase;
     public GameObject[] object_PremiumPopup;
     public UILabel label_Premium_Desc;
@@ -161,13 +163,13 @@ public class jStartManager : MonoSingleton<jStartManager>
     {
         jAudioManager.inst.playSfx("button");
 
-        
+        dataBackupManager.showDataBackup();
     }
 
     public void clickedButton_DataRestore()
     {
         jAudioManager.inst.playSfx("button");
-        
+        dataBackupManager.showDataRestore();
     }
 
     /// <summary>

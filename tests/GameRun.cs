@@ -3,9 +3,31 @@ using System.Diagnostics;
 /// <summary>Plays the start program as a player would: a fresh data folder, the input lines, what it printed.</summary>
 public sealed class GameRun
 {
-	public string DataFolder { get; } = Directory.CreateTempSubdirectory("game-test-").FullName;
+	public string DataFolder { get; }
+
+	/// <summary>A fresh data folder, or the folder an earlier run left (the same phone launching the game again).</summary>
+	public GameRun(string dataFolder = null) { DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("game-test-").FullName; }
 	public string Output { get; private set; } = "";
 	public string Errors { get; private set; } = "";
+
+	/// <summary>The taps that reach scMain from a fresh start (guest sign-in, nickname "Fisher").</summary>
+	public static readonly string[] ToMainScene =
+	{
+		"wait 1", "jStartManager.clickedButton_TouchToStart", "wait 1", "jStartManager.endLoadingAnimation",
+		"wait 1", "jIntroManager.endIntro", "wait 3", "jStartManager.clickedButton_GuestLogin", "wait 2",
+		"type jStartManager.Input_Name Fisher", "jStartManager.nameFieldChanged", "jStartManager.clickedButton_Start", "wait 3",
+	};
+
+	/// <summary>From scMain's first start, the tutorial's taps to its end (menus enabled, event timers set).</summary>
+	public static readonly string[] ThroughTutorial =
+	{
+		"wait 2", "jFisherMan.clickedButton_Bubble", "wait 2.5", "jFisherMan.clickedButton_Bubble", "wait 3",
+		"jMainManager.clickedButton_Fishery", "wait 1.5", "jFisheryManager.clickedButton_saleAll", "wait 1.5",
+		"jFisheryManager.clickedButton_Upgrade", "wait 1.5", "jFisheryManager.clickedButton_Upgrade_Gold", "wait 1.5",
+		"jFisheryManager.clickedButton_Upgrade_Material", "wait 1.5", "jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 10",
+		"jMainManager.clickedButton_MatTransformer", "wait 1.5", "jMatTransformerItem.clickedButton_Transform", "wait 1.5",
+		"jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 5",
+	};
 
 	public GameRun Play(params string[] lines)
 	{
@@ -26,6 +48,22 @@ public sealed class GameRun
 		Output = stdout.Result;
 		Errors = err.Result;
 		return this;
+	}
+
+	/// <summary>A saved value as text: the PlayerPrefs entry, else the ES2 file of that key (null if none).</summary>
+	public string Saved(string key)
+	{
+		string file = Path.Combine(DataFolder, "playerprefs.json");
+		if (File.Exists(file) && System.Text.Json.JsonDocument.Parse(File.ReadAllText(file)).RootElement.TryGetProperty(key, out var v)) return v.ToString();
+		string es2 = Path.Combine(DataFolder, key + ".es2");
+		return File.Exists(es2) ? System.Text.Json.JsonDocument.Parse(File.ReadAllText(es2)).RootElement.EnumerateObject().First().Value.ToString() : null;
+	}
+
+	/// <summary>The last text printed for a label whose path ends with the name (null if none).</summary>
+	public string Label(string name)
+	{
+		string line = Output.Split('\n').LastOrDefault(l => l.Contains("label: ") && l.Contains(name + " = "));
+		return line?.Substring(line.IndexOf(" = ") + 3).TrimEnd('\r');
 	}
 
 	/// <summary>The game time of the first printed line that holds the text.</summary>

@@ -151,7 +151,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public AnimationClip clip;
+		public AnimationClip clip = new AnimationClip { name = "default" };
 		public float speed = 1f;
 		public float time;
 		public float normalizedTime;
@@ -164,7 +164,7 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		public AnimationClip clip;
+		public AnimationClip clip = new AnimationClip { name = "default" };
 		public WrapMode wrapMode;
 		public bool playAutomatically = true;
 		string playing;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: a headless frame loop on a virtual clock.
 // It keeps the live objects, calls Unity's messages in Unity's order (Awake, OnEnable, Start,
-// Update, Invoke, coroutines, LateUpdate, end of frame, Destroy, OnDisable, OnDestroy), loads
+// FixedUpdate, Update, Invoke, coroutines, LateUpdate, end of frame, Destroy, OnDisable, OnDestroy), loads
 // scenes through the start program's table, and fills the serialized fields of the components
 // it creates with blank placeholders, as a scene would have held them.
 using System;
@@ -51,6 +51,7 @@ namespace UnityEngine
 		{
 			objects.Clear();
 			destroyQueue.Clear();
+			cloned.Clear();
 			batch.Clear();
 			batchDepth = 0;
 			pendingScene = null;
@@ -138,7 +139,7 @@ namespace UnityEngine
 					if (value != null && ((Array)value).Length > 0) continue;
 					int n = ArrayLength?.Invoke(c.GetType(), f.Name) ?? 0;
 					Array array = Array.CreateInstance(et, n);
-					for (int i = 0; i < n; i++) array.SetValue(Placeholder(c, et, f.Name + "_" + (i + 1)), i);
+					for (int i = 0; i < n; i++) array.SetValue(Element(c, et, f.Name + "_" + (i + 1)), i);
 					f.SetValue(c, array);
 				}
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
@@ -146,12 +147,21 @@ namespace UnityEngine
 					if (value != null && ((IList)value).Count > 0) continue;
 					IList list = (IList)(value ?? Activator.CreateInstance(ft));
 					int n = ArrayLength?.Invoke(c.GetType(), f.Name) ?? 0;
-					for (int i = 0; i < n; i++) list.Add(Placeholder(c, ft.GetGenericArguments()[0], f.Name + "_" + (i + 1)));
+					for (int i = 0; i < n; i++) list.Add(Element(c, ft.GetGenericArguments()[0], f.Name + "_" + (i + 1)));
 					f.SetValue(c, list);
 				}
 				else if (value == null)
 					f.SetValue(c, Placeholder(c, ft, f.Name));
 			}
+		}
+
+		/// <summary>An array item: a game component item is a row of its own (a shown child), not the scene's one instance.</summary>
+		static object Element(Component owner, Type type, string name)
+		{
+			if (!typeof(Component).IsAssignableFrom(type) || IsEngineType(type)) return Placeholder(owner, type, name);
+			var go = new GameObject(name) { isPlaceholder = true };
+			go.transform.SetParent(owner.transform);
+			return go.AddComponent(type);
 		}
 
 		static object Placeholder(Component owner, Type type, string name)
@@ -175,11 +185,13 @@ namespace UnityEngine
 				{
 					Object found = FindObjectsOfType(type, true).FirstOrDefault();
 					if (found != null) return found;
-					return new GameObject(type.Name).AddComponent(type);
+					return new GameObject(type.Name) { isPlaceholder = true }.AddComponent(type);
 				}
 				if (type.IsAbstract) return null;
 				var holder = new GameObject(name) { isPlaceholder = true };
+				placing = true;
 				holder.transform.SetParent(owner.transform);
+				placing = false;
 				return type == typeof(Transform) ? holder.transform : holder.AddComponent(type);
 			}
 			if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
@@ -221,11 +233,22 @@ namespace UnityEngine
 			}
 		}
 
+		static bool placing;
+		// new clones are seen once placed: at the end of the frame (or before the next) if shown
+		static readonly List<GameObject> cloned = new List<GameObject>();
+		static void ShowClones()
+		{
+			foreach (GameObject g in cloned.ToList()) if (!g.destroyed && g.activeInHierarchy) ActiveChanged?.Invoke(g, true);
+			cloned.Clear();
+		}
 		internal static void OnActiveChanged(GameObject go, bool wasActive)
 		{
 			bool now = go.activeInHierarchy;
 			if (now == wasActive) return;
-			ActiveChanged?.Invoke(go, now);
+			// objects still being built (a scene, a clone not yet placed) or inside a prefab asset are not seen
+			bool asset = false;
+			for (Transform t = go.transform; t != null; t = t.parent) asset |= t.gameObject.isPrefabAsset || cloned.Contains(t.gameObject);
+			if (batchDepth == 0 && !asset && !placing) ActiveChanged?.Invoke(go, now);
 			Propagate(go, now);
 		}
 
@@ -296,6 +319,7 @@ namespace UnityEngine
 			{
 				GameObject clone = CloneTree(original, map);
 				clone.name = original.name + "(Clone)";
+				cloned.Add(clone);
 				if (parent != null) clone.transform.SetParent(parent);
 				foreach (var pair in map.ToList())
 					if (pair.Key is Component oc && !(oc is Transform)) CopyFields(oc, (Component)pair.Value, map);
@@ -477,11 +501,14 @@ namespace UnityEngine
 		/// <summary>Runs one frame at the present game time, then moves the clock on by FrameStep.</summary>
 		public static void Frame()
 		{
+			ShowClones();
 			float step = FrameStep * Time.timeScale;
 			Time.deltaTime = step;
 			List<MonoBehaviour> live = LiveBehaviours();
 			foreach (MonoBehaviour mb in live)
 				if (!mb.started && !mb.destroyed && mb.awoken && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start"); }
+			foreach (MonoBehaviour mb in live)
+				if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) CallMethod(mb, "FixedUpdate", null, true);
 			foreach (MonoBehaviour mb in live)
 				if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) CallMethod(mb, "Update", null, true);
 			foreach (MonoBehaviour mb in live) RunInvokes(mb);
@@ -489,9 +516,12 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in live)
 				if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) CallMethod(mb, "LateUpdate", null, true);
 			RunCoroutines(live, true);
+			ShowClones();
 			foreach (var d in destroyQueue.Where(d => d.at <= time + 1e-6).ToList())
 			{
 				destroyQueue.Remove(d);
+				// a shown object that is destroyed leaves the player's sight
+				if (d.target is GameObject g && !g.destroyed && g.activeInHierarchy) ActiveChanged?.Invoke(g, false);
 				DestroyNow(d.target);
 			}
 			objects.RemoveAll(g => g.destroyed);

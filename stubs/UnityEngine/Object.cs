@@ -227,8 +227,14 @@ namespace UnityEngine
 			Transform t = this;
 			foreach (string part in n.Split('/'))
 			{
-				t = t.children.FirstOrDefault(c => c.name == part);
-				if (t == null) return null;
+				Transform next = t.children.FirstOrDefault(c => c.name == part);
+				if (next == null && t.gameObject.isPlaceholder)
+				{	// a placeholder holds the named child its scene object held
+					var held = new GameObject(part) { isPlaceholder = true };
+					held.transform.SetParent(t);
+					next = held.transform;
+				}
+				if ((t = next) == null) return null;
 			}
 			return t;
 		}

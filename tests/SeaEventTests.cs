@@ -1,0 +1,274 @@
+using Xunit;
+
+/// <summary>Section C: sea events and shops in scMain, after the tutorial (which ends with the time event's 10,000 gold, 5 jewels, 3 tickets).</summary>
+public class SeaEventTests
+{
+	static GameRun Sea(params string[] lines) => new GameRun().Play(GameRun.ToMainScene.Concat(GameRun.ThroughTutorial).Concat(lines).ToArray());
+
+	static IEnumerable<string> Taps(string format, IEnumerable<int> items) => items.Select(i => string.Format(format, i));
+
+	[Fact]
+	public void GoldTurtleComesOnTheThirdCatchAndStartsFeverTheSpecialCharacterOpensTheShop()
+	{
+		GameRun run = Sea("jMainManager.showGoldTurtle 110", "wait 4", "jMainManager.clickedButton_SpecialChar", "wait 40", "jMainManager.clickedButton_GoldTurtle");
+		Assert.Contains("show: jMainManager/object_Button_GoldTurtle", run.Output);
+		Assert.Equal("10", run.Label("Object_FeverTime(Clone)/label_Timer"));
+		Assert.Contains("show: jMainManager/object_SpecialCharacter_1/object_Bubble", run.Output);
+		Assert.Contains("show: jEventManager/object_Tab_2", run.Output);
+		GameRun off = new GameRun().Play(GameRun.ToMainScene.Take(9).Append("jStartManager.clickedButton_Event button_OnOff[3]").Concat(GameRun.ToMainScene.Skip(9))
+			.Concat(GameRun.ThroughTutorial).Concat(new[] { "wait 40", "jMainManager.showGoldTurtle 110" }).ToArray());
+		Assert.Contains("label: jFisherManManager/fisherMan_Normal_1/label_Reward = +1", off.Output.Substring(off.Output.IndexOf("> wait 40")));
+		Assert.DoesNotContain("sound: turtle", off.Output);
+	}
+
+	[Fact]
+	public void LotteryFailsRetriesByAdAndJewelThenWinsAGift()
+	{
+		string[] open = { "jMainManager.clickedButton_LotteryTicket", "jLotteryManager.clickedButton_UseLottery" };
+		GameRun board = Sea(open.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", Enumerable.Range(1, 25))).ToArray());
+		int[] hits = Enumerable.Range(1, 25).Where(i => board.Output.Contains($"show: jLotteryManager/Item_Lottery{i:00}/sprite_Item")).ToArray();
+		int[] misses = Enumerable.Range(1, 25).Except(hits).ToArray();
+		Assert.Equal(7, hits.Length);
+		GameRun run = Sea(open.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", misses.Take(12))).Append("wait 2")
+			.Append("jLotteryManager.clickedButton_TryAgain_Ad").Concat(Taps("jLotteryItem[{0}].clickedButton_Open", hits.Take(5))).Append("wait 2")
+			.Append("jLotteryManager.clickedButton_TryAgain_Jewel").Concat(Taps("jLotteryItem[{0}].clickedButton_Open", hits.Skip(5))).Append("wait 2")
+			.Append("jLotteryManager.clickedButton_Gift jLotteryGiftButton[1]").Append("jLotteryManager.clickedButton_Reward").ToArray());
+		Assert.Equal(2, run.Output.Split("show: jLotteryManager/object_Lottery_Fail").Length - 1);
+		Assert.Contains("show: jLotteryManager/object_Lottery_Success", run.Output);
+		Assert.Equal("4", run.Saved("UserData_Jewel"));
+		Assert.Equal("2", run.Saved("UserData_Lottery"));
+		long reward = long.Parse(run.Label("label_Reward").Replace(",", ""));
+		Assert.Equal((10000 + reward).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jLotteryManager/object_Lottery\n", run.Output);
+	}
+
+	[Fact]
+	public void FeverTimeCountsTenTicksOfFastCatchesThenRestores()
+	{
+		GameRun run = Sea("wait 40", "jMainManager.clickedButton_GoldTurtle", "wait 25");
+		Assert.Equal("0", run.Label("label_Timer"));
+		Assert.True(int.Parse(run.Label("Object_FeverTime(Clone)/label_Count")) >= 10);
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_FeverTime(Clone)", run.Output);
+		Assert.Equal(20.0, run.TimeOf("hide: jMainManager/transform_EventParent/Object_FeverTime(Clone)") - run.TimeOf("sound: Fever"), 0);
+	}
+	[Fact]
+	public void PirateShipRefusesABetUnderTheMinimumThenTakesTheStakeAndSettlesTheCard()
+	{
+		GameRun run = Sea("jMainManager.showSeaEvent 1", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next",
+			"jDialogueManager.clickedButton_2", "type jDialogueManager.input_Field 500", "jDialogueManager.clickedButton_2", "type jDialogueManager.input_Field 20,000", "jDialogueManager.clickedButton_2",
+			"type jDialogueManager.input_Field 2000", "jDialogueManager.clickedButton_2", "wait 2", "jPirateShipManager.clickedButton_Card renderer_Cards[2]", "wait 2",
+			"jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_2");
+		string bet = run.Output.Substring(run.Output.IndexOf("> type jDialogueManager.input_Field 500"));
+		Assert.DoesNotContain("label_Gold", bet.Substring(0, bet.IndexOf("> type jDialogueManager.input_Field 2000")));
+		Assert.Contains("The stake is 1,000 gold minimum!", run.Output);
+		Assert.Contains("label: jMainManager/label_Gold = 8,000", run.Output);
+		bool won = run.Output.Contains("sound: pirate_win");
+		Assert.Contains(won ? "You won 6,000 golds gambling." : "You lost 2,000 gold gambling.", run.Output);
+		Assert.Equal(won ? "14000" : "8000", run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jDialogueManager/object_Dialogue", run.Output);
+	}
+
+	[Fact]
+	public void SeaMonsterCanBeFledOutlastedOrBeatenWithTheHarpoonAndSold()
+	{
+		string[] appear = { "jMainManager.showSeaEvent 110", "wait 8" };
+		GameRun fled = Sea(appear.Concat(new[] { "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_2", "jAchievementManager.clickedButton_closeAchievementShare" })
+			.Concat(appear).Concat(new[] { "jDialogueManager.clickedButton_2", "wait 125", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_2" }).ToArray());
+		Assert.Contains("label_Timer = Time Limit : 0.00", fled.Output);
+		Assert.Contains("We’ll need to ask the Squid Captain for some better harpoons..", fled.Output);
+		Assert.Equal(2, fled.Output.Split("hide: jMainManager/transform_EventParent/Object_SeaMonster(Clone)\n").Length - 1);
+		string name = fled.Output.Split("Object_SeaMonster(Clone)/label_Name = ")[1].Split('\n')[0];
+		Assert.Contains($"label_Text = {name} Failed to catch.", fled.Output);
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_SeaMonster(Clone)", fled.Output);
+		int hp = int.Parse(fled.Output.Split("label_Hp = HP : ")[1].Split('\n')[0]);
+		GameRun won = Sea(appear.Append("jDialogueManager.clickedButton_2").Concat(Enumerable.Repeat("jSeaMonsterManager.clickedButton_Attack", hp))
+			.Concat(new[] { "wait 4", "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_2", "jDialogueManager.clickedButton_2" }).ToArray());
+		Assert.Equal("0", won.Label("label_Current_Hp"));
+		Assert.Contains($"label_Text = {name} is caught!", won.Output);
+		long gold = long.Parse(won.Output.Split($"You sold {name} and got ")[1].Split(' ')[0].Replace(",", ""));
+		Assert.Equal((10000 + gold).ToString(), won.Saved("UserData_Gold"));
+	}
+	[Fact]
+	public void MysteryIslandTellsItsStoryAndGivesGoldOnOk()
+	{
+		GameRun run = Sea("jMainManager.showSeaEvent 20", "wait 1", "jDialogueManager.clickedButton_Next", "wait 1", "jDialogueManager.clickedButton_Next", "wait 1",
+			"jDialogueManager.clickedButton_Next", "wait 1", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_2");
+		Assert.Contains("label_Text = You discovered a mysterious island.", run.Output);
+		long gold = long.Parse(run.Output.Split("label_Text = You got ")[1].Split(' ')[0].Replace(",", ""));
+		Assert.True(gold > 0);
+		Assert.Equal((10000 + gold).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_MysteryIsland(Clone)", run.Output);
+	}
+
+	[Fact]
+	public void DisastersAreAvoidedWithAJewelUntilNoneIsLeftThenCostGoldAndTheLotteryCannotBeRetried()
+	{
+		string[] disasters = Enumerable.Repeat(new[] { "jMainManager.showSeaEvent 70", "wait 1", "jDialogueManager.clickedButton_Skip", "jDialogueManager.clickedButton_1",
+			"jDialogueManager.clickedButton_2", "jAchievementManager.clickedButton_closeAchievementShare" }, 20).SelectMany(x => x)
+			.Concat(new[] { "jMainManager.clickedButton_LotteryTicket", "jLotteryManager.clickedButton_UseLottery" }).ToArray();
+		GameRun board = Sea(disasters.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", Enumerable.Range(1, 25))).ToArray());
+		int[] misses = Enumerable.Range(1, 25).Where(i => !board.Output.Contains($"show: jLotteryManager/Item_Lottery{i:00}/sprite_Item")).ToArray();
+		GameRun run = Sea(disasters.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", misses.Take(12))).Concat(new[] { "wait 2", "jLotteryManager.clickedButton_TryAgain_Jewel" }).ToArray());
+		long paid = 0;
+		int avoided = 0;
+		foreach (string one in run.Output.Split("> jMainManager.showSeaEvent 70").Skip(1).Select(d => d.Split("> jMainManager.clickedButton_LotteryTicket")[0]))
+		{
+			if (!one.Contains("label_Text = You lost ")) { Assert.Contains("label_Text = Nothing happened.", one); continue; }
+			long loss = long.Parse(one.Split("label_Text = You lost ")[1].Split(' ')[0].Replace(",", ""));
+			if (one.Contains("label: jMainManager/label_Jewel = ")) { avoided++; Assert.DoesNotContain("label_Gold", one); }
+			else { Assert.Contains("sound: lack", one); paid += loss; }
+		}
+		Assert.Equal(5, avoided);
+		Assert.True(paid > 0);
+		Assert.Equal("0", run.Saved("UserData_Jewel"));
+		Assert.Equal((10000 - paid).ToString(), run.Saved("UserData_Gold"));
+		string retry = run.Output.Substring(run.Output.IndexOf("> jLotteryManager.clickedButton_TryAgain_Jewel"));
+		Assert.Contains("sound: lack", retry);
+		Assert.DoesNotContain("Tries left : 5", retry);
+	}
+
+	[Fact]
+	public void TreasureChestOpensOnTouchAndGivesItsPrize()
+	{
+		GameRun run = Sea("jMainManager.showTreasure TreasureMode_TreasureBox 0", "jTreasureManager.clickedButton_HideTreasure", "wait 1", "jTreasureManager.clickedButton_Open", "wait 1", "jTreasureManager.clickedButton_HideTreasure");
+		Assert.Contains("label_Ment = Touch the treasure chest!", run.Output);
+		Assert.True(run.TimeOf("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)") > run.TimeOf("You got "));
+		string prize = run.Output.Split("label_Ment = [ffff00]You got ")[1].Split("![-]")[0];
+		if (prize.EndsWith(" Gold")) Assert.Equal((10000 + long.Parse(prize.Split(' ')[0].Replace(",", ""))).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)", run.Output);
+	}
+
+	[Fact]
+	public void TunaAuctionPaysTheShownPriceWhenClosed()
+	{
+		GameRun run = Sea("jMainManager.showTunaAuction", "wait 1", "jTunaAuctionManager.clickedButton_StartAuction", "wait 1", "jTunaAuctionManager.ClickedButton_closeTunaAuction");
+		long price = long.Parse(run.Label("Object_Tuna(Clone)/label_Gold").Split("[ffdf00]")[1].Split(' ')[0].Replace(",", ""));
+		Assert.EndsWith("cm", run.Label("label_Ruler"));
+		Assert.Equal((10000 + price).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_Tuna(Clone)", run.Output);
+	}
+	[Fact]
+	public void MidCheckBringsTheGreatFisherToTheShopAndTheGhostShopCheckShowsOnce()
+	{
+		GameRun run = Sea("jMidCheckManager.showMidCheck MidCheckType_Fisherman 6", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_2",
+			"jMidCheckManager.clickedButton_Fisherman", "jEventManager.hideEvent", "jMidCheckManager.showMidCheck MidCheckType_Ghostshop 0", "jMidCheckManager.clickedButton_Close",
+			"jMidCheckManager.showMidCheck MidCheckType_Ghostshop 0");
+		Assert.Contains("label_Text = It seems he is the master, Mr. Captain.", run.Output);
+		Assert.Contains("label_Button2 = Pick him up", run.Output);
+		Assert.Contains("show: jEventManager/object_Tab_2", run.Output);
+		Assert.Equal(1, run.Output.Split("show: jMidCheckManager/object_GhostShop").Length - 1);
+		Assert.Equal(2, run.Output.Split("show: jMidCheckManager/object_MidCheck").Length - 1);
+		Assert.Equal("Checked", run.Saved("MidCheck_GhostShop"));
+	}
+
+	[Fact]
+	public void EventShopSellsForJewelsRefusesWhenShortAndRealMoneyStaysUnpaid()
+	{
+		GameRun run = Sea("jMainManager.clickedButton_Premium", "jEventManager.clickedButton_PurchasePremium object_Premium_Items[1]", "wait 1",
+			"jEventManager.clickedButton_Tab object_Button[5]", "jEventManager.clickedButton_PurchaseBerry jEventGoldItem[1]", "jSimplePopupManager.clickedButton_OK",
+			"jEventManager.clickedButton_Tab object_Button[3]", "jEventManager.clickedButton_PurchasePosion jEventPremiumItem[2]",
+			"jEventManager.clickedButton_Tab object_Button[6]", "jEventManager.clickedButton_PurchaseJewel jEventPremiumItem[12]", "wait 1",
+			"jEventManager.clickedButton_Restore", "jSimplePopupManager.clickedButton_OK", "jEventManager.hideEvent");
+		Assert.Contains("label_Premium_Desc = [00ffc4]20 Jewels[-] and [ffd040]Great Fisher Ping Ping[-]", run.Output);
+		Assert.Contains("Store: purchase bf_pm_3000 cancelled, not paid", run.Errors);
+		Assert.Contains("Store: purchase bf_jewels_3000 cancelled, not paid", run.Errors);
+		string berry = run.Output.Split("jEventGoldItem/label_Berry = ")[1].Split('\n')[0];
+		Assert.Contains($"label_Message = Buy {berry} Gold?", run.Output);
+		Assert.Equal((10000 + long.Parse(berry.Replace(",", ""))).ToString(), run.Saved("UserData_Gold"));
+		Assert.Equal("0", run.Saved("UserData_Jewel"));
+		Assert.Contains("sound: lack", run.Output.Substring(run.Output.IndexOf("> jEventManager.clickedButton_PurchasePosion")));
+		Assert.Equal("1", run.Saved("UserData_Posion_Count1"));
+		Assert.Contains("label_Message = Restore your purchased items.", run.Output);
+		Assert.Contains("hide: jEventManager/object_Event", run.Output);
+	}
+	[Fact]
+	public void TimedServerEventsRewardOnceAndSkipTheExpiredOne()
+	{
+		GameRun run = Sea("wait 6", "jBackButtonPopupManager.showReview", "jBackButtonPopupManager.ClickedButton_O", "wait 2", "jStartManager.clickedButton_Start", "wait 4");
+		Assert.Contains("label_Message = Time Event :D\n\n10,000 Gold\n5 Jewels\n3 Lottery\n1 Red Potion\n@", run.Output);
+		Assert.Equal(1, run.Output.Split("Time Event :D").Length - 1);
+		Assert.Equal(2, run.Output.Split("scene: scMain").Length - 1);
+		Assert.Equal(("10000", "5", "3", "1"), (run.Saved("UserData_Gold"), run.Saved("UserData_Jewel"), run.Saved("UserData_Lottery"), run.Saved("UserData_Posion_Count1")));
+		Assert.Equal(("Y", "Y"), (run.Saved("EVENT1001"), run.Saved("EVENT1002")));
+	}
+
+	[Fact]
+	public void TutorialStepsOnlyAdvanceOnTheTapTheyAskForThenTheVoyageStarts()
+	{
+		GameRun run = new GameRun().Play(GameRun.ToMainScene.Concat(new[] { "wait 2", "jPopupMenuManager.clickedButton_ClosePopupMenu", "jMainManager.clickedButton_Fishery" })
+			.Concat(GameRun.ThroughTutorial.Skip(1)).Append("jMainManager.clickedButton_LotteryTicket").ToArray());
+		string early = run.Output.Substring(run.Output.IndexOf("> jPopupMenuManager.clickedButton_ClosePopupMenu"));
+		Assert.DoesNotContain("@", early.Substring(0, early.IndexOf("> jFisherMan.clickedButton_Bubble")));
+		string[] hints = { "Touch the speech bubble to fish.", "Fish are caught automatically", "The fishery is full!", "Get gold by selling", "If you upgrade your boat",
+			"You can catch more fish", "You can convert insufficient materials", "Upgrade by catching and selling" };
+		Assert.Equal(hints, hints.OrderBy(h => run.TimeOf("label_Ment = " + h)));
+		Assert.Equal("true", run.Saved("IsShown_Tutorial").ToLower());
+		Assert.Contains("hide: jTutorialManager/object_Tutorial", run.Output);
+		Assert.Equal("Voyage #1", run.Label("label_Title"));
+		Assert.Contains("show: jLotteryManager/object_Lottery", run.Output);
+	}
+
+	[Fact]
+	public void DripPopupShowsItsTextAtOnceOrAfterItsDelayAndTheLotteryTipOnlyTheFirstTime()
+	{
+		GameRun run = Sea("wait 5", "jMainManager.clickedButton_LotteryTicket", "wait 5", "jLotteryManager.closeLottery", "jMainManager.clickedButton_LotteryTicket", "wait 5");
+		double said = run.TimeOf("label_Ment = If you have any questions");
+		Assert.Equal(4.0, run.Output.Split('\n').Where(l => l.Contains("show: jDripPopupManager/object_DripPopup")).Select(l => double.Parse(l.Substring(1, l.IndexOf(' ') - 1), System.Globalization.CultureInfo.InvariantCulture)).First(t => t > said) - said, 1);
+		Assert.Equal(4.0, run.TimeOf("label_Ment = The treasure is located") - run.TimeOf("label_Ment = You can win the Sea Lotto"), 1);
+		Assert.Equal(1, run.Output.Split("label_Ment = You can win the Sea Lotto").Length - 1);
+		Assert.Equal("true", run.Saved("IsShown_Lottery").ToLower());
+	}
+
+	[Fact]
+	public void VideoAdGivesAGreenPotionThenBlindsTheOfferForAnHourWithACountdown()
+	{
+		DateTime before = DateTime.Now;
+		GameRun run = Sea("jMainManager.clickedButton_ItemShop", "jEventManager.clickedButton_PurchasePosion jEventPremiumItem[1]", "wait 3");
+		Assert.Contains("BecomeVideoAds : Finished", run.Errors);
+		Assert.Equal("1", run.Saved("UserData_Posion_Count3"));
+		Assert.Contains("show: jEventManager/object_VideoBlind", run.Output);
+		Assert.Contains("label: jVideoAdTimer = 59:59", run.Output);
+		Assert.Equal("59:57", run.Label("jVideoAdTimer"));
+		DateTime until = DateTime.FromBinary(long.Parse(run.Saved("TimeData_VideoAd")));
+		Assert.InRange(until, before.AddMinutes(59), DateTime.Now.AddMinutes(61));
+	}
+
+	[Fact]
+	public void SharingAnAchievementPostsToTwitterAndFacebookAndEarnsAFeverStatsAreSent()
+	{
+		GameRun run = Sea("jMainManager.showSeaEvent 20", "jDialogueManager.clickedButton_Skip", "jDialogueManager.clickedButton_2",
+			"jAchievementManager.clickedButton_Twitter", "jAchievementManager.clickedButton_Facebook", "wait 1", "jAchievementManager.clickedButton_closeAchievementShare",
+			"wait 25", "jMainManager.clickedButton_Gold", "jEventManager.clickedButton_PurchaseBerry jEventGoldItem[1]", "jSimplePopupManager.clickedButton_OK");
+		Assert.Contains("Twitter: posted Sharing Mystery I achievement from Fishermans Adventure", run.Errors);
+		Assert.Contains("Facebook: posted link=https://play.google.com/store/apps/details?id=com.dalrovan.bigfisherman | name=Fishermans Adventure | caption=Achievement earned!", run.Errors);
+		Assert.Contains("sound: Fever", run.Output.Substring(run.Output.IndexOf("> jAchievementManager.clickedButton_closeAchievementShare")));
+		Assert.Contains("Igaworks: Common.startSession", run.Errors);
+		Assert.Contains("Igaworks: Adbrix.retention 골드구입1", run.Errors);
+	}
+	[Fact]
+	public void RollsPickTheSeaEventOrTurtleByBandAndThePirateNeedsTheMinimumGold()
+	{
+		var close = new Dictionary<int, string[]> {
+			[14] = new[] { "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_Next" },
+			[15] = new[] { "jDialogueManager.clickedButton_Skip", "jDialogueManager.clickedButton_2" },
+			[60] = new[] { "wait 1", "jDialogueManager.clickedButton_Skip", "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_2" },
+			[105] = new[] { "wait 8", "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_2" },
+			[160] = new string[0] };
+		int[] rolls = { 14, 15, 59, 60, 104, 105, 159, 160 };
+		string[] turtle = { "jMainManager.showGoldTurtle 99", "jMainManager.showGoldTurtle 100", "jMainManager.clickedButton_SpecialChar", "jEventManager.hideEvent",
+			"jMainManager.showGoldTurtle 127", "jMainManager.showGoldTurtle 128" };
+		GameRun run = new GameRun().Play(GameRun.ToMainScene.Append("jMainManager.showSeaEvent 14").Concat(GameRun.ThroughTutorial).Concat(turtle)
+			.Concat(rolls.SelectMany(r => close[close.Keys.Where(k => k <= r).Max()].Prepend("jMainManager.showSeaEvent " + r).Append("jAchievementManager.clickedButton_closeAchievementShare"))).ToArray());
+		string[] blocks = run.Output.Split("> jMainManager.showSeaEvent ").Skip(1).ToArray();
+		Assert.DoesNotContain("@", blocks[0].Split("\n> ")[0]);
+		string[] expected = { "Pirate ship right ahead!", "You discovered a mysterious island.", "You discovered a mysterious island.", "We've got trouble!", "We've got trouble!", "sound: danger", "sound: danger" };
+		for (int i = 0; i < expected.Length; i++) Assert.Contains(expected[i], blocks[i + 1]);
+		Assert.DoesNotContain("@", blocks[8].Split("\n> ")[0]);
+		Assert.Contains("No Event", run.Errors);
+		string[] turtles = run.Output.Split("> jMainManager.showSeaEvent ")[1].Split("> jMainManager.showGoldTurtle ").Skip(1).ToArray();
+		Assert.Contains("show: jMainManager/object_Button_GoldTurtle", turtles[0]);
+		Assert.Contains("show: jMainManager/object_Button_SpecialCharacter", turtles[1]);
+		Assert.Contains("show: jMainManager/object_Button_SpecialCharacter", turtles[2]);
+		Assert.DoesNotContain("sound: turtle", turtles[3]);
+	}
+}
