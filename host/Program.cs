@@ -8,7 +8,7 @@ using UnityEngine;
 /// <summary>
 /// The start program: loads scLogo, runs frames on the virtual clock and plays the player's input,
 /// one line each: "Type.method [args]" taps a button, "wait N" lets N seconds pass,
-/// "type Type.field text" types into a UIInput, "quit" ends. It prints what a player would see.
+/// "type Type.field text" types into a UIInput, "pause"/"resume" leave and return to the app, "quit" ends. It prints what a player would see.
 /// </summary>
 public static class Program
 {
@@ -72,6 +72,13 @@ public static class Program
 		if (words[0] == "wait")
 		{
 			Engine.Run(double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			return;
+		}
+		if (words[0] == "pause" || words[0] == "resume")
+		{	// the player leaves the app (e.g. for a store page) or comes back: Unity's OnApplicationPause
+			foreach (MonoBehaviour mb in Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList())
+				Engine.CallMethod(mb, "OnApplicationPause", words[0] == "pause", true);
+			Engine.Frame();
 			return;
 		}
 		if (words[0] == "type")

@@ -10,7 +10,8 @@ public class SceneTable
 {
 	readonly Dictionary<string, List<string>> scenes = new Dictionary<string, List<string>>();
 	readonly Dictionary<string, List<string>> prefabs = new Dictionary<string, List<string>>();
-	readonly Dictionary<(string, string), int> lengths = new Dictionary<(string, string), int>();
+	readonly Dictionary<(string, string), int[]> lengths = new Dictionary<(string, string), int[]>();
+	readonly Dictionary<(string, string), int> lengthsGiven = new Dictionary<(string, string), int>();
 	readonly List<(string type, string field, string value)> values = new List<(string, string, string)>();
 	readonly List<(string type, string field)> shown = new List<(string, string)>();
 	readonly List<(string kind, string type, string field, string[] rest)> wiring = new List<(string, string, string, string[])>();
@@ -27,7 +28,7 @@ public class SceneTable
 			{
 				case "scene": scenes[words[1]] = words.Skip(2).ToList(); break;
 				case "prefab": prefabs[words[1]] = words.Skip(2).ToList(); break;
-				case "length": lengths[Split(words[1])] = int.Parse(words[2]); break;
+				case "length": lengths[Split(words[1])] = words.Skip(2).Select(int.Parse).ToArray(); break;
 				case "set": values.Add((Split(words[1]).Item1, Split(words[1]).Item2, string.Join(" ", words.Skip(2)))); break;
 				case "active": shown.Add(Split(words[1])); break;
 				case "with": case "onchange": wiring.Add((words[0], Split(words[1]).Item1, Split(words[1]).Item2, words.Skip(2).ToArray())); break;
@@ -68,7 +69,12 @@ public class SceneTable
 		Engine.ArrayLength = (type, field) =>
 		{
 			for (Type t = type; t != null; t = t.BaseType)
-				if (lengths.TryGetValue((t.Name, field), out int n)) return n;
+				if (lengths.TryGetValue((t.Name, field), out int[] n))
+				{	// "length Type.field 4 3": the 1st object of that type gets 4, the next ones 3
+					lengthsGiven.TryGetValue((t.Name, field), out int given);
+					lengthsGiven[(t.Name, field)] = given + 1;
+					return n[Math.Min(given, n.Length - 1)];
+				}
 			return null;
 		};
 		Engine.Configure = Configure;
@@ -81,7 +87,7 @@ public class SceneTable
 		{
 			int paren = entry.IndexOf('(');
 			string typeName = paren < 0 ? entry : entry.Substring(0, paren);
-			var go = new GameObject(typeName);
+			var go = new GameObject(typeName) { isPlaceholder = true }; // the scene object: engine parts it held are made on first ask
 			Component c = go.AddComponent(FindType(typeName));
 			if (paren < 0) continue;
 			foreach (string pair in entry.Substring(paren + 1).TrimEnd(')').Split(','))

@@ -254,7 +254,7 @@ public class jDialogueManager : MonoSingleton<jDialogueManager>
 			return;
 
 		MonoSingleton<jAudioManager>.inst.playSfx("button");
-		callback(null);
+		callback(string.Empty); // as the game's own calls pass it (e.g. hideGhostShop(string.Empty)); showContents compares it
 	}
 
 	public void clickedButton_1()

@@ -5,26 +5,43 @@ public class SeaEventTests
 {
 	static GameRun Sea(params string[] lines) => new GameRun().Play(GameRun.ToMainScene.Concat(GameRun.ThroughTutorial).Concat(lines).ToArray());
 
+	const string D = "jDialogueManager.clickedButton_";
+
+	/// <summary>The rest of the first printed line after the mark, and a shown number as a long.</summary>
+	static string After(string output, string mark) => output.Split(mark)[1].Split('\n')[0];
+	static long N(string shown) => long.Parse(shown.Split(' ')[0].Replace(",", ""));
+	/// <summary>The gold the main screen showed when the section's own taps began (after the tutorial).</summary>
+	static long Gold(GameRun run)
+	{
+		int at = -1;
+		for (int i = GameRun.ToMainScene.Length + GameRun.ThroughTutorial.Length; i >= 0; i--) at = run.Output.IndexOf("\n> ", at + 1);
+		string[] shown = run.Output.Substring(0, at).Split("jMainManager/label_Gold = ");
+		return shown.Length > 1 ? N(shown.Last().Split('\n')[0]) : 0;
+	}
+
 	static IEnumerable<string> Taps(string format, IEnumerable<int> items) => items.Select(i => string.Format(format, i));
 
 	[Fact]
-	public void GoldTurtleComesOnTheThirdCatchAndStartsFeverTheSpecialCharacterOpensTheShop()
+	public void Job29_GoldTurtleComesOnTheThirdCatchAndStartsFeverTheSpecialCharacterOpensTheShop()
 	{
-		GameRun run = Sea("jMainManager.showGoldTurtle 110", "wait 4", "jMainManager.clickedButton_SpecialChar", "wait 40", "jMainManager.clickedButton_GoldTurtle");
+		GameRun run = Sea("jMainManager.showGoldTurtle 110", "wait 4", "jMainManager.clickedButton_SpecialChar", "wait 40", "jMainManager.clickedButton_GoldTurtle", "wait 125");
 		Assert.Contains("show: jMainManager/object_Button_GoldTurtle", run.Output);
-		Assert.Equal("10", run.Label("Object_FeverTime(Clone)/label_Timer"));
+		Assert.Equal(2, run.Errors.Split("Debug: Show Event").Length - 1); // the sea-event timer rolls each minute
+		Assert.Contains("Object_FeverTime(Clone)/label_Timer = 10", run.Output);
 		Assert.Contains("show: jMainManager/object_SpecialCharacter_1/object_Bubble", run.Output);
 		Assert.Contains("show: jEventManager/object_Tab_2", run.Output);
 		GameRun off = new GameRun().Play(GameRun.ToMainScene.Take(9).Append("jStartManager.clickedButton_Event button_OnOff[3]").Concat(GameRun.ToMainScene.Skip(9))
-			.Concat(GameRun.ThroughTutorial).Concat(new[] { "wait 40", "jMainManager.showGoldTurtle 110" }).ToArray());
+			.Concat(GameRun.ThroughTutorial).Concat(new[] { "wait 40", "jMainManager.showGoldTurtle 110", "wait 25" }).ToArray());
 		Assert.Contains("label: jFisherManManager/fisherMan_Normal_1/label_Reward = +1", off.Output.Substring(off.Output.IndexOf("> wait 40")));
 		Assert.DoesNotContain("sound: turtle", off.Output);
+		Assert.DoesNotContain("Show Event", off.Errors);
 	}
 
 	[Fact]
-	public void LotteryFailsRetriesByAdAndJewelThenWinsAGift()
+	public void Job30_LotteryRefusesAFisherItCannotAffordFailsRetriesByAdAndJewelThenWinsAGift()
 	{
-		string[] open = { "jMainManager.clickedButton_LotteryTicket", "jLotteryManager.clickedButton_UseLottery" };
+		string[] open = { "jMainManager.clickedButton_LotteryTicket", "jLotteryManager.clickedButton_PurchaseSpecialCharacter", "jLotteryManager.clickedButton_PurchaseNow",
+			"jLotteryManager.clickedButton_PurchaseCancel", "jLotteryManager.clickedButton_UseLottery" };
 		GameRun board = Sea(open.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", Enumerable.Range(1, 25))).ToArray());
 		int[] hits = Enumerable.Range(1, 25).Where(i => board.Output.Contains($"show: jLotteryManager/Item_Lottery{i:00}/sprite_Item")).ToArray();
 		int[] misses = Enumerable.Range(1, 25).Except(hits).ToArray();
@@ -33,17 +50,119 @@ public class SeaEventTests
 			.Append("jLotteryManager.clickedButton_TryAgain_Ad").Concat(Taps("jLotteryItem[{0}].clickedButton_Open", hits.Take(5))).Append("wait 2")
 			.Append("jLotteryManager.clickedButton_TryAgain_Jewel").Concat(Taps("jLotteryItem[{0}].clickedButton_Open", hits.Skip(5))).Append("wait 2")
 			.Append("jLotteryManager.clickedButton_Gift jLotteryGiftButton[1]").Append("jLotteryManager.clickedButton_Reward").ToArray());
+		Assert.Equal("300", run.Label("label_LotteryPurchaseJewel"));
+		Assert.Contains("sound: lack", run.Output.Split("> jLotteryManager.clickedButton_PurchaseNow")[1].Split("\n> ")[0]);
+		Assert.DoesNotContain("Employ", run.Output);
 		Assert.Equal(2, run.Output.Split("show: jLotteryManager/object_Lottery_Fail").Length - 1);
 		Assert.Contains("show: jLotteryManager/object_Lottery_Success", run.Output);
 		Assert.Equal("4", run.Saved("UserData_Jewel"));
 		Assert.Equal("2", run.Saved("UserData_Lottery"));
-		long reward = long.Parse(run.Label("label_Reward").Replace(",", ""));
-		Assert.Equal((10000 + reward).ToString(), run.Saved("UserData_Gold"));
+		Assert.Equal((Gold(run) + N(run.Label("label_Reward"))).ToString(), run.Saved("UserData_Gold"));
 		Assert.Contains("hide: jLotteryManager/object_Lottery\n", run.Output);
 	}
 
 	[Fact]
-	public void FeverTimeCountsTenTicksOfFastCatchesThenRestores()
+	public void Job31_PirateShipRefusesABetUnderTheMinimumThenTakesTheStakeAndSettlesTheCard()
+	{
+		GameRun run = Sea("jMainManager.showSeaEvent 1", D + "Next", D + "Next", D + "Next",
+			D + "2", "type jDialogueManager.input_Field 500", D + "2", "type jDialogueManager.input_Field 20,000", D + "2",
+			"type jDialogueManager.input_Field 2000", D + "2", "wait 2", "jPirateShipManager.clickedButton_Card renderer_Cards[2]", "wait 2",
+			D + "1", D + "Next", D + "Next", D + "2");
+		string bet = run.Output.Substring(run.Output.IndexOf("> type jDialogueManager.input_Field 500"));
+		Assert.DoesNotContain("label_Gold", bet.Substring(0, bet.IndexOf("> type jDialogueManager.input_Field 2000")));
+		Assert.Contains("The stake is 1,000 gold minimum!", run.Output);
+		Assert.Contains("label: jMainManager/label_Gold = " + (Gold(run) - 2000).ToString("N0", System.Globalization.CultureInfo.InvariantCulture), run.Output);
+		bool won = run.Output.Contains("sound: pirate_win");
+		Assert.Contains(won ? "You won 6,000 golds gambling." : "You lost 2,000 gold gambling.", run.Output);
+		Assert.Equal((Gold(run) + (won ? 4000 : -2000)).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jDialogueManager/object_Dialogue", run.Output);
+	}
+
+	[Fact]
+	public void Job32_SeaMonsterCanBeFledOutlastedOrBeatenWithTheHarpoonAndSold()
+	{
+		string[] appear = { "jMainManager.showSeaEvent 110", "wait 8" };
+		GameRun fled = Sea(appear.Concat(new[] { D + "1", D + "2", "jAchievementManager.clickedButton_closeAchievementShare" })
+			.Concat(appear).Concat(new[] { D + "2", "wait 125", D + "Next", D + "2" }).ToArray());
+		Assert.Contains("label_Timer = Time Limit : 0.00", fled.Output);
+		Assert.Contains("We’ll need to ask the Squid Captain for some better harpoons..", fled.Output);
+		Assert.Equal(2, fled.Output.Split("hide: jMainManager/transform_EventParent/Object_SeaMonster(Clone)\n").Length - 1);
+		string name = After(fled.Output, "Object_SeaMonster(Clone)/label_Name = ");
+		Assert.Contains($"label_Text = {name} Failed to catch.", fled.Output);
+		int hp = (int)N(After(fled.Output, "label_Hp = HP : "));
+		GameRun won = Sea(appear.Append(D + "2").Concat(Enumerable.Repeat("jSeaMonsterManager.clickedButton_Attack", hp))
+			.Concat(new[] { "wait 4", D + "1", D + "2", D + "2" }).ToArray());
+		Assert.Equal("0", won.Label("label_Current_Hp"));
+		Assert.Contains($"label_Text = {name} is caught!", won.Output);
+		Assert.Equal((Gold(won) + N(After(won.Output, $"You sold {name} and got "))).ToString(), won.Saved("UserData_Gold"));
+	}
+
+	[Fact]
+	public void Job33_MysteryIslandTellsItsStoryAndGivesGoldOnOk()
+	{
+		GameRun run = Sea("jMainManager.showSeaEvent 20", "wait 1", D + "Next", "wait 1", D + "Next", "wait 1",
+			D + "Next", "wait 1", D + "Next", D + "2");
+		Assert.Contains("label_Text = You discovered a mysterious island.", run.Output);
+		long gold = N(After(run.Output, "label_Text = You got "));
+		Assert.True(gold > 0);
+		Assert.Equal((Gold(run) + gold).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_MysteryIsland(Clone)", run.Output);
+	}
+
+	[Fact]
+	public void Job34_DisastersAreAvoidedWithJewelsUntilNoneIsLeftThenCostGold_ThenTheLotteryCanOnlyBeGivenUp()
+	{
+		string[] disasters = Enumerable.Repeat(new[] { "jMainManager.showSeaEvent 70", "wait 1", D + "Skip", D + "1",
+			D + "2", "jAchievementManager.clickedButton_closeAchievementShare" }, 20).SelectMany(x => x)
+			.Concat(new[] { "jMainManager.clickedButton_LotteryTicket", "jLotteryManager.clickedButton_UseLottery" }).ToArray();
+		GameRun board = Sea(disasters.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", Enumerable.Range(1, 25))).ToArray());
+		int[] misses = Enumerable.Range(1, 25).Where(i => !board.Output.Contains($"show: jLotteryManager/Item_Lottery{i:00}/sprite_Item")).ToArray();
+		GameRun run = Sea(disasters.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", misses.Take(12))).Concat(new[] { "wait 2", "jLotteryManager.clickedButton_TryAgain_Jewel",
+			"jLotteryManager.clickedButton_PurchaseLottery", "jEventManager.hideEvent", "jLotteryManager.clickedButton_GiveUp" }).ToArray());
+		long paid = 0;
+		int avoided = 0;
+		foreach (string one in run.Output.Split("> jMainManager.showSeaEvent 70").Skip(1).Select(d => d.Split("> jMainManager.clickedButton_LotteryTicket")[0]))
+		{
+			if (!one.Contains("label_Text = You lost ")) { Assert.Contains("label_Text = Nothing happened.", one); continue; }
+			long loss = N(After(one, "label_Text = You lost "));
+			if (one.Contains("label: jMainManager/label_Jewel = ")) { avoided++; Assert.DoesNotContain("label_Gold", one); }
+			else { Assert.Contains("sound: lack", one); paid += loss; }
+		}
+		Assert.Equal(5, avoided);
+		Assert.True(paid > 0);
+		Assert.Equal("0", run.Saved("UserData_Jewel"));
+		Assert.Equal((Gold(run) - paid).ToString(), run.Saved("UserData_Gold"));
+		string retry = run.Output.Substring(run.Output.IndexOf("> jLotteryManager.clickedButton_TryAgain_Jewel"));
+		Assert.Contains("sound: lack", retry);
+		Assert.DoesNotContain("Tries left : 5", retry);
+		Assert.Contains("show: jEventManager/object_Tab_4", retry);
+		Assert.Contains("hide: jLotteryManager/object_Lottery\n", retry.Substring(retry.IndexOf("> jLotteryManager.clickedButton_GiveUp")));
+		Assert.Equal("2", run.Saved("UserData_Lottery"));
+	}
+
+	[Fact]
+	public void Job35_TreasureChestOpensOnTouchAndGivesItsPrize()
+	{
+		GameRun run = Sea("jMainManager.showTreasure TreasureMode_TreasureBox 0", "jTreasureManager.clickedButton_HideTreasure", "wait 1", "jTreasureManager.clickedButton_Open", "wait 1", "jTreasureManager.clickedButton_HideTreasure");
+		Assert.Contains("label_Ment = Touch the treasure chest!", run.Output);
+		Assert.True(run.TimeOf("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)") > run.TimeOf("You got "));
+		string prize = After(run.Output, "label_Ment = [ffff00]You got ");
+		if (prize.EndsWith(" Gold![-]")) Assert.Equal((Gold(run) + N(prize)).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)", run.Output);
+	}
+
+	[Fact]
+	public void Job36_TunaAuctionPaysTheShownPriceWhenClosed()
+	{
+		GameRun run = Sea("jMainManager.showTunaAuction", "wait 1", "jTunaAuctionManager.clickedButton_StartAuction", "wait 1", "jTunaAuctionManager.ClickedButton_closeTunaAuction");
+		long price = N(run.Label("Object_Tuna(Clone)/label_Gold").Split("[ffdf00]")[1]);
+		Assert.EndsWith("cm", run.Label("label_Ruler"));
+		Assert.Equal((Gold(run) + price).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_Tuna(Clone)", run.Output);
+	}
+
+	[Fact]
+	public void Job37_FeverTimeCountsTenTicksOfFastCatchesThenRestores()
 	{
 		GameRun run = Sea("wait 40", "jMainManager.clickedButton_GoldTurtle", "wait 25");
 		Assert.Equal("0", run.Label("label_Timer"));
@@ -51,106 +170,11 @@ public class SeaEventTests
 		Assert.Contains("hide: jMainManager/transform_EventParent/Object_FeverTime(Clone)", run.Output);
 		Assert.Equal(20.0, run.TimeOf("hide: jMainManager/transform_EventParent/Object_FeverTime(Clone)") - run.TimeOf("sound: Fever"), 0);
 	}
-	[Fact]
-	public void PirateShipRefusesABetUnderTheMinimumThenTakesTheStakeAndSettlesTheCard()
-	{
-		GameRun run = Sea("jMainManager.showSeaEvent 1", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next",
-			"jDialogueManager.clickedButton_2", "type jDialogueManager.input_Field 500", "jDialogueManager.clickedButton_2", "type jDialogueManager.input_Field 20,000", "jDialogueManager.clickedButton_2",
-			"type jDialogueManager.input_Field 2000", "jDialogueManager.clickedButton_2", "wait 2", "jPirateShipManager.clickedButton_Card renderer_Cards[2]", "wait 2",
-			"jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_2");
-		string bet = run.Output.Substring(run.Output.IndexOf("> type jDialogueManager.input_Field 500"));
-		Assert.DoesNotContain("label_Gold", bet.Substring(0, bet.IndexOf("> type jDialogueManager.input_Field 2000")));
-		Assert.Contains("The stake is 1,000 gold minimum!", run.Output);
-		Assert.Contains("label: jMainManager/label_Gold = 8,000", run.Output);
-		bool won = run.Output.Contains("sound: pirate_win");
-		Assert.Contains(won ? "You won 6,000 golds gambling." : "You lost 2,000 gold gambling.", run.Output);
-		Assert.Equal(won ? "14000" : "8000", run.Saved("UserData_Gold"));
-		Assert.Contains("hide: jDialogueManager/object_Dialogue", run.Output);
-	}
 
 	[Fact]
-	public void SeaMonsterCanBeFledOutlastedOrBeatenWithTheHarpoonAndSold()
+	public void Job38_MidCheckBringsTheGreatFisherToTheShopAndTheGhostShopCheckShowsOnce()
 	{
-		string[] appear = { "jMainManager.showSeaEvent 110", "wait 8" };
-		GameRun fled = Sea(appear.Concat(new[] { "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_2", "jAchievementManager.clickedButton_closeAchievementShare" })
-			.Concat(appear).Concat(new[] { "jDialogueManager.clickedButton_2", "wait 125", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_2" }).ToArray());
-		Assert.Contains("label_Timer = Time Limit : 0.00", fled.Output);
-		Assert.Contains("We’ll need to ask the Squid Captain for some better harpoons..", fled.Output);
-		Assert.Equal(2, fled.Output.Split("hide: jMainManager/transform_EventParent/Object_SeaMonster(Clone)\n").Length - 1);
-		string name = fled.Output.Split("Object_SeaMonster(Clone)/label_Name = ")[1].Split('\n')[0];
-		Assert.Contains($"label_Text = {name} Failed to catch.", fled.Output);
-		Assert.Contains("hide: jMainManager/transform_EventParent/Object_SeaMonster(Clone)", fled.Output);
-		int hp = int.Parse(fled.Output.Split("label_Hp = HP : ")[1].Split('\n')[0]);
-		GameRun won = Sea(appear.Append("jDialogueManager.clickedButton_2").Concat(Enumerable.Repeat("jSeaMonsterManager.clickedButton_Attack", hp))
-			.Concat(new[] { "wait 4", "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_2", "jDialogueManager.clickedButton_2" }).ToArray());
-		Assert.Equal("0", won.Label("label_Current_Hp"));
-		Assert.Contains($"label_Text = {name} is caught!", won.Output);
-		long gold = long.Parse(won.Output.Split($"You sold {name} and got ")[1].Split(' ')[0].Replace(",", ""));
-		Assert.Equal((10000 + gold).ToString(), won.Saved("UserData_Gold"));
-	}
-	[Fact]
-	public void MysteryIslandTellsItsStoryAndGivesGoldOnOk()
-	{
-		GameRun run = Sea("jMainManager.showSeaEvent 20", "wait 1", "jDialogueManager.clickedButton_Next", "wait 1", "jDialogueManager.clickedButton_Next", "wait 1",
-			"jDialogueManager.clickedButton_Next", "wait 1", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_2");
-		Assert.Contains("label_Text = You discovered a mysterious island.", run.Output);
-		long gold = long.Parse(run.Output.Split("label_Text = You got ")[1].Split(' ')[0].Replace(",", ""));
-		Assert.True(gold > 0);
-		Assert.Equal((10000 + gold).ToString(), run.Saved("UserData_Gold"));
-		Assert.Contains("hide: jMainManager/transform_EventParent/Object_MysteryIsland(Clone)", run.Output);
-	}
-
-	[Fact]
-	public void DisastersAreAvoidedWithAJewelUntilNoneIsLeftThenCostGoldAndTheLotteryCannotBeRetried()
-	{
-		string[] disasters = Enumerable.Repeat(new[] { "jMainManager.showSeaEvent 70", "wait 1", "jDialogueManager.clickedButton_Skip", "jDialogueManager.clickedButton_1",
-			"jDialogueManager.clickedButton_2", "jAchievementManager.clickedButton_closeAchievementShare" }, 20).SelectMany(x => x)
-			.Concat(new[] { "jMainManager.clickedButton_LotteryTicket", "jLotteryManager.clickedButton_UseLottery" }).ToArray();
-		GameRun board = Sea(disasters.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", Enumerable.Range(1, 25))).ToArray());
-		int[] misses = Enumerable.Range(1, 25).Where(i => !board.Output.Contains($"show: jLotteryManager/Item_Lottery{i:00}/sprite_Item")).ToArray();
-		GameRun run = Sea(disasters.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", misses.Take(12))).Concat(new[] { "wait 2", "jLotteryManager.clickedButton_TryAgain_Jewel" }).ToArray());
-		long paid = 0;
-		int avoided = 0;
-		foreach (string one in run.Output.Split("> jMainManager.showSeaEvent 70").Skip(1).Select(d => d.Split("> jMainManager.clickedButton_LotteryTicket")[0]))
-		{
-			if (!one.Contains("label_Text = You lost ")) { Assert.Contains("label_Text = Nothing happened.", one); continue; }
-			long loss = long.Parse(one.Split("label_Text = You lost ")[1].Split(' ')[0].Replace(",", ""));
-			if (one.Contains("label: jMainManager/label_Jewel = ")) { avoided++; Assert.DoesNotContain("label_Gold", one); }
-			else { Assert.Contains("sound: lack", one); paid += loss; }
-		}
-		Assert.Equal(5, avoided);
-		Assert.True(paid > 0);
-		Assert.Equal("0", run.Saved("UserData_Jewel"));
-		Assert.Equal((10000 - paid).ToString(), run.Saved("UserData_Gold"));
-		string retry = run.Output.Substring(run.Output.IndexOf("> jLotteryManager.clickedButton_TryAgain_Jewel"));
-		Assert.Contains("sound: lack", retry);
-		Assert.DoesNotContain("Tries left : 5", retry);
-	}
-
-	[Fact]
-	public void TreasureChestOpensOnTouchAndGivesItsPrize()
-	{
-		GameRun run = Sea("jMainManager.showTreasure TreasureMode_TreasureBox 0", "jTreasureManager.clickedButton_HideTreasure", "wait 1", "jTreasureManager.clickedButton_Open", "wait 1", "jTreasureManager.clickedButton_HideTreasure");
-		Assert.Contains("label_Ment = Touch the treasure chest!", run.Output);
-		Assert.True(run.TimeOf("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)") > run.TimeOf("You got "));
-		string prize = run.Output.Split("label_Ment = [ffff00]You got ")[1].Split("![-]")[0];
-		if (prize.EndsWith(" Gold")) Assert.Equal((10000 + long.Parse(prize.Split(' ')[0].Replace(",", ""))).ToString(), run.Saved("UserData_Gold"));
-		Assert.Contains("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)", run.Output);
-	}
-
-	[Fact]
-	public void TunaAuctionPaysTheShownPriceWhenClosed()
-	{
-		GameRun run = Sea("jMainManager.showTunaAuction", "wait 1", "jTunaAuctionManager.clickedButton_StartAuction", "wait 1", "jTunaAuctionManager.ClickedButton_closeTunaAuction");
-		long price = long.Parse(run.Label("Object_Tuna(Clone)/label_Gold").Split("[ffdf00]")[1].Split(' ')[0].Replace(",", ""));
-		Assert.EndsWith("cm", run.Label("label_Ruler"));
-		Assert.Equal((10000 + price).ToString(), run.Saved("UserData_Gold"));
-		Assert.Contains("hide: jMainManager/transform_EventParent/Object_Tuna(Clone)", run.Output);
-	}
-	[Fact]
-	public void MidCheckBringsTheGreatFisherToTheShopAndTheGhostShopCheckShowsOnce()
-	{
-		GameRun run = Sea("jMidCheckManager.showMidCheck MidCheckType_Fisherman 6", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_2",
+		GameRun run = Sea("jMidCheckManager.showMidCheck MidCheckType_Fisherman 6", D + "Next", D + "2",
 			"jMidCheckManager.clickedButton_Fisherman", "jEventManager.hideEvent", "jMidCheckManager.showMidCheck MidCheckType_Ghostshop 0", "jMidCheckManager.clickedButton_Close",
 			"jMidCheckManager.showMidCheck MidCheckType_Ghostshop 0");
 		Assert.Contains("label_Text = It seems he is the master, Mr. Captain.", run.Output);
@@ -162,9 +186,11 @@ public class SeaEventTests
 	}
 
 	[Fact]
-	public void EventShopSellsForJewelsRefusesWhenShortAndRealMoneyStaysUnpaid()
+	public void Job39_EventShopSellsForJewelsRefusesWhenShortAndRealMoneyStaysUnpaid()
 	{
 		GameRun run = Sea("jMainManager.clickedButton_Premium", "jEventManager.clickedButton_PurchasePremium object_Premium_Items[1]", "wait 1",
+			"jEventManager.clickedButton_Tab object_Button[2]", "jEventManager.clickedButton_PurchaseSpecialFisherman jEventSpecialItem[1]", "jEventManager.clickedButton_PurchaseItem jEventMasterItem[1]",
+			"jEventManager.clickedButton_Tab object_Button[4]", "jEventManager.clickedButton_PurchasePet_Jewel jEventPetItem[1]", "jEventManager.clickedButton_PurchasePet_BlackPearl jEventPetItem[1]",
 			"jEventManager.clickedButton_Tab object_Button[5]", "jEventManager.clickedButton_PurchaseBerry jEventGoldItem[1]", "jSimplePopupManager.clickedButton_OK",
 			"jEventManager.clickedButton_Tab object_Button[3]", "jEventManager.clickedButton_PurchasePosion jEventPremiumItem[2]",
 			"jEventManager.clickedButton_Tab object_Button[6]", "jEventManager.clickedButton_PurchaseJewel jEventPremiumItem[12]", "wait 1",
@@ -172,17 +198,19 @@ public class SeaEventTests
 		Assert.Contains("label_Premium_Desc = [00ffc4]20 Jewels[-] and [ffd040]Great Fisher Ping Ping[-]", run.Output);
 		Assert.Contains("Store: purchase bf_pm_3000 cancelled, not paid", run.Errors);
 		Assert.Contains("Store: purchase bf_jewels_3000 cancelled, not paid", run.Errors);
-		string berry = run.Output.Split("jEventGoldItem/label_Berry = ")[1].Split('\n')[0];
+		string berry = After(run.Output, "jEventGoldItem/label_Berry = ");
 		Assert.Contains($"label_Message = Buy {berry} Gold?", run.Output);
-		Assert.Equal((10000 + long.Parse(berry.Replace(",", ""))).ToString(), run.Saved("UserData_Gold"));
+		Assert.Equal((Gold(run) + N(berry)).ToString(), run.Saved("UserData_Gold"));
 		Assert.Equal("0", run.Saved("UserData_Jewel"));
+		Assert.Equal(5, run.Output.Substring(run.Output.IndexOf("> jMainManager.clickedButton_Premium")).Split("sound: lack").Length - 1);
 		Assert.Contains("sound: lack", run.Output.Substring(run.Output.IndexOf("> jEventManager.clickedButton_PurchasePosion")));
 		Assert.Equal("1", run.Saved("UserData_Posion_Count1"));
 		Assert.Contains("label_Message = Restore your purchased items.", run.Output);
 		Assert.Contains("hide: jEventManager/object_Event", run.Output);
 	}
+
 	[Fact]
-	public void TimedServerEventsRewardOnceAndSkipTheExpiredOne()
+	public void Job40_TimedServerEventsRewardOnceAndSkipTheExpiredOne()
 	{
 		GameRun run = Sea("wait 6", "jBackButtonPopupManager.showReview", "jBackButtonPopupManager.ClickedButton_O", "wait 2", "jStartManager.clickedButton_Start", "wait 4");
 		Assert.Contains("label_Message = Time Event :D\n\n10,000 Gold\n5 Jewels\n3 Lottery\n1 Red Potion\n@", run.Output);
@@ -193,7 +221,7 @@ public class SeaEventTests
 	}
 
 	[Fact]
-	public void TutorialStepsOnlyAdvanceOnTheTapTheyAskForThenTheVoyageStarts()
+	public void Job41_TutorialStepsOnlyAdvanceOnTheTapTheyAskForThenTheVoyageStarts()
 	{
 		GameRun run = new GameRun().Play(GameRun.ToMainScene.Concat(new[] { "wait 2", "jPopupMenuManager.clickedButton_ClosePopupMenu", "jMainManager.clickedButton_Fishery" })
 			.Concat(GameRun.ThroughTutorial.Skip(1)).Append("jMainManager.clickedButton_LotteryTicket").ToArray());
@@ -209,7 +237,7 @@ public class SeaEventTests
 	}
 
 	[Fact]
-	public void DripPopupShowsItsTextAtOnceOrAfterItsDelayAndTheLotteryTipOnlyTheFirstTime()
+	public void Job42_DripPopupShowsItsTextAtOnceOrAfterItsDelayAndTheLotteryTipOnlyTheFirstTime()
 	{
 		GameRun run = Sea("wait 5", "jMainManager.clickedButton_LotteryTicket", "wait 5", "jLotteryManager.closeLottery", "jMainManager.clickedButton_LotteryTicket", "wait 5");
 		double said = run.TimeOf("label_Ment = If you have any questions");
@@ -220,7 +248,7 @@ public class SeaEventTests
 	}
 
 	[Fact]
-	public void VideoAdGivesAGreenPotionThenBlindsTheOfferForAnHourWithACountdown()
+	public void Job43_VideoAdGivesAGreenPotionThenBlindsTheOfferForAnHourWithACountdown()
 	{
 		DateTime before = DateTime.Now;
 		GameRun run = Sea("jMainManager.clickedButton_ItemShop", "jEventManager.clickedButton_PurchasePosion jEventPremiumItem[1]", "wait 3");
@@ -234,9 +262,9 @@ public class SeaEventTests
 	}
 
 	[Fact]
-	public void SharingAnAchievementPostsToTwitterAndFacebookAndEarnsAFeverStatsAreSent()
+	public void Job44_SharingAnAchievementPostsToTwitterAndFacebookAndEarnsAFeverStatsAreSent()
 	{
-		GameRun run = Sea("jMainManager.showSeaEvent 20", "jDialogueManager.clickedButton_Skip", "jDialogueManager.clickedButton_2",
+		GameRun run = Sea("jMainManager.showSeaEvent 20", D + "Skip", D + "2",
 			"jAchievementManager.clickedButton_Twitter", "jAchievementManager.clickedButton_Facebook", "wait 1", "jAchievementManager.clickedButton_closeAchievementShare",
 			"wait 25", "jMainManager.clickedButton_Gold", "jEventManager.clickedButton_PurchaseBerry jEventGoldItem[1]", "jSimplePopupManager.clickedButton_OK");
 		Assert.Contains("Twitter: posted Sharing Mystery I achievement from Fishermans Adventure", run.Errors);
@@ -245,14 +273,15 @@ public class SeaEventTests
 		Assert.Contains("Igaworks: Common.startSession", run.Errors);
 		Assert.Contains("Igaworks: Adbrix.retention 골드구입1", run.Errors);
 	}
+
 	[Fact]
 	public void RollsPickTheSeaEventOrTurtleByBandAndThePirateNeedsTheMinimumGold()
 	{
 		var close = new Dictionary<int, string[]> {
-			[14] = new[] { "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_Next", "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_Next" },
-			[15] = new[] { "jDialogueManager.clickedButton_Skip", "jDialogueManager.clickedButton_2" },
-			[60] = new[] { "wait 1", "jDialogueManager.clickedButton_Skip", "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_2" },
-			[105] = new[] { "wait 8", "jDialogueManager.clickedButton_1", "jDialogueManager.clickedButton_2" },
+			[14] = new[] { D + "Next", D + "Next", D + "Next", D + "1", D + "Next" },
+			[15] = new[] { D + "Skip", D + "2" },
+			[60] = new[] { "wait 1", D + "Skip", D + "1", D + "2" },
+			[105] = new[] { "wait 8", D + "1", D + "2" },
 			[160] = new string[0] };
 		int[] rolls = { 14, 15, 59, 60, 104, 105, 159, 160 };
 		string[] turtle = { "jMainManager.showGoldTurtle 99", "jMainManager.showGoldTurtle 100", "jMainManager.clickedButton_SpecialChar", "jEventManager.hideEvent",

@@ -151,7 +151,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public AnimationClip clip = new AnimationClip { name = "default" };
+		public AnimationClip clip;
 		public float speed = 1f;
 		public float time;
 		public float normalizedTime;
