@@ -95,7 +95,8 @@ public static class Program
 			.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == rest.Length)
 			?? throw new ArgumentException(target.GetType().Name + " has no " + method + " taking " + rest.Length);
 		object[] values = m.GetParameters().Select((p, i) => Argument(target, rest[i], p.ParameterType)).ToArray();
-		m.Invoke(target, values);
+		// a coroutine is started as the game starts it, by name on its component
+		if (m.Invoke(target, values) is System.Collections.IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
 		Engine.Frame();
 	}
 
