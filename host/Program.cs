@@ -61,9 +61,7 @@ public static class Program
 		Engine.SceneLoaded = scene => Print("scene: " + scene);
 		Engine.ActiveChanged = (go, shown) => Print((shown ? "show: " : "hide: ") + PathOf(go));
 		AudioSource.Played = (source, clip) => Print("sound: " + clip);
-		Type label = typeof(GameObject).Assembly.GetType("UILabel");
-		FieldInfo changed = label?.GetField("TextChanged", BindingFlags.Public | BindingFlags.Static);
-		changed?.SetValue(null, (Action<Component, string>)((c, text) => Print("label: " + PathOf(c.gameObject) + " = " + text)));
+		UILabel.TextChanged = (label, text) => Print("label: " + PathOf(label.gameObject) + " = " + text);
 	}
 
 	static void Play(string line)
@@ -84,8 +82,7 @@ public static class Program
 		if (words[0] == "type")
 		{
 			(Component c, string field) = Target(words[1]);
-			object ui = c.GetType().GetField(field).GetValue(c);
-			ui.GetType().GetProperty("value").SetValue(ui, string.Join(" ", words.Skip(2)));
+			((UIInput)c.GetType().GetField(field).GetValue(c)).value = string.Join(" ", words.Skip(2));
 			Engine.Frame();
 			return;
 		}
