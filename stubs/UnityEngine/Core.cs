@@ -137,8 +137,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = EngineSettings.Seed.HasValue ? new System.Random(EngineSettings.Seed.Value) : new System.Random();
-		public static void InitState(int seed) { rng = new System.Random(seed); }
+		static readonly System.Random rng = EngineSettings.Seed.HasValue ? new System.Random(EngineSettings.Seed.Value) : new System.Random();
 		/// <summary>An int from min up to (not including) max, as Unity's.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		/// <summary>A float from min to max, both included, as Unity's.</summary>
@@ -239,7 +238,5 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return store.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return store.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return store.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
-		/// <summary>Forgets what was read, so the next call reads the data folder again (a new run).</summary>
-		public static void Reload() { values = null; }
 	}
 }

@@ -46,20 +46,6 @@ namespace UnityEngine
 		public static Action<string> SceneLoaded;
 		public static string LoadedScene { get; private set; }
 
-		/// <summary>Clears every object and the clock: a new run of the player.</summary>
-		public static void Reset()
-		{
-			objects.Clear();
-			destroyQueue.Clear();
-			cloned.Clear();
-			batch.Clear();
-			batchDepth = 0;
-			pendingScene = null;
-			time = 0;
-			frameCount = 0;
-			LoadedScene = null;
-		}
-
 		public static bool IsEngineType(Type type) { return type.Assembly == typeof(Engine).Assembly; }
 
 		internal static void Register(GameObject go) { objects.Add(go); }
