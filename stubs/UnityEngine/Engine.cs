@@ -16,9 +16,8 @@ namespace UnityEngine
 		internal sealed class Invocation
 		{
 			public readonly string method;
-			public double at;
-			public readonly float repeat;
-			public Invocation(string method, double at, float repeat) { this.method = method; this.at = at; this.repeat = repeat; }
+			public readonly double at;
+			public Invocation(string method, double at) { this.method = method; this.at = at; }
 		}
 
 		static readonly List<GameObject> objects = new List<GameObject>();
@@ -529,8 +528,7 @@ namespace UnityEngine
 			{
 				Invocation due = mb.invocations.Where(i => i.at <= time + 1e-6).OrderBy(i => i.at).FirstOrDefault();
 				if (due == null) return;
-				if (due.repeat > 0) due.at += due.repeat;
-				else mb.invocations.Remove(due);
+				mb.invocations.Remove(due);
 				CallMethod(mb, due.method, null);
 			}
 		}

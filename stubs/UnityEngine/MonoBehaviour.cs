@@ -14,9 +14,7 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForSecondsRealtime : WaitForSeconds { public WaitForSecondsRealtime(float seconds) : base(seconds) { } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	/// <summary>A yield that keeps the coroutine waiting while keepWaiting is true (WWW, AsyncOperation).</summary>
 	public abstract class CustomYieldInstruction : IEnumerator
@@ -30,8 +28,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -39,7 +35,6 @@ namespace UnityEngine
 		internal readonly MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal readonly string methodName;
-		internal IEnumerator routine;
 		internal object waitingFor;
 		internal double resumeAt;
 		internal int resumeFrame;
@@ -48,7 +43,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			this.owner = owner;
-			this.routine = routine;
 			this.methodName = methodName;
 			stack.Push(routine);
 		}
@@ -58,11 +52,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal readonly List<Engine.Invocation> invocations = new List<Engine.Invocation>();
-		internal bool awoken, started, startQueued;
-
-		public bool useGUILayout = true;
-
-		public static void print(object message) { Debug.Log(message); }
+		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -71,16 +61,10 @@ namespace UnityEngine
 			object result = Engine.CallMethod(this, methodName, value, true);
 			return result is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
 		}
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.Where(c => c.routine == routine).ToList()) Engine.StopCoroutine(c); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutine(routine); }
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) Engine.StopCoroutine(c); }
-		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) Engine.StopCoroutine(c); }
 
-		public void Invoke(string methodName, float time) { invocations.Add(new Engine.Invocation(methodName, Time.time + Math.Max(0f, time), -1f)); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { invocations.Add(new Engine.Invocation(methodName, Time.time + Math.Max(0f, time), repeatRate)); }
-		public void CancelInvoke() { invocations.Clear(); }
+		public void Invoke(string methodName, float time) { invocations.Add(new Engine.Invocation(methodName, Time.time + Math.Max(0f, time))); }
 		public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking() { return invocations.Count > 0; }
 		public bool IsInvoking(string methodName) { return invocations.Any(i => i.method == methodName); }
 	}
 }
