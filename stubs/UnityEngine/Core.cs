@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -47,16 +46,9 @@ namespace UnityEngine
 		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 MoveTowards(Vector3 a, Vector3 b, float maxDelta)
-		{
-			Vector3 d = b - a; float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? b : a + d * (maxDelta / m);
-		}
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -86,16 +78,10 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
-		public static Color blue { get { return new Color(0, 0, 1, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
 		public static Color magenta { get { return new Color(1, 0, 1, 1); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color grey { get { return gray; } }
-		public static Color cyan { get { return new Color(0, 1, 1, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Color c && this == c; }
@@ -111,28 +97,17 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-		public const float Infinity = float.PositiveInfinity;
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
-		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int f) { return Math.Abs(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
-		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
+		public static float Clamp01(float v) { return v < 0f ? 0f : v > 1f ? 1f : v; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 	}
 
 	public static class Random
@@ -142,17 +117,12 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		/// <summary>A float from min to max, both included, as Unity's.</summary>
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 
 	public static class Time
 	{
 		public static float time { get { return (float)Engine.time; } }
-		public static float unscaledTime { get { return (float)Engine.time; } }
-		public static float realtimeSinceStartup { get { return (float)Engine.time; } }
-		public static float timeSinceLevelLoad { get { return (float)Engine.time; } }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
 		public static float timeScale = 1f;
 		public static int frameCount { get { return Engine.frameCount; } }
 	}
@@ -162,7 +132,6 @@ namespace UnityEngine
 		/// <summary>Where Debug lines go: standard error, as the start program wants them.</summary>
 		public static TextWriter Output = Console.Error;
 		public static void Log(object message) { Output.WriteLine("Debug: " + message); }
-		public static void LogWarning(object message) { Output.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Output.WriteLine("Error: " + message); }
 		public static void LogException(Exception ex) { Output.WriteLine("Exception: " + ex); }
 		public static void Log(object message, Object context) { Log(message); }
@@ -181,37 +150,23 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return "device-" + EngineSettings.PlayerId; } }
-		public static string deviceModel = "Headless";
 	}
 
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { Afrikaans, Arabic, Chinese, English, French, German, Japanese, Korean, Spanish, Unknown }
 
 	public static class Application
 	{
 		public static string persistentDataPath { get { Directory.CreateDirectory(EngineSettings.DataFolder); return EngineSettings.DataFolder; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static string version = "1.0";
-		public static string bundleIdentifier = "com.example.fishing";
-		public static int targetFrameRate = 60;
-		public static bool runInBackground;
-		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static SystemLanguage systemLanguage
 		{
 			get { return Enum.TryParse(EngineSettings.Language, true, out SystemLanguage l) ? l : SystemLanguage.English; }
 		}
 		public static string loadedLevelName { get { return Engine.LoadedScene; } }
-		/// <summary>Every URL the game opened (a store page, a web page): nothing is opened here.</summary>
-		public static readonly List<string> OpenedUrls = new List<string>();
-		public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
+		/// <summary>A URL the game opens (a store page, a web page) is only logged: nothing is opened here.</summary>
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestScene(name); }
 		public static bool Quitting;
-		public static void Quit() { Quitting = true; }
 	}
 
 	public static class PlayerPrefs
@@ -233,10 +188,8 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { if (store.Remove(key)) Save(); }
 		public static void DeleteAll() { store.Clear(); Save(); }
 		public static void SetInt(string key, int value) { set(key, value); }
-		public static void SetFloat(string key, float value) { set(key, value); }
 		public static void SetString(string key, string value) { set(key, value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { return store.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return store.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return store.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
 	}
 }
