@@ -99,8 +99,7 @@ namespace UnityEngine
 
 		static bool IsSerialized(FieldInfo f)
 		{
-			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) return false;
-			return f.IsPublic || f.IsDefined(typeof(SerializeField));
+			return f.IsPublic && !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute));
 		}
 
 		internal static IEnumerable<FieldInfo> SerializedFields(Type type)
@@ -316,7 +315,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject original, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(original.name) { isPlaceholder = original.isPlaceholder, tag = original.tag };
+			var go = new GameObject(original.name) { isPlaceholder = original.isPlaceholder };
 			go.activeSelfFlag = original.activeSelfFlag;
 			map[original] = go;
 			map[original.transform] = go.transform;

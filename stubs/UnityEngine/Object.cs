@@ -25,7 +25,6 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && destroyed); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name; }
-		public int GetInstanceID() { return GetHashCode(); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static Object Instantiate(Object original)
@@ -39,17 +38,9 @@ namespace UnityEngine
 			}
 			return original;
 		}
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Instantiate(original);
-			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
-			if (go != null) go.transform.localPosition = position;
-			return o;
-		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -68,8 +59,6 @@ namespace UnityEngine
 		internal bool isPrefabAsset;
 		/// <summary>A blank object standing where the scene held one: engine and UI-kit components are added on first ask.</summary>
 		public bool isPlaceholder;
-		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
@@ -121,10 +110,6 @@ namespace UnityEngine
 				return AddComponent(type);
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-		}
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault() ?? GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -141,14 +126,6 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToList()) collect(child.gameObject, list, includeInactive);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value)
-		{
-			foreach (Component c in components.ToList())
-				if (c is MonoBehaviour mb && !c.destroyed) Engine.CallMethod(mb, methodName, value);
-		}
-		public void BroadcastMessage(string methodName) { foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>()) Engine.CallMethod(mb, methodName, null); }
-		public bool CompareTag(string t) { return tag == t; }
 		public static GameObject Find(string name) { return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 	}
 
@@ -159,18 +136,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
-		public bool CompareTag(string t) { return owner.CompareTag(t); }
 	}
 
 	public class Behaviour : Component
@@ -196,22 +167,12 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localEulerAngles;
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
-		public Vector3 position
-		{
-			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
-		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-		public Vector3 lossyScale { get { return localScale; } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
-		public void SetParent(Transform newParent, bool worldPositionStays)
+		public void SetParent(Transform newParent)
 		{
 			if (parentTransform == newParent) return;
 			bool was = gameObject.activeInHierarchy;
@@ -238,24 +199,10 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string n) { return Find(n); }
-		public void Translate(Vector3 v) { localPosition += v; }
 		public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
-		public void Rotate(Vector3 euler) { localEulerAngles += euler; }
-		public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
-		public void SetAsLastSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Insert(0, this); } }
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null); }
 		public IEnumerator<Transform> GetEnumerator() { return children.ToList().GetEnumerator(); }
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }
