@@ -1,38 +1,32 @@
 // Stand-in for the NGUI UI kit: the tweens (TweenPosition, TweenRotation, TweenScale, TweenWidth,
 // TweenColor). An enabled tween moves its value from `from` to `to` over `duration` seconds of
-// game time, then switches itself off and runs onFinished.
-using System.Collections.Generic;
+// game time, then switches itself off.
 using System.Linq;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public float duration = 1f, delay;
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
-	float factor, startAt = -1f;
+	public float duration = 1f;
+	float factor;
 	bool forward = true;
 
 	protected abstract void Sample(float f);
 
 	void Update()
 	{
-		if (startAt < 0) startAt = Time.time + delay;
-		if (Time.time < startAt) return;
 		factor += (forward ? 1 : -1) * (duration > 0 ? Time.deltaTime / duration : 1f);
 		if (factor > 0 && factor < 1) { Sample(factor); return; }
 		factor = Mathf.Clamp01(factor);
 		Sample(factor);
 		enabled = false;
-		EventDelegate.Execute(onFinished);
 	}
 
 	public void ResetToBeginning()
 	{
-		startAt = -1f;
 		factor = forward ? 0 : 1;
 		Sample(factor);
 	}
-	public void PlayForward() { forward = true; startAt = -1f; enabled = true; }
+	public void PlayForward() { forward = true; enabled = true; }
 
 	protected static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
@@ -40,7 +34,6 @@ public abstract class UITweener : MonoBehaviour
 		t.duration = duration;
 		t.forward = true;
 		t.factor = 0;
-		t.startAt = -1f;
 		t.enabled = true;
 		return t;
 	}

@@ -93,7 +93,6 @@ public class UIProgressBar : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-	public static UIInput current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	string v = "";
 
@@ -106,10 +105,7 @@ public class UIInput : MonoBehaviour
 			value = value ?? "";
 			if (value == v) return;
 			v = value;
-			UIInput before = current;
-			current = this;
-			try { EventDelegate.Execute(onChange); }
-			finally { current = before; }
+			EventDelegate.Execute(onChange);
 		}
 	}
 }
@@ -123,16 +119,8 @@ public class UIButtonColor : MonoBehaviour
 
 public class UIButton : UIButtonColor
 {
-	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public string normalSprite, hoverSprite, pressedSprite, disabledSprite;
-
-	/// <summary>Takes clicks: the component is enabled and no 2D collider on it is switched off.</summary>
-	public bool isEnabled
-	{
-		get { return enabled && GetComponents<Collider2D>().All(c => c.enabled); }
-		set { enabled = value; SetState(value ? State.Normal : State.Disabled, true); }
-	}
 
 	public override void SetState(State state, bool immediate)
 	{
@@ -140,17 +128,6 @@ public class UIButton : UIButtonColor
 		string s = state == State.Pressed ? pressedSprite : state == State.Hover ? hoverSprite : state == State.Disabled ? disabledSprite : normalSprite;
 		UISprite sprite = GetComponents<UISprite>().FirstOrDefault();
 		if (sprite != null && !string.IsNullOrEmpty(s)) sprite.spriteName = s;
-	}
-
-	/// <summary>A player's tap, as NGUI's click: runs onClick with current set, if the button takes clicks.</summary>
-	public bool Tap()
-	{
-		if (!isEnabled || !gameObject.activeInHierarchy) return false;
-		UIButton before = current;
-		current = this;
-		try { EventDelegate.Execute(onClick); }
-		finally { current = before; }
-		return true;
 	}
 }
 
