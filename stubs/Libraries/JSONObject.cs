@@ -15,7 +15,6 @@ public class JSONObject
 	// The text of a string; for a number or a bool, its text as well.
 	public string str;
 	public float n;
-	public bool b;
 	// An array's items, or an object's values in the order of keys.
 	public List<JSONObject> list = new List<JSONObject>();
 	public List<string> keys = new List<string>();
@@ -61,8 +60,7 @@ public class JSONObject
 			case JsonValueKind.True:
 			case JsonValueKind.False:
 				type = Type.BOOL;
-				b = e.GetBoolean();
-				str = b ? "true" : "false";
+				str = e.GetBoolean() ? "true" : "false";
 				break;
 		}
 	}
@@ -108,7 +106,7 @@ public class JSONObject
 				break;
 			case Type.STRING: w.WriteStringValue(str); break;
 			case Type.NUMBER: w.WriteRawValue(str); break;
-			case Type.BOOL: w.WriteBooleanValue(b); break;
+			case Type.BOOL: w.WriteBooleanValue(str == "true"); break;
 			default: w.WriteNullValue(); break;
 		}
 	}

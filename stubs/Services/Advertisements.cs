@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): every ad is ready and runs to Finished,
-// answered on the next frame; Advertisement.Shown counts the ads shown.
+// answered on the next frame.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,11 +13,8 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static int Shown;
-
 		public static void Show(string placementId, ShowOptions options)
 		{
-			Shown++;
 			Debug.Log("Ads: showing " + (placementId ?? "default") + " ad");
 			ServiceCallbacks.Later(() => { if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished); });
 		}

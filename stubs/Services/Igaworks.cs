@@ -1,20 +1,12 @@
-// Stand-in for the IGAWorks analytics plugin (IgaworksUnityAOS): each call is recorded in
-// IgaworksUnityPluginAOS.Calls and logged; nothing is sent.
-using System.Collections.Generic;
+// Stand-in for the IGAWorks analytics plugin (IgaworksUnityAOS): each call is logged; nothing is sent.
 using UnityEngine;
 
 namespace IgaworksUnityAOS
 {
 	public static class IgaworksUnityPluginAOS
 	{
-		/// <summary>Every call made, e.g. "Adbrix.buy bf_pm_3000".</summary>
-		public static readonly List<string> Calls = new List<string>();
-
-		static void Record(string call)
-		{
-			lock (Calls) Calls.Add(call);
-			Debug.Log("Igaworks: " + call);
-		}
+		/// <summary>Logs a call, e.g. "Adbrix.buy bf_pm_3000".</summary>
+		static void Record(string call) { Debug.Log("Igaworks: " + call); }
 
 		public static void InitPlugin() { Record("InitPlugin"); }
 

@@ -23,9 +23,7 @@ namespace Parse
 			public string WindowsKey;
 		}
 
-		public static Configuration CurrentConfiguration;
-
-		public static void Initialize(Configuration configuration) { CurrentConfiguration = configuration; }
+		public static void Initialize(Configuration configuration) { }
 	}
 
 	public class ParseException : Exception

@@ -3,7 +3,6 @@
 // (SPFacebook, FB_Result, FB_PostResult). Each answers on the next frame as the service would
 // for one signed-in local player, whose id is EngineSettings.PlayerId (GAME_PLAYER_ID).
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -32,15 +31,12 @@ namespace UnityEngine
 		}
 
 		static readonly LocalUser user = new LocalUser();
-		/// <summary>Every achievement progress reported: id and percent.</summary>
-		public static readonly List<KeyValuePair<string, double>> ReportedProgress = new List<KeyValuePair<string, double>>();
 
 		public static ILocalUser localUser { get { return user; } }
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			bool ok = user.authenticated;
-			if (ok) ReportedProgress.Add(new KeyValuePair<string, double>(achievementID, progress));
 			Debug.Log("Social: ReportProgress " + achievementID + " " + progress + (ok ? "" : " refused, not signed in"));
 			ServiceCallbacks.Later(() => callback?.Invoke(ok));
 		}
@@ -52,13 +48,10 @@ namespace GooglePlayGames
 	public class PlayGamesPlatform
 	{
 		public static readonly PlayGamesPlatform Instance = new PlayGamesPlatform();
-		public static bool Activated;
-		/// <summary>How many times the achievements screen was shown.</summary>
-		public static int AchievementsShown;
 
-		public static PlayGamesPlatform Activate() { Activated = true; return Instance; }
+		public static PlayGamesPlatform Activate() { return Instance; }
 		public bool IsAuthenticated() { return Social.localUser.authenticated; }
-		public void ShowAchievementsUI() { AchievementsShown++; Debug.Log("Play Games: achievements shown"); }
+		public void ShowAchievementsUI() { Debug.Log("Play Games: achievements shown"); }
 	}
 }
 
@@ -85,7 +78,6 @@ public static class GameCenterManager
 	public static event Action<ISN_Result> OnAuthFinished;
 	public static bool IsInitialized { get; private set; }
 	public static GK_Player Player { get; private set; }
-	public static int AchievementsShown;
 
 	public static void Init()
 	{
@@ -98,7 +90,7 @@ public static class GameCenterManager
 		});
 	}
 
-	public static void ShowAchievements() { AchievementsShown++; Debug.Log("Game Center: achievements shown"); }
+	public static void ShowAchievements() { Debug.Log("Game Center: achievements shown"); }
 }
 
 public class FB_Result
@@ -125,14 +117,11 @@ public class SPFacebook : SA_Singleton<SPFacebook>
 	public static event Action<FB_Result> OnAuthCompleteAction;
 	public static event Action<FB_Result> OnUserDataRequestCompleteAction;
 	public static event Action<FB_PostResult> OnPostingCompleteAction;
-	/// <summary>Every feed post accepted.</summary>
-	public static readonly List<string> Posts = new List<string>();
 
-	public bool IsInited { get; private set; }
 	public bool IsLoggedIn { get; private set; }
 	public FB_UserInfo userInfo { get; private set; }
 
-	public void Init() { ServiceCallbacks.Later(() => { IsInited = true; OnInitCompleteAction?.Invoke(); }); }
+	public void Init() { ServiceCallbacks.Later(() => OnInitCompleteAction?.Invoke()); }
 
 	public void Login()
 	{
@@ -159,7 +148,6 @@ public class SPFacebook : SA_Singleton<SPFacebook>
 	{
 		bool ok = IsLoggedIn;
 		string post = "link=" + link + " | name=" + linkName + " | caption=" + linkCaption + " | description=" + linkDescription + " | picture=" + picture;
-		if (ok) Posts.Add(post);
 		Debug.Log("Facebook: " + (ok ? "posted " : "not signed in, refused ") + post);
 		ServiceCallbacks.Later(() => OnPostingCompleteAction?.Invoke(new FB_PostResult(ok)));
 	}
