@@ -32,11 +32,6 @@ public class jSimplePopupManager : MonoSingleton<jSimplePopupManager>
 		DontDestroyOnLoad(gameObject);
 	}
 
-	public bool isActive
-	{
-		get { return object_Popup.activeSelf; }
-	}
-
 	public void showSimplePopup(string text, float time, PopupType type, CALLBACK callback1 = null, string param1 = "", CALLBACK callback2 = null, string param2 = "", string button1Text = "Cancel", string button2Text = "OK")
 	{
 		CancelInvoke("hideSimplePopup");
