@@ -60,13 +60,6 @@ public class jDialogueManager : MonoSingleton<jDialogueManager>
 
 	void Awake()
 	{
-		EventDelegate.Add(button_1.onClick, clickedButton_1);
-		EventDelegate.Add(button_2.onClick, clickedButton_2);
-		EventDelegate.Add(button_3.onClick, clickedButton_3);
-		EventDelegate.Add(button_Next.onClick, clickedButton_Next);
-		EventDelegate.Add(button_Skip.onClick, clickedButton_Skip);
-		EventDelegate.Add(button_GhostShop.onClick, clickedButton_GhostShop);
-
 		hideButtons();
 		input_Field.gameObject.SetActive(false);
 	}

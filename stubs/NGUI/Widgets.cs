@@ -131,11 +131,9 @@ public class UIButton : UIButtonColor
 	}
 }
 
-/// <summary>A call NGUI makes: a C# callback, or a method named on a target with its parameters.</summary>
+/// <summary>A call NGUI makes: a method named on a target with its parameters.</summary>
 public class EventDelegate
 {
-	public delegate void Callback();
-
 	public class Parameter
 	{
 		public UnityEngine.Object obj;
@@ -146,10 +144,8 @@ public class EventDelegate
 	public readonly MonoBehaviour target;
 	public readonly string methodName;
 	public Parameter[] parameters = new Parameter[0];
-	readonly Callback callback;
 	readonly MethodInfo method;
 
-	public EventDelegate(Callback call) { callback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		this.target = target;
@@ -163,8 +159,7 @@ public class EventDelegate
 	{
 		try
 		{
-			if (callback != null) callback();
-			else if (method != null && target) method.Invoke(target, parameters.Length == 0 ? null : parameters.Select(p => p?.value).ToArray());
+			if (method != null && target) method.Invoke(target, parameters.Length == 0 ? null : parameters.Select(p => p?.value).ToArray());
 			else return false;
 			return true;
 		}
@@ -177,5 +172,4 @@ public class EventDelegate
 		foreach (EventDelegate d in list.ToList()) d?.Execute();
 	}
 	public static void Add(List<EventDelegate> list, EventDelegate del) { if (list != null && del != null && !list.Contains(del)) list.Add(del); }
-	public static void Add(List<EventDelegate> list, Callback call) { Add(list, new EventDelegate(call)); }
 }
