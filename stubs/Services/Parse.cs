@@ -28,7 +28,7 @@ namespace Parse
 
 	public class ParseException : Exception
 	{
-		public enum ErrorCode { OtherCause = -1, ObjectNotFound = 101 }
+		public enum ErrorCode { ObjectNotFound = 101 }
 
 		public ErrorCode Code { get; private set; }
 

@@ -29,7 +29,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type type)
 		{
@@ -49,7 +48,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public enum TextureFormat { RGB24 }
@@ -67,24 +65,9 @@ namespace UnityEngine
 		public Texture2D texture = new Texture2D();
 	}
 
-	public class Material : Object { public Color color = Color.white; }
+	public class SpriteRenderer : Component { public Sprite sprite; }
 
-	public class Renderer : Component
-	{
-		public bool enabled = true;
-		public Material material = new Material();
-		public int sortingOrder;
-	}
-
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-		public Color color = Color.white;
-		public bool flipX;
-	}
-
-	public class Collider2D : Behaviour { public bool isTrigger; }
-	public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; public Vector2 offset; }
+	public class BoxCollider2D : Behaviour { }
 
 	public class AudioClip : Object { public float length; }
 

@@ -69,7 +69,6 @@ namespace UnityEngine
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 		public Vector3 eulerAngles;
 		public static Quaternion Euler(Vector3 euler) { var q = identity; q.eulerAngles = euler; return q; }
-		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
 	}
 
 	public struct Color
@@ -134,8 +133,6 @@ namespace UnityEngine
 		public static void Log(object message) { Output.WriteLine("Debug: " + message); }
 		public static void LogError(object message) { Output.WriteLine("Error: " + message); }
 		public static void LogException(Exception ex) { Output.WriteLine("Exception: " + ex); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 	}
 
 	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }

@@ -60,7 +60,6 @@ namespace UnityEngine
 		/// <summary>A blank object standing where the scene held one: engine and UI-kit components are added on first ask.</summary>
 		public bool isPlaceholder;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool register)
 		{
@@ -69,10 +68,6 @@ namespace UnityEngine
 			t.attach(this);
 			components.Add(t);
 			if (register) Engine.Register(this);
-		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type type in components) AddComponent(type);
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
@@ -126,7 +121,6 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToList()) collect(child.gameObject, list, includeInactive);
 		}
 
-		public static GameObject Find(string name) { return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 	}
 
 	public class Component : Object
@@ -137,11 +131,9 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 	}
 
 	public class Behaviour : Component
