@@ -37,7 +37,7 @@ public static class Program
 		Engine.LoadScene("scLogo");
 		Engine.Run(2);
 		string line;
-		while (!Application.Quitting && (line = input.ReadLine()) != null)
+		while ((line = input.ReadLine()) != null)
 		{
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
@@ -88,12 +88,14 @@ public static class Program
 		}
 		(Component target, string method) = Target(words[0]);
 		string[] rest = words.Skip(1).ToArray();
-		MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-			.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == rest.Length)
-			?? throw new ArgumentException(target.GetType().Name + " has no " + method + " taking " + rest.Length);
+		// what a button's onClick can hold: a public void method of the game's own component
+		MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+			.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == rest.Length && x.ReturnType == typeof(void) && x.DeclaringType.Assembly == typeof(jLogoManager).Assembly)
+			?? throw new ArgumentException(target.GetType().Name + " has no button method " + method + " taking " + rest.Length);
 		object[] values = m.GetParameters().Select((p, i) => Argument(target, rest[i], p.ParameterType)).ToArray();
-		// a coroutine is started as the game starts it, by name on its component
-		if (m.Invoke(target, values) is System.Collections.IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
+		foreach (object v in values)
+			if ((v as GameObject ?? (v as Component)?.gameObject) is GameObject g && !g.activeInHierarchy) throw new ArgumentException(PathOf(g) + " is not shown");
+		m.Invoke(target, values);
 		Engine.Frame();
 	}
 
@@ -110,10 +112,12 @@ public static class Program
 			typeName = typeName.Substring(0, bracket);
 		}
 		Type type = SceneTable.FindType(typeName);
-		List<Component> live = Engine.AllObjects()
+		// the scene's components: under an object that the scene table (or a scene's field) placed, never a singleton the game made on demand
+		List<Component> live = Engine.AllObjects().Where(g => g.transform.root.gameObject.isPlaceholder)
 			.SelectMany(g => g.GetComponents<Component>()).Where(c => type.IsInstanceOfType(c))
 			.OrderByDescending(c => c.gameObject.activeInHierarchy).ToList();
-		if (live.Count < index) throw new ArgumentException("no live " + typeName + (index > 1 ? " #" + index : ""));
+		if (live.Count < index) throw new ArgumentException("no " + typeName + (index > 1 ? " #" + index : "") + " in the scene");
+		if (!live[index - 1].gameObject.activeInHierarchy) throw new ArgumentException(PathOf(live[index - 1].gameObject) + " is not shown");
 		return (live[index - 1], word.Substring(dot + 1));
 	}
 

@@ -12,7 +12,7 @@ public class SceneTable
 	readonly Dictionary<string, List<string>> prefabs = new Dictionary<string, List<string>>();
 	readonly Dictionary<(string, string), int[]> lengths = new Dictionary<(string, string), int[]>();
 	readonly Dictionary<(string, string), int> lengthsGiven = new Dictionary<(string, string), int>();
-	readonly List<(string type, string field)> shown = new List<(string, string)>();
+	readonly List<(string type, string field, bool shown)> shown = new List<(string, string, bool)>();
 	readonly List<(string kind, string type, string field, string[] rest)> wiring = new List<(string, string, string, string[])>();
 	readonly List<(string type, string field, string member, string[] values)> items = new List<(string, string, string, string[])>();
 
@@ -28,7 +28,7 @@ public class SceneTable
 				case "scene": scenes[words[1]] = words.Skip(2).ToList(); break;
 				case "prefab": prefabs[words[1]] = words.Skip(2).ToList(); break;
 				case "length": lengths[Split(words[1])] = words.Skip(2).Select(int.Parse).ToArray(); break;
-				case "active": shown.Add(Split(words[1])); break;
+				case "active": case "hidden": shown.Add((Split(words[1]).Item1, Split(words[1]).Item2, words[0] == "active")); break;
 				case "with": case "onchange": wiring.Add((words[0], Split(words[1]).Item1, Split(words[1]).Item2, words.Skip(2).ToArray())); break;
 				case "each": items.Add((Split(words[1]).Item1, Split(words[1]).Item2, words[2], line.Contains('|')
 					? line.Substring(line.IndexOf(words[2]) + words[2].Length).Split('|').Select(v => v.Trim()).ToArray() : words.Skip(3).ToArray())); break;
@@ -102,7 +102,7 @@ public class SceneTable
 	{
 		string typeName = c.GetType().Name;
 		foreach (var s in shown.Where(s => s.type == typeName))
-			foreach (object g in c.GetType().GetField(s.field)?.GetValue(c) as GameObject[] ?? new[] { c.GetType().GetField(s.field)?.GetValue(c) }) (g as GameObject)?.SetActive(true);
+			foreach (object g in c.GetType().GetField(s.field)?.GetValue(c) as GameObject[] ?? new[] { c.GetType().GetField(s.field)?.GetValue(c) }) (g as GameObject ?? (g as Component)?.gameObject)?.SetActive(s.shown);
 		Engine.BeginBatch();	// components added by "with" wake after their "each" values, as a scene's do
 		foreach (var w in wiring.Where(w => w.type == typeName))
 		{

@@ -255,7 +255,16 @@ public class jFishBowlManager : MonoBehaviour {
 	}
 	public void		clickedButton_RewardAll()
 	{
+		MonoSingleton<jAudioManager>.inst.playSfx("button");
 
+		// Each monster whose gold button is shown pays as tapping that button would.
+		foreach (jFishBowlMonster m in transform_FishBowlMonsterParent.GetComponentsInChildren<jFishBowlMonster>())
+		{
+			if (m.button_Gold.gameObject.activeSelf)
+			{
+				clickedButton_GetReward(m);
+			}
+		}
 	}
 	public void		clickedButton_FishBowlUpgrade()
 	{

@@ -4,9 +4,14 @@ using System.Diagnostics;
 public sealed class GameRun
 {
 	public string DataFolder { get; }
+	readonly int seed;
 
-	/// <summary>A fresh data folder, or the folder an earlier run left (the same phone launching the game again).</summary>
-	public GameRun(string dataFolder = null) { DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("game-test-").FullName; }
+	/// <summary>A fresh data folder, or the folder an earlier run left (the same phone launching the game again); the seed of the game's Random.</summary>
+	public GameRun(string dataFolder = null, int seed = 1)
+	{
+		DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("game-test-").FullName;
+		this.seed = seed;
+	}
 	public string Output { get; private set; } = "";
 	public string Errors { get; private set; } = "";
 
@@ -16,6 +21,12 @@ public sealed class GameRun
 		"wait 1", "jStartManager.clickedButton_TouchToStart", "wait 1", "jStartManager.endLoadingAnimation",
 		"wait 1", "jIntroManager.endIntro", "wait 3", "jStartManager.clickedButton_GuestLogin", "wait 2",
 		"type jStartManager.Input_Name Fisher", "jStartManager.nameFieldChanged", "jStartManager.clickedButton_Start", "wait 3",
+	};
+
+	/// <summary>A later launch of a named player up to scMain (touch to start, loading, start).</summary>
+	public static readonly string[] Relaunch =
+	{
+		"wait 1", "jStartManager.clickedButton_TouchToStart", "wait 1", "jStartManager.endLoadingAnimation", "wait 3", "jStartManager.clickedButton_Start", "wait 3",
 	};
 
 	/// <summary>From scMain's first start, the tutorial's taps to its end (menus enabled, event timers set).</summary>
@@ -36,7 +47,7 @@ public sealed class GameRun
 			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
 		};
 		start.Environment["GAME_DATA_DIR"] = DataFolder;
-		start.Environment["GAME_SEED"] = "1";
+		start.Environment["GAME_SEED"] = seed.ToString();
 		start.Environment["GAME_LANGUAGE"] = "English";
 		start.Environment["GAME_SERVER_URL"] = "";
 		using Process p = Process.Start(start);
@@ -57,6 +68,20 @@ public sealed class GameRun
 		if (File.Exists(file) && System.Text.Json.JsonDocument.Parse(File.ReadAllText(file)).RootElement.TryGetProperty(key, out var v)) return v.ToString();
 		string es2 = Path.Combine(DataFolder, key + ".es2");
 		return File.Exists(es2) ? System.Text.Json.JsonDocument.Parse(File.ReadAllText(es2)).RootElement.EnumerateObject().First().Value.ToString() : null;
+	}
+
+	/// <summary>Writes a saved value as the game keeps it (its PlayerPrefs entry if it has one, else the ES2 file of that key): progress that play earns.</summary>
+	public GameRun Save(string key, object value)
+	{
+		string file = Path.Combine(DataFolder, "playerprefs.json");
+		var prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file)).AsObject();
+		if (prefs.ContainsKey(key))
+		{
+			prefs[key] = System.Text.Json.JsonSerializer.SerializeToNode(value);
+			File.WriteAllText(file, prefs.ToJsonString());
+		}
+		else File.WriteAllText(Path.Combine(DataFolder, key + ".es2"), System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, object> { [""] = value }));
+		return this;
 	}
 
 	/// <summary>The last text printed for a label whose path ends with the name (null if none).</summary>

@@ -1,9 +1,17 @@
 using Xunit;
 
-/// <summary>Section C: sea events and shops in scMain, after the tutorial (which ends with the time event's 10,000 gold, 5 jewels, 3 tickets).</summary>
+/// <summary>Sea events and shops in scMain, after the tutorial (which ends with the time event's 10,000 gold, 5 jewels, 3 tickets).
+/// The events come by the game's own timers: the seed picks what their rolls bring.</summary>
 public class SeaEventTests
 {
-	static GameRun Sea(params string[] lines) => new GameRun().Play(GameRun.ToMainScene.Concat(GameRun.ThroughTutorial).Concat(lines).ToArray());
+	static GameRun Sea(params string[] lines) => Sea(1, lines);
+	static GameRun Sea(int seed, params string[] lines) => new GameRun(null, seed).Play(GameRun.ToMainScene.Concat(GameRun.ThroughTutorial).Concat(lines).ToArray());
+
+	/// <summary>Up to the sea-event timer's first roll, a minute after the tutorial, closing the first achievement on the way.</summary>
+	static readonly string[] FirstRoll = { "wait 57", "jAchievementManager.clickedButton_closeAchievementShare", "wait 5" };
+	/// <summary>The same after a later launch (GameRun.Relaunch).</summary>
+	static readonly string[] FirstRollAgain = { "wait 56", "jAchievementManager.clickedButton_closeAchievementShare", "wait 6" };
+	static string[] With(string[] first, params string[] lines) => first.Concat(lines).ToArray();
 
 	const string D = "jDialogueManager.clickedButton_";
 
@@ -21,18 +29,27 @@ public class SeaEventTests
 
 	static IEnumerable<string> Taps(string format, IEnumerable<int> items) => items.Select(i => string.Format(format, i));
 
+	/// <summary>What the game printed in answer to the first such tap, up to the next input line.</summary>
+	static string Step(GameRun run, string tap)
+	{
+		int at = run.Output.IndexOf("> " + tap + "\n");
+		int end = run.Output.IndexOf("\n> ", at + 1);
+		return run.Output.Substring(at, (end < 0 ? run.Output.Length : end) - at);
+	}
+
 	[Fact]
 	public void Job29_GoldTurtleComesOnTheThirdCatchAndStartsFeverTheSpecialCharacterOpensTheShop()
 	{
-		GameRun run = Sea("jMainManager.showGoldTurtle 110", "wait 4", "jMainManager.clickedButton_SpecialChar", "wait 40", "jMainManager.clickedButton_GoldTurtle", "wait 125");
-		Assert.Contains("show: jMainManager/object_Button_GoldTurtle", run.Output);
-		Assert.Equal(2, run.Errors.Split("Debug: Show Event").Length - 1); // the sea-event timer rolls each minute
-		Assert.Contains("Object_FeverTime(Clone)/label_Timer = 10", run.Output);
+		// under seed 88 the turtle timer's next roll, a minute after the turtle, brings the special character
+		GameRun run = Sea(88, With(FirstRoll, "wait 32", "jMainManager.clickedButton_SpecialChar", "jEventManager.hideEvent", "jMainManager.clickedButton_GoldTurtle", "wait 25"));
+		Assert.InRange(run.TimeOf("show: jMainManager/object_Button_SpecialCharacter") - run.TimeOf("show: jMainManager/object_Button_GoldTurtle"), 59.9, 60.1);
+		Assert.Contains("Debug: Show Event", run.Errors); // the sea-event timer rolls too
 		Assert.Contains("show: jMainManager/object_SpecialCharacter_1/object_Bubble", run.Output);
-		Assert.Contains("show: jEventManager/object_Tab_2", run.Output);
-		GameRun off = new GameRun().Play(GameRun.ToMainScene.Take(9).Append("jStartManager.clickedButton_Event button_OnOff[3]").Concat(GameRun.ToMainScene.Skip(9))
-			.Concat(GameRun.ThroughTutorial).Concat(new[] { "wait 40", "jMainManager.showGoldTurtle 110", "wait 25" }).ToArray());
-		Assert.Contains("label: jFisherManManager/fisherMan_Normal_1/label_Reward = +1", off.Output.Substring(off.Output.IndexOf("> wait 40")));
+		Assert.Contains("show: jEventManager/object_Tab_2", Step(run, "jMainManager.clickedButton_SpecialChar"));
+		Assert.Contains("Object_FeverTime(Clone)/label_Timer = 10", Step(run, "jMainManager.clickedButton_GoldTurtle"));
+		GameRun off = new GameRun(null, 88).Play(GameRun.ToMainScene.Take(9).Append("jStartManager.clickedButton_Event button_OnOff[3]").Concat(GameRun.ToMainScene.Skip(9))
+			.Concat(GameRun.ThroughTutorial).Concat(With(FirstRoll, "wait 44")).ToArray());
+		Assert.Contains("label: jFisherManManager/fisherMan_Normal_1/label_Reward = +1", off.Output.Substring(off.Output.IndexOf("> wait 57")));
 		Assert.DoesNotContain("sound: turtle", off.Output);
 		Assert.DoesNotContain("Show Event", off.Errors);
 	}
@@ -64,33 +81,35 @@ public class SeaEventTests
 	[Fact]
 	public void Job31_PirateShipRefusesABetUnderTheMinimumThenTakesTheStakeAndSettlesTheCard()
 	{
-		GameRun run = Sea("jMainManager.showSeaEvent 1", D + "Next", D + "Next", D + "Next",
+		GameRun run = Sea(52, With(FirstRoll, D + "Next", D + "Next", D + "Next",
 			D + "2", "type jDialogueManager.input_Field 500", D + "2", "type jDialogueManager.input_Field 20,000", D + "2",
 			"type jDialogueManager.input_Field 2000", D + "2", "wait 2", "jPirateShipManager.clickedButton_Card renderer_Cards[2]", "wait 2",
-			D + "1", D + "Next", D + "Next", D + "2");
+			D + "Next", D + "Next", D + "2"));
 		string bet = run.Output.Substring(run.Output.IndexOf("> type jDialogueManager.input_Field 500"));
 		Assert.DoesNotContain("label_Gold", bet.Substring(0, bet.IndexOf("> type jDialogueManager.input_Field 2000")));
 		Assert.Contains("The stake is 1,000 gold minimum!", run.Output);
 		Assert.Contains("label: jMainManager/label_Gold = " + (Gold(run) - 2000).ToString("N0", System.Globalization.CultureInfo.InvariantCulture), run.Output);
-		bool won = run.Output.Contains("sound: pirate_win");
-		Assert.Contains(won ? "You won 6,000 golds gambling." : "You lost 2,000 gold gambling.", run.Output);
-		Assert.Equal((Gold(run) + (won ? 4000 : -2000)).ToString(), run.Saved("UserData_Gold"));
+		Assert.Contains("sound: pirate_lose", run.Output); // seed 52: the second card loses the stake
+		Assert.Contains("You lost 2,000 gold gambling.", run.Output);
+		Assert.Equal((Gold(run) - 2000).ToString(), run.Saved("UserData_Gold"));
 		Assert.Contains("hide: jDialogueManager/object_Dialogue", run.Output);
 	}
 
 	[Fact]
 	public void Job32_SeaMonsterCanBeFledOutlastedOrBeatenWithTheHarpoonAndSold()
 	{
-		string[] appear = { "jMainManager.showSeaEvent 110", "wait 8" };
-		GameRun fled = Sea(appear.Concat(new[] { D + "1", D + "2", "jAchievementManager.clickedButton_closeAchievementShare" })
-			.Concat(appear).Concat(new[] { D + "2", "wait 125", D + "Next", D + "2" }).ToArray());
-		Assert.Contains("label_Timer = Time Limit : 0.00", fled.Output);
-		Assert.Contains("We’ll need to ask the Squid Captain for some better harpoons..", fled.Output);
-		Assert.Equal(2, fled.Output.Split("hide: jMainManager/transform_EventParent/Object_SeaMonster(Clone)\n").Length - 1);
+		// seed 60: the first roll brings a Giant Crab (HP 15, 30 seconds)
+		GameRun fled = Sea(60, With(FirstRoll, "wait 4", D + "1", D + "2"));
 		string name = After(fled.Output, "Object_SeaMonster(Clone)/label_Name = ");
+		Assert.Equal("Giant Crab", name);
 		Assert.Contains($"label_Text = {name} Failed to catch.", fled.Output);
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_SeaMonster(Clone)\n", fled.Output);
+		GameRun outlasted = Sea(60, With(FirstRoll, "wait 4", D + "2", "wait 35", D + "Next", D + "2"));
+		Assert.Contains("label_Timer = Time Limit : 0.00", outlasted.Output);
+		Assert.Contains("We’ll need to ask the Squid Captain for some better harpoons..", outlasted.Output);
+		Assert.Contains("hide: jMainManager/transform_EventParent/Object_SeaMonster(Clone)\n", outlasted.Output);
 		int hp = (int)N(After(fled.Output, "label_Hp = HP : "));
-		GameRun won = Sea(appear.Append(D + "2").Concat(Enumerable.Repeat("jSeaMonsterManager.clickedButton_Attack", hp))
+		GameRun won = Sea(60, FirstRoll.Concat(new[] { "wait 4", D + "2" }).Concat(Enumerable.Repeat("jSeaMonsterManager.clickedButton_Attack", hp))
 			.Concat(new[] { "wait 4", D + "1", D + "2", D + "2" }).ToArray());
 		Assert.Equal("0", won.Label("label_Current_Hp"));
 		Assert.Contains($"label_Text = {name} is caught!", won.Output);
@@ -100,8 +119,7 @@ public class SeaEventTests
 	[Fact]
 	public void Job33_MysteryIslandTellsItsStoryAndGivesGoldOnOk()
 	{
-		GameRun run = Sea("jMainManager.showSeaEvent 20", "wait 1", D + "Next", "wait 1", D + "Next", "wait 1",
-			D + "Next", "wait 1", D + "Next", D + "2");
+		GameRun run = Sea(13, With(FirstRoll, D + "Next", "wait 1", D + "Next", "wait 1", D + "Next", "wait 1", D + "Next", D + "2"));
 		Assert.Contains("label_Text = You discovered a mysterious island.", run.Output);
 		long gold = N(After(run.Output, "label_Text = You got "));
 		Assert.True(gold > 0);
@@ -110,34 +128,48 @@ public class SeaEventTests
 	}
 
 	[Fact]
-	public void Job34_DisastersAreAvoidedWithJewelsUntilNoneIsLeftThenCostGold_ThenTheLotteryCanOnlyBeGivenUp()
+	public void Job34_DisasterIsAvoidedWithAJewelOrPaidInGold_ThenTheLotteryCanOnlyBeGivenUp()
 	{
-		string[] disasters = Enumerable.Repeat(new[] { "jMainManager.showSeaEvent 70", "wait 1", D + "Skip", D + "1",
-			D + "2", "jAchievementManager.clickedButton_closeAchievementShare" }, 20).SelectMany(x => x)
-			.Concat(new[] { "jMainManager.clickedButton_LotteryTicket", "jLotteryManager.clickedButton_UseLottery" }).ToArray();
-		GameRun board = Sea(disasters.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", Enumerable.Range(1, 25))).ToArray());
+		// seed 64: the first roll brings a disaster that costs 400 gold; a jewel avoids it
+		GameRun avoided = Sea(64, With(FirstRoll, "wait 1", D + "Skip", D + "1"));
+		Assert.Contains("label_Text = You lost 400 gold.", avoided.Output);
+		Assert.Contains("label: jMainManager/label_Jewel = 4", Step(avoided, D + "1"));
+		Assert.Equal(Gold(avoided).ToString(), avoided.Saved("UserData_Gold"));
+		// a later launch with the jewels spent, a minute on (the market's timer runs on the machine's clock): under seed 6 the first roll brings another
+		avoided.Save("UserData_Jewel", 0).Save("UserData_Fishery_MarketPrice_Time", DateTime.Now.AddMinutes(-1).ToBinary());
+		string[] disaster = GameRun.Relaunch.Concat(With(FirstRollAgain, "wait 1", D + "Skip", D + "1", D + "2", "jAchievementManager.clickedButton_closeAchievementShare",
+			"jMainManager.clickedButton_LotteryTicket", "jLotteryManager.clickedButton_UseLottery")).ToArray();
+		GameRun board = new GameRun(Copy(avoided), 6).Play(disaster.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", Enumerable.Range(1, 25))).ToArray());
 		int[] misses = Enumerable.Range(1, 25).Where(i => !board.Output.Contains($"show: jLotteryManager/Item_Lottery{i:00}/sprite_Item")).ToArray();
-		GameRun run = Sea(disasters.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", misses.Take(12))).Concat(new[] { "wait 2", "jLotteryManager.clickedButton_TryAgain_Jewel",
-			"jLotteryManager.clickedButton_PurchaseLottery", "jEventManager.hideEvent", "jLotteryManager.clickedButton_GiveUp" }).ToArray());
-		long paid = 0;
-		int avoided = 0;
-		foreach (string one in run.Output.Split("> jMainManager.showSeaEvent 70").Skip(1).Select(d => d.Split("> jMainManager.clickedButton_LotteryTicket")[0]))
-		{
-			if (!one.Contains("label_Text = You lost ")) { Assert.Contains("label_Text = Nothing happened.", one); continue; }
-			long loss = N(After(one, "label_Text = You lost "));
-			if (one.Contains("label: jMainManager/label_Jewel = ")) { avoided++; Assert.DoesNotContain("label_Gold", one); }
-			else { Assert.Contains("sound: lack", one); paid += loss; }
-		}
-		Assert.Equal(5, avoided);
-		Assert.True(paid > 0);
+		GameRun run = new GameRun(avoided.DataFolder, 6).Play(disaster.Concat(Taps("jLotteryItem[{0}].clickedButton_Open", misses.Take(12))).Concat(new[] { "wait 2",
+			"jLotteryManager.clickedButton_TryAgain_Jewel", "jLotteryManager.clickedButton_PurchaseLottery", "jEventManager.hideEvent", "jLotteryManager.clickedButton_GiveUp" }).ToArray());
+		long loss = N(After(run.Output, "label_Text = You lost "));
+		Assert.Equal(400, loss);
+		string unavoided = Step(run, D + "1");
+		Assert.Contains("sound: lack", unavoided);
+		Assert.DoesNotContain("label_Jewel", unavoided);
+		long gold = N(run.Output.Substring(0, run.Output.IndexOf("> " + D + "2")).Split("jMainManager/label_Gold = ").Last().Split('\n')[0]);
+		Assert.Contains("label: jMainManager/label_Gold = " + (gold - loss).ToString("N0", System.Globalization.CultureInfo.InvariantCulture), Step(run, D + "2"));
 		Assert.Equal("0", run.Saved("UserData_Jewel"));
-		Assert.Equal((Gold(run) - paid).ToString(), run.Saved("UserData_Gold"));
 		string retry = run.Output.Substring(run.Output.IndexOf("> jLotteryManager.clickedButton_TryAgain_Jewel"));
 		Assert.Contains("sound: lack", retry);
 		Assert.DoesNotContain("Tries left : 5", retry);
 		Assert.Contains("show: jEventManager/object_Tab_4", retry);
 		Assert.Contains("hide: jLotteryManager/object_Lottery\n", retry.Substring(retry.IndexOf("> jLotteryManager.clickedButton_GiveUp")));
 		Assert.Equal("2", run.Saved("UserData_Lottery"));
+	}
+
+	/// <summary>A copy of a run's data folder: the same save on a second phone.</summary>
+	static string Copy(GameRun run)
+	{
+		string to = Directory.CreateTempSubdirectory("game-test-").FullName;
+		foreach (string f in Directory.GetFiles(run.DataFolder, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(to, Path.GetRelativePath(run.DataFolder, f));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(f, copy);
+		}
+		return to;
 	}
 
 	[Fact]
@@ -264,10 +296,10 @@ public class SeaEventTests
 	[Fact]
 	public void Job44_SharingAnAchievementPostsToTwitterAndFacebookAndEarnsAFeverStatsAreSent()
 	{
-		GameRun run = Sea("jMainManager.showSeaEvent 20", D + "Skip", D + "2",
+		GameRun run = Sea(13, With(FirstRoll, D + "Skip", D + "2",
 			"jAchievementManager.clickedButton_Twitter", "jAchievementManager.clickedButton_Facebook", "wait 1", "jAchievementManager.clickedButton_closeAchievementShare",
-			"wait 25", "jMainManager.clickedButton_Gold", "jEventManager.clickedButton_PurchaseBerry jEventGoldItem[1]", "jSimplePopupManager.clickedButton_OK");
-		Assert.Contains("Twitter: posted Sharing Mystery I achievement from Fishermans Adventure", run.Errors);
+			"wait 25", "jMainManager.clickedButton_Gold", "jEventManager.clickedButton_PurchaseBerry jEventGoldItem[1]", "jSimplePopupManager.clickedButton_OK"));
+		Assert.Contains("Twitter: posted Sharing Fish I achievement from Fishermans Adventure", run.Errors); // the island's gold shows the first catch's achievement
 		Assert.Contains("Facebook: posted link=https://play.google.com/store/apps/details?id=com.dalrovan.bigfisherman | name=Fishermans Adventure | caption=Achievement earned!", run.Errors);
 		Assert.Contains("sound: Fever", run.Output.Substring(run.Output.IndexOf("> jAchievementManager.clickedButton_closeAchievementShare")));
 		Assert.Contains("Igaworks: Common.startSession", run.Errors);
@@ -275,29 +307,16 @@ public class SeaEventTests
 	}
 
 	[Fact]
-	public void RollsPickTheSeaEventOrTurtleByBandAndThePirateNeedsTheMinimumGold()
+	public void Rules_PirateShipRollBringsNothingBelowTheMinimumStake()
 	{
-		var close = new Dictionary<int, string[]> {
-			[14] = new[] { D + "Next", D + "Next", D + "Next", D + "1", D + "Next" },
-			[15] = new[] { D + "Skip", D + "2" },
-			[60] = new[] { "wait 1", D + "Skip", D + "1", D + "2" },
-			[105] = new[] { "wait 8", D + "1", D + "2" },
-			[160] = new string[0] };
-		int[] rolls = { 14, 15, 59, 60, 104, 105, 159, 160 };
-		string[] turtle = { "jMainManager.showGoldTurtle 99", "jMainManager.showGoldTurtle 100", "jMainManager.clickedButton_SpecialChar", "jEventManager.hideEvent",
-			"jMainManager.showGoldTurtle 127", "jMainManager.showGoldTurtle 128" };
-		GameRun run = new GameRun().Play(GameRun.ToMainScene.Append("jMainManager.showSeaEvent 14").Concat(GameRun.ThroughTutorial).Concat(turtle)
-			.Concat(rolls.SelectMany(r => close[close.Keys.Where(k => k <= r).Max()].Prepend("jMainManager.showSeaEvent " + r).Append("jAchievementManager.clickedButton_closeAchievementShare"))).ToArray());
-		string[] blocks = run.Output.Split("> jMainManager.showSeaEvent ").Skip(1).ToArray();
-		Assert.DoesNotContain("@", blocks[0].Split("\n> ")[0]);
-		string[] expected = { "Pirate ship right ahead!", "You discovered a mysterious island.", "You discovered a mysterious island.", "We've got trouble!", "We've got trouble!", "sound: danger", "sound: danger" };
-		for (int i = 0; i < expected.Length; i++) Assert.Contains(expected[i], blocks[i + 1]);
-		Assert.DoesNotContain("@", blocks[8].Split("\n> ")[0]);
-		Assert.Contains("No Event", run.Errors);
-		string[] turtles = run.Output.Split("> jMainManager.showSeaEvent ")[1].Split("> jMainManager.showGoldTurtle ").Skip(1).ToArray();
-		Assert.Contains("show: jMainManager/object_Button_GoldTurtle", turtles[0]);
-		Assert.Contains("show: jMainManager/object_Button_SpecialCharacter", turtles[1]);
-		Assert.Contains("show: jMainManager/object_Button_SpecialCharacter", turtles[2]);
-		Assert.DoesNotContain("sound: turtle", turtles[3]);
+		// seed 85 rolls the pirate ship a minute after a later launch (the market, on the machine's clock, a minute old); with 500 gold it does not come, nor any other event
+		GameRun first = new GameRun().Play(GameRun.ToMainScene.Concat(GameRun.ThroughTutorial).ToArray());
+		first.Save("UserData_Gold", "500").Save("UserData_Fishery_MarketPrice_Time", DateTime.Now.AddMinutes(-1).ToBinary());
+		GameRun run = new GameRun(first.DataFolder, 85).Play(GameRun.Relaunch.Concat(FirstRollAgain).ToArray());
+		Assert.Contains("Debug: Show Event", run.Errors);
+		Assert.DoesNotContain("No Event", run.Errors);
+		Assert.DoesNotContain("IsEventIng", run.Errors);
+		Assert.DoesNotContain("show: jDialogueManager/object_Dialogue", run.Output);
+		Assert.Equal("500", run.Saved("UserData_Gold"));
 	}
 }

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Section A of JOBS.md: the start screen (scLogo, scBase, scStart, scIntro).</summary>
+/// <summary>The start screen (scLogo, scBase, scStart, scIntro): launch, intro, sign-in, nickname, settings, coupons, backup, encyclopedia, premium offer.</summary>
 public class StartScreenTests
 {
 	/// <summary>A first run up to the signed-in start screen (guest), and the nickname taps after it.</summary>

@@ -163,7 +163,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestScene(name); }
-		public static bool Quitting;
 	}
 
 	public static class PlayerPrefs
