@@ -40,6 +40,14 @@ public sealed class GameRun
 		"jPopupMenuManager.clickedButton_ClosePopupMenu", "wait 5",
 	};
 
+	/// <summary>A named player's save after the tutorial, which the test changes as play would have, and a later launch under the seed that plays on from it.</summary>
+	public static GameRun Later(Action<GameRun> progress, int seed, params string[] lines)
+	{
+		GameRun first = new GameRun().Play(ToMainScene.Concat(ThroughTutorial).ToArray());
+		progress(first);
+		return new GameRun(first.DataFolder, seed).Play(Relaunch.Concat(lines).ToArray());
+	}
+
 	public GameRun Play(params string[] lines)
 	{
 		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))

@@ -29,10 +29,10 @@ public class SeaEventTests
 
 	static IEnumerable<string> Taps(string format, IEnumerable<int> items) => items.Select(i => string.Format(format, i));
 
-	/// <summary>What the game printed in answer to the first such tap, up to the next input line.</summary>
+	/// <summary>What the game printed in answer to the last such tap, up to the next input line.</summary>
 	static string Step(GameRun run, string tap)
 	{
-		int at = run.Output.IndexOf("> " + tap + "\n");
+		int at = run.Output.LastIndexOf("> " + tap + "\n");
 		int end = run.Output.IndexOf("\n> ", at + 1);
 		return run.Output.Substring(at, (end < 0 ? run.Output.Length : end) - at);
 	}
@@ -175,18 +175,21 @@ public class SeaEventTests
 	[Fact]
 	public void Job35_TreasureChestOpensOnTouchAndGivesItsPrize()
 	{
-		GameRun run = Sea("jMainManager.showTreasure TreasureMode_TreasureBox 0", "jTreasureManager.clickedButton_HideTreasure", "wait 1", "jTreasureManager.clickedButton_Open", "wait 1", "jTreasureManager.clickedButton_HideTreasure");
-		Assert.Contains("label_Ment = Touch the treasure chest!", run.Output);
+		// seed 3: five minutes on, the fisherman's bubble rings (a treasure or a tuna has 5 seconds): a tap catches a treasure chest
+		GameRun run = Sea(3, "wait 300", "jFisherMan.clickedButton_Bubble", "jTreasureManager.clickedButton_HideTreasure", "wait 1", "jTreasureManager.clickedButton_Open", "wait 1", "jTreasureManager.clickedButton_HideTreasure");
+		Assert.InRange(run.TimeOf("sound: catch"), 340, 350);
+		Assert.Contains("label_Ment = Touch the treasure chest!", Step(run, "jFisherMan.clickedButton_Bubble"));
 		Assert.True(run.TimeOf("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)") > run.TimeOf("You got "));
-		string prize = After(run.Output, "label_Ment = [ffff00]You got ");
-		if (prize.EndsWith(" Gold![-]")) Assert.Equal((Gold(run) + N(prize)).ToString(), run.Saved("UserData_Gold"));
-		Assert.Contains("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)", run.Output);
+		Assert.Equal("1,200 Gold![-]", After(run.Output, "label_Ment = [ffff00]You got "));
+		Assert.Equal((Gold(run) + 1200).ToString(), run.Saved("UserData_Gold"));
 	}
 
 	[Fact]
 	public void Job36_TunaAuctionPaysTheShownPriceWhenClosed()
 	{
-		GameRun run = Sea("jMainManager.showTunaAuction", "wait 1", "jTunaAuctionManager.clickedButton_StartAuction", "wait 1", "jTunaAuctionManager.ClickedButton_closeTunaAuction");
+		// seed 4: the bubble that rings at 132 s holds a tuna, caught by a tap within its 5 seconds
+		GameRun run = Sea(4, "wait 86", "jFisherMan.clickedButton_Bubble", "wait 1", "jTunaAuctionManager.clickedButton_StartAuction", "wait 1", "jTunaAuctionManager.ClickedButton_closeTunaAuction");
+		Assert.Contains("sound: catch", run.Output.Substring(0, run.Output.LastIndexOf("> jFisherMan.clickedButton_Bubble")));
 		long price = N(run.Label("Object_Tuna(Clone)/label_Gold").Split("[ffdf00]")[1]);
 		Assert.EndsWith("cm", run.Label("label_Ruler"));
 		Assert.Equal((Gold(run) + price).ToString(), run.Saved("UserData_Gold"));
@@ -204,17 +207,26 @@ public class SeaEventTests
 	}
 
 	[Fact]
-	public void Job38_MidCheckBringsTheGreatFisherToTheShopAndTheGhostShopCheckShowsOnce()
+	public void Job38_NetBesideTheBaitBringsTheGreatFisherToTheShopAndTheLevelEightBoatShowsTheGhostShopCheck()
 	{
-		GameRun run = Sea("jMidCheckManager.showMidCheck MidCheckType_Fisherman 6", D + "Next", D + "2",
-			"jMidCheckManager.clickedButton_Fisherman", "jEventManager.hideEvent", "jMidCheckManager.showMidCheck MidCheckType_Ghostshop 0", "jMidCheckManager.clickedButton_Close",
-			"jMidCheckManager.showMidCheck MidCheckType_Ghostshop 0");
-		Assert.Contains("label_Text = It seems he is the master, Mr. Captain.", run.Output);
+		// a save with bait Lv.6, net Lv.5, a Lv.7 boat and the gold and materials play earned: the net reaches Lv.6 beside the bait, the boat Lv.8
+		GameRun run = GameRun.Later(save => save.Save("UserData_Level_Bait", 6).Save("UserData_Level_FishNet", 5).Save("UserData_Level_FishBoat", 7).Save("UserData_Gold", "900000")
+			.Save("UserData_Material_Count_New", new[] { 0, 0, 0, 0, 20, 0, 20, 0, 0, 0, 0, 0, 0, 0 }), 1,
+			"jMainManager.clickedButton_Fishing", "jFishingManager.clikcedButton_Manufacture Button_Manufacture2", "jFishingManager.clikcedButton_Gold", "jFishingManager.clikcedButton_Material",
+			D + "Next", D + "2", "jMidCheckManager.clickedButton_Fisherman", "jEventManager.hideEvent",
+			"jMainManager.clickedButton_FishBoat", "jFishBoatItem[8].clickedButton_Gold", "jFishBoatItem[8].clickedButton_Manufacture", "jMidCheckManager.clickedButton_Close");
+		string net = Step(run, "jFishingManager.clikcedButton_Material");
+		Assert.Contains("label_TabName_2 = Net 6", net);
+		Assert.Contains("show: jMidCheckManager/object_Fisherman", net);
+		Assert.Contains("label_Text = It seems he is the master, Mr. Captain.", net);
 		Assert.Contains("label_Button2 = Pick him up", run.Output);
-		Assert.Contains("show: jEventManager/object_Tab_2", run.Output);
-		Assert.Equal(1, run.Output.Split("show: jMidCheckManager/object_GhostShop").Length - 1);
-		Assert.Equal(2, run.Output.Split("show: jMidCheckManager/object_MidCheck").Length - 1);
-		Assert.Equal("Checked", run.Saved("MidCheck_GhostShop"));
+		Assert.Contains("show: jMidCheckManager/object_MidCheck", Step(run, D + "2"));
+		Assert.Contains("show: jEventManager/object_Tab_2", Step(run, "jMidCheckManager.clickedButton_Fisherman"));
+		string boat = Step(run, "jFishBoatItem[8].clickedButton_Manufacture");
+		Assert.Contains("label_FishBoatLevel = Lv.8", boat);
+		Assert.Contains("show: jMidCheckManager/object_GhostShop", boat);
+		Assert.Contains("hide: jMidCheckManager/object_MidCheck", Step(run, "jMidCheckManager.clickedButton_Close"));
+		Assert.Equal("Checked", run.Saved("MidCheck_GhostShop")); // shown once: the check is kept
 	}
 
 	[Fact]
@@ -310,9 +322,7 @@ public class SeaEventTests
 	public void Rules_PirateShipRollBringsNothingBelowTheMinimumStake()
 	{
 		// seed 85 rolls the pirate ship a minute after a later launch (the market, on the machine's clock, a minute old); with 500 gold it does not come, nor any other event
-		GameRun first = new GameRun().Play(GameRun.ToMainScene.Concat(GameRun.ThroughTutorial).ToArray());
-		first.Save("UserData_Gold", "500").Save("UserData_Fishery_MarketPrice_Time", DateTime.Now.AddMinutes(-1).ToBinary());
-		GameRun run = new GameRun(first.DataFolder, 85).Play(GameRun.Relaunch.Concat(FirstRollAgain).ToArray());
+		GameRun run = GameRun.Later(save => save.Save("UserData_Gold", "500").Save("UserData_Fishery_MarketPrice_Time", DateTime.Now.AddMinutes(-1).ToBinary()), 85, FirstRollAgain);
 		Assert.Contains("Debug: Show Event", run.Errors);
 		Assert.DoesNotContain("No Event", run.Errors);
 		Assert.DoesNotContain("IsEventIng", run.Errors);
