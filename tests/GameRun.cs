@@ -99,6 +99,14 @@ public sealed class GameRun
 		return line?.Substring(line.IndexOf(" = ") + 3).TrimEnd('\r');
 	}
 
+	/// <summary>What the game printed in answer to the last such tap: from its "> tap" line to the next input line.</summary>
+	public string Step(string tap)
+	{
+		int at = Output.LastIndexOf("> " + tap + "\n");
+		int end = Output.IndexOf("\n> ", at + 1);
+		return Output.Substring(at, (end < 0 ? Output.Length : end) - at);
+	}
+
 	/// <summary>The game time of the first printed line that holds the text.</summary>
 	public double TimeOf(string text)
 	{

@@ -29,14 +29,6 @@ public class SeaEventTests
 
 	static IEnumerable<string> Taps(string format, IEnumerable<int> items) => items.Select(i => string.Format(format, i));
 
-	/// <summary>What the game printed in answer to the last such tap, up to the next input line.</summary>
-	static string Step(GameRun run, string tap)
-	{
-		int at = run.Output.LastIndexOf("> " + tap + "\n");
-		int end = run.Output.IndexOf("\n> ", at + 1);
-		return run.Output.Substring(at, (end < 0 ? run.Output.Length : end) - at);
-	}
-
 	[Fact]
 	public void Job29_GoldTurtleComesOnTheThirdCatchAndStartsFeverTheSpecialCharacterOpensTheShop()
 	{
@@ -45,8 +37,8 @@ public class SeaEventTests
 		Assert.InRange(run.TimeOf("show: jMainManager/object_Button_SpecialCharacter") - run.TimeOf("show: jMainManager/object_Button_GoldTurtle"), 59.9, 60.1);
 		Assert.Contains("Debug: Show Event", run.Errors); // the sea-event timer rolls too
 		Assert.Contains("show: jMainManager/object_SpecialCharacter_1/object_Bubble", run.Output);
-		Assert.Contains("show: jEventManager/object_Tab_2", Step(run, "jMainManager.clickedButton_SpecialChar"));
-		Assert.Contains("Object_FeverTime(Clone)/label_Timer = 10", Step(run, "jMainManager.clickedButton_GoldTurtle"));
+		Assert.Contains("show: jEventManager/object_Tab_2", run.Step("jMainManager.clickedButton_SpecialChar"));
+		Assert.Contains("Object_FeverTime(Clone)/label_Timer = 10", run.Step("jMainManager.clickedButton_GoldTurtle"));
 		GameRun off = new GameRun(null, 88).Play(GameRun.ToMainScene.Take(9).Append("jStartManager.clickedButton_Event button_OnOff[3]").Concat(GameRun.ToMainScene.Skip(9))
 			.Concat(GameRun.ThroughTutorial).Concat(With(FirstRoll, "wait 44")).ToArray());
 		Assert.Contains("label: jFisherManManager/fisherMan_Normal_1/label_Reward = +1", off.Output.Substring(off.Output.IndexOf("> wait 57")));
@@ -133,7 +125,7 @@ public class SeaEventTests
 		// seed 64: the first roll brings a disaster that costs 400 gold; a jewel avoids it
 		GameRun avoided = Sea(64, With(FirstRoll, "wait 1", D + "Skip", D + "1"));
 		Assert.Contains("label_Text = You lost 400 gold.", avoided.Output);
-		Assert.Contains("label: jMainManager/label_Jewel = 4", Step(avoided, D + "1"));
+		Assert.Contains("label: jMainManager/label_Jewel = 4", avoided.Step(D + "1"));
 		Assert.Equal(Gold(avoided).ToString(), avoided.Saved("UserData_Gold"));
 		// a later launch with the jewels spent, a minute on (the market's timer runs on the machine's clock): under seed 6 the first roll brings another
 		avoided.Save("UserData_Jewel", 0).Save("UserData_Fishery_MarketPrice_Time", DateTime.Now.AddMinutes(-1).ToBinary());
@@ -145,11 +137,11 @@ public class SeaEventTests
 			"jLotteryManager.clickedButton_TryAgain_Jewel", "jLotteryManager.clickedButton_PurchaseLottery", "jEventManager.hideEvent", "jLotteryManager.clickedButton_GiveUp" }).ToArray());
 		long loss = N(After(run.Output, "label_Text = You lost "));
 		Assert.Equal(400, loss);
-		string unavoided = Step(run, D + "1");
+		string unavoided = run.Step(D + "1");
 		Assert.Contains("sound: lack", unavoided);
 		Assert.DoesNotContain("label_Jewel", unavoided);
 		long gold = N(run.Output.Substring(0, run.Output.IndexOf("> " + D + "2")).Split("jMainManager/label_Gold = ").Last().Split('\n')[0]);
-		Assert.Contains("label: jMainManager/label_Gold = " + (gold - loss).ToString("N0", System.Globalization.CultureInfo.InvariantCulture), Step(run, D + "2"));
+		Assert.Contains("label: jMainManager/label_Gold = " + (gold - loss).ToString("N0", System.Globalization.CultureInfo.InvariantCulture), run.Step(D + "2"));
 		Assert.Equal("0", run.Saved("UserData_Jewel"));
 		string retry = run.Output.Substring(run.Output.IndexOf("> jLotteryManager.clickedButton_TryAgain_Jewel"));
 		Assert.Contains("sound: lack", retry);
@@ -178,7 +170,7 @@ public class SeaEventTests
 		// seed 3: five minutes on, the fisherman's bubble rings (a treasure or a tuna has 5 seconds): a tap catches a treasure chest
 		GameRun run = Sea(3, "wait 300", "jFisherMan.clickedButton_Bubble", "jTreasureManager.clickedButton_HideTreasure", "wait 1", "jTreasureManager.clickedButton_Open", "wait 1", "jTreasureManager.clickedButton_HideTreasure");
 		Assert.InRange(run.TimeOf("sound: catch"), 340, 350);
-		Assert.Contains("label_Ment = Touch the treasure chest!", Step(run, "jFisherMan.clickedButton_Bubble"));
+		Assert.Contains("label_Ment = Touch the treasure chest!", run.Step("jFisherMan.clickedButton_Bubble"));
 		Assert.True(run.TimeOf("hide: jMainManager/transform_EventParent/Object_Treasure(Clone)") > run.TimeOf("You got "));
 		Assert.Equal("1,200 Gold![-]", After(run.Output, "label_Ment = [ffff00]You got "));
 		Assert.Equal((Gold(run) + 1200).ToString(), run.Saved("UserData_Gold"));
@@ -215,17 +207,17 @@ public class SeaEventTests
 			"jMainManager.clickedButton_Fishing", "jFishingManager.clikcedButton_Manufacture Button_Manufacture2", "jFishingManager.clikcedButton_Gold", "jFishingManager.clikcedButton_Material",
 			D + "Next", D + "2", "jMidCheckManager.clickedButton_Fisherman", "jEventManager.hideEvent",
 			"jMainManager.clickedButton_FishBoat", "jFishBoatItem[8].clickedButton_Gold", "jFishBoatItem[8].clickedButton_Manufacture", "jMidCheckManager.clickedButton_Close");
-		string net = Step(run, "jFishingManager.clikcedButton_Material");
+		string net = run.Step("jFishingManager.clikcedButton_Material");
 		Assert.Contains("label_TabName_2 = Net 6", net);
 		Assert.Contains("show: jMidCheckManager/object_Fisherman", net);
 		Assert.Contains("label_Text = It seems he is the master, Mr. Captain.", net);
 		Assert.Contains("label_Button2 = Pick him up", run.Output);
-		Assert.Contains("show: jMidCheckManager/object_MidCheck", Step(run, D + "2"));
-		Assert.Contains("show: jEventManager/object_Tab_2", Step(run, "jMidCheckManager.clickedButton_Fisherman"));
-		string boat = Step(run, "jFishBoatItem[8].clickedButton_Manufacture");
+		Assert.Contains("show: jMidCheckManager/object_MidCheck", run.Step(D + "2"));
+		Assert.Contains("show: jEventManager/object_Tab_2", run.Step("jMidCheckManager.clickedButton_Fisherman"));
+		string boat = run.Step("jFishBoatItem[8].clickedButton_Manufacture");
 		Assert.Contains("label_FishBoatLevel = Lv.8", boat);
 		Assert.Contains("show: jMidCheckManager/object_GhostShop", boat);
-		Assert.Contains("hide: jMidCheckManager/object_MidCheck", Step(run, "jMidCheckManager.clickedButton_Close"));
+		Assert.Contains("hide: jMidCheckManager/object_MidCheck", run.Step("jMidCheckManager.clickedButton_Close"));
 		Assert.Equal("Checked", run.Saved("MidCheck_GhostShop")); // shown once: the check is kept
 	}
 
