@@ -306,9 +306,9 @@ public class jCouponQuizManager : MonoSingleton<jCouponQuizManager> {
     }
 
     #region Reservation
-    public static string ServerURL_Cert = "http://coupon.example/coupon/couponUs/excuteChkCoupon.ctv";       //인증단계 URL
-    public static string ServerURL_Check = "http://coupon.example/coupon/couponUs/excuteUseCoupon.ctv";  //코인처리단계 URL
-    public static string ServerURL_Confirm = "http://coupon.example/coupon/couponUs/excuteUseCouponConf.ctv";  //동의처리단계 URL
+    public static string ServerURL_Cert = "https://coupon.example/coupon/couponUs/excuteChkCoupon.ctv";       //인증단계 URL
+    public static string ServerURL_Check = "https://coupon.example/coupon/couponUs/excuteUseCoupon.ctv";  //코인처리단계 URL
+    public static string ServerURL_Confirm = "https://coupon.example/coupon/couponUs/excuteUseCouponConf.ctv";  //동의처리단계 URL
 
     public IEnumerator PurchaseVerification(string url, string answer, CouponCallBack callback, bool isUsed = false)
     {

@@ -10,7 +10,7 @@ public class jDataBackupManager : MonoBehaviour
 	public UIInput input_Reg_Id, input_Reg_Pw1, input_Reg_Pw2;
 	public UILabel label_Backup_Id, label_Backup_LastTime;
 	public UIInput input_Restore_Id, input_Restore_Pw;
-	private string serverUrl = "http://fisherman.example/becomeFisherman/";
+	private string serverUrl = "https://fisherman.example/becomeFisherman/";
 
 	private static string DataBackup_Is_Login = "DataBackup_Is_Login";
     private static string DataBackup_LoginID = "DataBackup_LoginID";

@@ -199,7 +199,7 @@ public class jItemBagManager : MonoBehaviour
 	/// </summary>
 	public System.Collections.IEnumerator posionVerification (posionTimeCallBack callback)
 	{
-		string url = "http://timeserver.example/init/getCurrentTime.ctv";
+		string url = "https://timeserver.example/init/getCurrentTime.ctv";
 		WWW www = new WWW(url);
 
 		yield return www;

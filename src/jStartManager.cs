@@ -211,7 +211,7 @@ public class jStartManager : MonoSingleton<jStartManager>
         form.AddField("id", Input_Name.value);
         form.AddField("packageNm", "com.example.bigfisherman");
 
-        string url = "http://registry.example/becomeCoupon/init/excuteRegUser.ctv";
+        string url = "https://registry.example/becomeCoupon/init/excuteRegUser.ctv";
         WWW www = new WWW(url, form);
         yield return www;
         Debug.Log("www.error : " + www.error);

@@ -10,8 +10,8 @@ public class jTimeEventManager : MonoSingleton<jTimeEventManager> {
 	public string packageName = "com.example.bigfisherman";
 
 	// 뉴이벤트 URL.
-	public static string ServerURL_TimeEventList = "http://events.example/becomeEventNew/evt/excuteGetEvt.ctv";
-	public static string ServerURL_TimeEventReward = "http://events.example/becomeEventNew/evt/excuteConfEvtOne.ctv";
+	public static string ServerURL_TimeEventList = "https://events.example/becomeEventNew/evt/excuteGetEvt.ctv";
+	public static string ServerURL_TimeEventReward = "https://events.example/becomeEventNew/evt/excuteConfEvtOne.ctv";
 
 	public delegate void EventCallBack( string packet );
 	

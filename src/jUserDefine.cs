@@ -612,7 +612,7 @@ public class jPet : MonoBehaviour {
     /// </summary>
     public IEnumerator PurchaseVerification(CallBack callback)
     {
-        string url = "http://time-service.example/becomeCoupon/init/getCurrentTime.ctv";
+        string url = "https://time-service.example/becomeCoupon/init/getCurrentTime.ctv";
 
         WWW www = new WWW(url);
 
