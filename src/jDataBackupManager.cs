@@ -508,6 +508,7 @@ public class jDataBackupManager : MonoBehaviour
 		if(_fisherman_code_.Equals("Y"))
 		{
 			setLoginState(true);
+			setLoginID(input_Restore_Id.value);
 
 			StartCoroutine(RestoreVerification());
 		}

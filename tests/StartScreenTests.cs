@@ -157,6 +157,15 @@ public class StartScreenTests
 		Assert.Equal("Fisher", run.Label("jMainManager/label_Name"));
 		Assert.Equal("Fisher", run.Saved("UserData_Name"));
 		Assert.Equal("fisher@example.com", run.Saved("DataBackup_LoginID"));
+		// an account logged out before any backup: the restore finds none, and the login it made backs up under its id
+		GameRun none = new GameRun().Play(Lines(SignedIn, new[] { "jStartManager.clickedButton_DataBackup", "type jDataBackupManager.input_Reg_Id sailor@example.com",
+			"type jDataBackupManager.input_Reg_Pw1 secret", "type jDataBackupManager.input_Reg_Pw2 secret", "jDataBackupManager.clickedButton_Reg", "wait 1",
+			"jDataBackupManager.clickedButton_Logout", "jSimplePopupManager.clickedButton_OK", "wait 2", "jStartManager.clickedButton_DataRestore",
+			"type jDataBackupManager.input_Restore_Id sailor@example.com", "type jDataBackupManager.input_Restore_Pw secret", "jDataBackupManager.clickedButton_Restore", "wait 2",
+			"jStartManager.clickedButton_DataBackup", "jDataBackupManager.clickedButton_Backup", "wait 1" }));
+		Assert.Contains("백업된 데이터가 없습니다.", none.Output);
+		Assert.Equal("sailor@example.com", none.Label("label_Backup_Id"));
+		Assert.Contains("데이터를 백업하였습니다.", none.Output);
 	}
 
 	[Fact]
