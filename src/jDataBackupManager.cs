@@ -710,6 +710,9 @@ public class jDataBackupManager : MonoBehaviour
 			List<string> coupon = new List<string>();
 			for(int i = 0; i < userData_Reward_Coupon.keys.Count; i++)
 			{
+				if(userData_Reward_Coupon.keys[i].Equals("0"))
+					continue;
+
 				string vlu = userData_Reward_Coupon.GetField(userData_Reward_Coupon.keys[i]).str;
 				int ind = int.Parse(userData_Reward_Coupon.keys[i]);
 				coupon.Add(vlu);
