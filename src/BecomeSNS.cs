@@ -89,9 +89,12 @@ public class BecomeSNS : MonoBehaviour
 	
 	public void TwitterTextSend(string message)
 	{
-		// The message is not stored here, so it has to be sent again after login.
 		if(IsTwitterAuntifivated == false)
 		{
+			// Kept so OnTwitterAuth can send this post after login succeeds; no image goes with it.
+			twitter_Image = null;
+			twitter_Message = message;
+
 			SA_Singleton<SPTwitter>.Instance.AuthenticateUser();
 			
 			return;
@@ -139,7 +142,7 @@ public class BecomeSNS : MonoBehaviour
 			return;
 		}
 
-		Texture2D tempTex = Image.texture;
+		Texture2D tempTex = Instantiate(Image.texture);
 
 		tempTex.Apply();
 		SA_Singleton<SPTwitter>.Instance.Post(message,tempTex);
@@ -161,7 +164,8 @@ public class BecomeSNS : MonoBehaviour
 		{
 			IsTwitterAuntifivated = true;
 
-			TwitterImageSend(twitter_Message,twitter_Image);
+			if(twitter_Image == null) TwitterTextSend(twitter_Message);
+			else TwitterImageSend(twitter_Message,twitter_Image);
 		} 
 	}
 	
@@ -181,8 +185,9 @@ public class BecomeSNS : MonoBehaviour
 	{
 		if(IsFacebookAuntifivated == false)
 		{
-			// OnFacebookAuth removes this handler on its first call. The stored link fields hold
-			// only the latest call's values.
+			// Subscribed once however many calls wait for the login; OnFacebookAuth removes it on
+			// its first call. The stored link fields hold only the latest call's values.
+			SPFacebook.OnAuthCompleteAction -= OnFacebookAuth;
 			SPFacebook.OnAuthCompleteAction += OnFacebookAuth;
 			SA_Singleton<SPFacebook>.Instance.Login();
 			

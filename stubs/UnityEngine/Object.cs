@@ -36,7 +36,7 @@ namespace UnityEngine
 				GameObject clone = Engine.Clone(c.gameObject, null);
 				return clone.GetComponent(c.GetType());
 			}
-			return original;
+			return (Object)original.MemberwiseClone(); // an asset (a texture): a copy of it
 		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
