@@ -175,18 +175,18 @@ public class jStartManager : MonoSingleton<jStartManager>
     /// <summary>
     /// Handles the registration reply. Only a "code" of "Y" saves the typed name and enters the
     /// main scene. Any other code turns the Start collider back on and shows the server's "desc"
-    /// text.
+    /// text; a reply with no "code" only turns the collider back on.
     /// </summary>
     void nameCallBack(string packet)
     {
         JSONObject node = new JSONObject(packet, -2, false, false);
-        if (node == null)
+        if (node == null || node.GetField("code") == null)
         {
+            object_Start.GetComponent<BoxCollider2D>().enabled = true;
             Debug.LogError("Failed Result:" + packet);
             return;
         }
 
-        // Throws if the reply has no "code" field.
         string result = node.GetField("code").str;
         if (result.Equals("Y") == true)
         {
