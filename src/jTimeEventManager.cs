@@ -59,7 +59,7 @@ public class jTimeEventManager : MonoSingleton<jTimeEventManager> {
 		// 에러코드 검사.
 		JSONObject json = new JSONObject( packet );
 		if( json == null ) return;
-		string code = json.GetField("code").str;
+		string code = json.GetField("code") != null ? json.GetField("code").str : null;
 		if( code == null ) return;
 		// 결과 획득.
 		if( code.Equals("310000") )
@@ -251,7 +251,7 @@ public class jTimeEventManager : MonoSingleton<jTimeEventManager> {
 		// 에러코드 검사.
 		JSONObject json = new JSONObject( packet );
 		if( json == null ) return;
-		string code = json.GetField("code").str;
+		string code = json.GetField("code") != null ? json.GetField("code").str : null;
 		if( code == null ) return;
 		// 결과 획득.
 		if( code.Equals("310000") )

@@ -167,8 +167,8 @@ public class jPet : MonoBehaviour {
         {
             this.CancelInvoke("refreshTimer");
         }
-        refreshTimer();
         fakeCount = 3;
+        refreshTimer();
     }
 
     private void refreshTimer()
