@@ -240,9 +240,7 @@ public class jParseManager : MonoBehaviour
                 IList<object> mastersItem_Value = obj.Get<List<object>>("UserData_MastersItem_Value");
                 for(int i=0; i<mastersItem_Value.Count; i++){
                     int value = Convert.ToInt32(mastersItem_Value[i]);
-                    // Value entries are passed to setMastersItemLevel like the level entries, so
-                    // when both lists have data the later values replace the levels.
-                    MonoSingleton<jUserData>.inst.setMastersItemLevel(value, (i+1));
+                    MonoSingleton<jUserData>.inst.setMastersItemValue(value, (i+1));
                 }
 
                 isSaveIng_UserData = false;
@@ -565,12 +563,10 @@ public class jParseManager : MonoBehaviour
         int max = 7;
         IList<int> mastersItem_Level = new List<int>();
         IList<int> mastersItem_Value = new List<int>();
-        // Both level and value are added to mastersItem_Level, so it gets 14 entries and
-        // mastersItem_Value stays empty.
         for(int i=0; i<max; i++){
             mastersItem_Level.Add(MonoSingleton<jUserData>.inst.getMastersItemLevel(i+1));
 
-            mastersItem_Level.Add(MonoSingleton<jUserData>.inst.getMastersItemValue(i+1));
+            mastersItem_Value.Add(MonoSingleton<jUserData>.inst.getMastersItemValue(i+1));
         }
 
         data.UserData_Name = MonoSingleton<jUserData>.inst.getName();

@@ -68,6 +68,8 @@ public class StartScreenTests
 	{
 		GameRun first = new GameRun().Play(GameRun.ToMainScene.Select(l => l.Replace("GuestLogin", "GPGLogin")).ToArray());
 		Assert.Equal("Fisher", first.Label("jMainManager/label_Name"));
+		first.Save("UserData_MastersItem_Level1", 1).Save("UserData_MastersItem_Value1", 10); // Berry Master Lv.1 (+10%), bought with jewels
+		new GameRun(first.DataFolder).Play(Lines(GameRun.Relaunch, BackToStart)); // leaving the sea saves to the cloud
 		Reinstall(first, true);
 		GameRun run = new GameRun(first.DataFolder).Play(Lines(GameRun.ToMainScene.Select(l => l.Replace("Fisher", "Skipper")), BackToStart, new[] {
 			"jStartManager.clickedButton_showLogin", "jLoginManager.clickedButton_Close", "jStartManager.clickedButton_showLogin",
@@ -82,6 +84,8 @@ public class StartScreenTests
 		Assert.Equal("Fisher", run.Label("jMainManager/label_Name"));
 		Assert.Equal("Fisher", run.Saved("UserData_Name"));
 		Assert.Equal("1", run.Saved("LOGINDATA_TYPE")); // Google Play Games
+		Assert.Equal("1", run.Saved("UserData_MastersItem_Level1")); // the masters item comes back with its level and its value
+		Assert.Equal("10", run.Saved("UserData_MastersItem_Value1"));
 	}
 
 	[Fact]
