@@ -86,8 +86,8 @@ public class jParseManager : MonoBehaviour
                 isSaveIng_UserData = true;
 
                 string name = obj.Get<string>("UserData_Name");
-                // An empty name counts as no profile: the flag stays set after the break, so later
-                // UserData saves keep returning early.
+                // An empty name counts as no profile: the flag is lifted before the break, so later
+                // UserData saves go through.
                 if(name != null && name.Length > 0){
                     MonoSingleton<jUserData>.inst.setName(name);
                     MonoSingleton<jStartManager>.inst.setStartButton(true);
@@ -98,6 +98,7 @@ public class jParseManager : MonoBehaviour
                 }else{
                     MonoSingleton<jStartManager>.inst.setStartButton(false);
                     MonoSingleton<jStartManager>.inst.showButtons();
+                    isSaveIng_UserData = false;
                     break;
                 }
 
@@ -338,9 +339,8 @@ public class jParseManager : MonoBehaviour
     }
 
     public void login(LoginType type){
-        loginType = type;
-        // newLoginType holds the requested account so loginFromGuest_Write can switch to it after
-        // a guest session.
+        // newLoginType holds the requested account until its sign-in succeeds, and so
+        // loginFromGuest_Write can switch to it after a guest session.
         newLoginType = type;
 
         switch(type){
@@ -365,6 +365,7 @@ public class jParseManager : MonoBehaviour
             if(success){
                 loginID = Social.localUser.id;
                 newLoginID = Social.localUser.id;
+                loginType = newLoginType;
 
                 // While a guest session is active, the new account is not loaded; listeners of
                 // LoginSuccessEvent decide between loading and overwriting.
@@ -398,6 +399,7 @@ public class jParseManager : MonoBehaviour
     void loginGuest(){
         // Guest identity is the device ID, so it follows the device, not the player.
         loginID = SystemInfo.deviceUniqueIdentifier;
+        loginType = newLoginType;
         loginSuccess();
     }
 
@@ -417,6 +419,7 @@ public class jParseManager : MonoBehaviour
         if(res.IsSucceeded){
             loginID = GameCenterManager.Player.Id;
             newLoginID = GameCenterManager.Player.Id;
+            loginType = newLoginType;
 
             if(jUserDefine.isGuestLogin){
                 loginSuccessAndSaveData();
@@ -440,6 +443,7 @@ public class jParseManager : MonoBehaviour
     void OnLoadedData(FB_Result res) {
         loginID = SA_Singleton<SPFacebook>.instance.userInfo.Id;
         newLoginID = SA_Singleton<SPFacebook>.instance.userInfo.Id;
+        loginType = newLoginType;
 
         if(jUserDefine.isGuestLogin){
             loginSuccessAndSaveData();
