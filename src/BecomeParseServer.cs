@@ -32,6 +32,9 @@ public class BecomeParseServer : MonoBehaviour {
 
 	private Dictionary<string, string> mObjectIdDic = new Dictionary<string, string>();
 
+	// Load and save continuations run on worker threads, so both dictionaries are used under this lock.
+	private object mDicLock = new object();
+
 	public bool showDebugLogging = false;
 
 	private bool saveObjectIdFlag = false;
@@ -108,7 +111,10 @@ public class BecomeParseServer : MonoBehaviour {
 			// The flag is cleared before the write, so an id added during the write is saved on a
 			// later frame.
 			saveObjectIdFlag = false;
-			ES2.Save<string, string>(mObjectIdDic,OBJECTID_KEY);
+			lock(mDicLock)
+			{
+				ES2.Save<string, string>(mObjectIdDic,OBJECTID_KEY);
+			}
 		}
 	}
 
@@ -118,16 +124,19 @@ public class BecomeParseServer : MonoBehaviour {
 		// Builds stub objects that hold only the cached id, so a later SaveData updates the
 		// existing row instead of inserting a new one. Tables already in mParseObjDic are left as
 		// they are. Call this after Start has loaded the ids.
-		if(mObjectIdDic.Count > 0)
+		lock(mDicLock)
 		{
-			foreach (KeyValuePair<string, string> pair in mObjectIdDic) 
+			if(mObjectIdDic.Count > 0)
 			{
-				if(mParseObjDic.ContainsKey(pair.Key) == false)
+				foreach (KeyValuePair<string, string> pair in mObjectIdDic) 
 				{
-					Debug.LogError(string.Format("CreateDataObjects key:{0}, value:{1}", pair.Key, pair.Value));
-					ParseObject obj = new ParseObject(pair.Key);
-					obj.ObjectId = pair.Value;
-					mParseObjDic.Add(pair.Key,obj);
+					if(mParseObjDic.ContainsKey(pair.Key) == false)
+					{
+						Debug.LogError(string.Format("CreateDataObjects key:{0}, value:{1}", pair.Key, pair.Value));
+						ParseObject obj = new ParseObject(pair.Key);
+						obj.ObjectId = pair.Value;
+						mParseObjDic.Add(pair.Key,obj);
+					}
 				}
 			}
 		}
@@ -157,28 +166,31 @@ public class BecomeParseServer : MonoBehaviour {
 					Debug.Log("LoadData IsFaulted : " +t.IsFaulted + " / LoadData Exception : " + t.Exception);
 				}
 				
-				if(ExistParseObject(tableName))
+				lock(mDicLock)
 				{
-					mParseObjDic[tableName] = t.Result;
-				}
-				else
-				{
-					mParseObjDic.Add(tableName,t.Result);
-				}
+					if(ExistParseObject(tableName))
+					{
+						mParseObjDic[tableName] = t.Result;
+					}
+					else
+					{
+						mParseObjDic.Add(tableName,t.Result);
+					}
 				
-				string savedId = string.Empty;
+					string savedId = string.Empty;
 
-				// A table's first recorded id is kept. A different row loaded later does not
-				// replace the cached id.
-				if(mObjectIdDic.TryGetValue(tableName, out savedId))
-				{
-					Console.WriteLine("For key = \"tif\", value = {0}.", savedId);
-				}
-				else
-				{
-					mObjectIdDic.Add(tableName,t.Result.ObjectId);
-					saveObjectIdFlag = true;
-					Console.WriteLine("Key = \"tif\" is not found.");
+					// A table's first recorded id is kept. A different row loaded later does not
+					// replace the cached id.
+					if(mObjectIdDic.TryGetValue(tableName, out savedId))
+					{
+						Console.WriteLine("For key = \"tif\", value = {0}.", savedId);
+					}
+					else
+					{
+						mObjectIdDic.Add(tableName,t.Result.ObjectId);
+						saveObjectIdFlag = true;
+						Console.WriteLine("Key = \"tif\" is not found.");
+					}
 				}
 			});
 		}
@@ -215,26 +227,29 @@ public class BecomeParseServer : MonoBehaviour {
 						Debug.Log("LoadData IsFaulted : " +t.IsFaulted + " / LoadData Exception : " + t.Exception);
 					}
 					
-					if(ExistParseObject(tableName))
+					lock(mDicLock)
 					{
-						mParseObjDic[tableName] = t.Result;
-					}
-					else
-					{
-						mParseObjDic.Add(tableName,t.Result);
-					}
+						if(ExistParseObject(tableName))
+						{
+							mParseObjDic[tableName] = t.Result;
+						}
+						else
+						{
+							mParseObjDic.Add(tableName,t.Result);
+						}
 					
-					string objectId = string.Empty;
+						string objectId = string.Empty;
 
-					if(mObjectIdDic.TryGetValue(tableName, out objectId))
-					{
-						Console.WriteLine("For key = \"tif\", value = {0}.", objectId);
-					}
-					else
-					{
-						mObjectIdDic.Add(tableName,t.Result.ObjectId);
-						saveObjectIdFlag = true;
-						Console.WriteLine("Key = \"tif\" is not found.");
+						if(mObjectIdDic.TryGetValue(tableName, out objectId))
+						{
+							Console.WriteLine("For key = \"tif\", value = {0}.", objectId);
+						}
+						else
+						{
+							mObjectIdDic.Add(tableName,t.Result.ObjectId);
+							saveObjectIdFlag = true;
+							Console.WriteLine("Key = \"tif\" is not found.");
+						}
 					}
 
 
@@ -392,17 +407,20 @@ public class BecomeParseServer : MonoBehaviour {
 				} 
 				else 
 				{
-					string objectId = string.Empty;
+					lock(mDicLock)
+					{
+						string objectId = string.Empty;
 
-					if(mObjectIdDic.TryGetValue(tableName, out objectId))
-					{
-						Console.WriteLine("For key = \"tif\", value = {0}.", objectId);
-					}
-					else
-					{
-						mObjectIdDic.Add(tableName,parseObj.ObjectId);
-						saveObjectIdFlag = true;
-						Console.WriteLine("Key = \"tif\" is not found.");
+						if(mObjectIdDic.TryGetValue(tableName, out objectId))
+						{
+							Console.WriteLine("For key = \"tif\", value = {0}.", objectId);
+						}
+						else
+						{
+							mObjectIdDic.Add(tableName,parseObj.ObjectId);
+							saveObjectIdFlag = true;
+							Console.WriteLine("Key = \"tif\" is not found.");
+						}
 					}
 				}
 			});
@@ -419,14 +437,17 @@ public class BecomeParseServer : MonoBehaviour {
 	{
 		string returnId = string.Empty;
 
-		if(mObjectIdDic.TryGetValue(tableName, out returnId))
+		lock(mDicLock)
 		{
-			Console.WriteLine("For key = \"tif\", value = {0}.", returnId);
-			return returnId;
-		}
-		else
-		{
-			Console.WriteLine("Key = \"tif\" is not found.");
+			if(mObjectIdDic.TryGetValue(tableName, out returnId))
+			{
+				Console.WriteLine("For key = \"tif\", value = {0}.", returnId);
+				return returnId;
+			}
+			else
+			{
+				Console.WriteLine("Key = \"tif\" is not found.");
+			}
 		}
 
 		return string.Empty;
@@ -452,23 +473,26 @@ public class BecomeParseServer : MonoBehaviour {
 	{
 		ParseObject returnObj = null;
 
-		foreach (KeyValuePair<string, ParseObject> pair in mParseObjDic) 
+		lock(mDicLock)
 		{
-			if(showDebugLogging)
+			foreach (KeyValuePair<string, ParseObject> pair in mParseObjDic) 
 			{
-				Debug.Log(string.Format("Dictionary Key [{0}] with value [{1}]",pair.Key,pair.Value));
+				if(showDebugLogging)
+				{
+					Debug.Log(string.Format("Dictionary Key [{0}] with value [{1}]",pair.Key,pair.Value));
+				}
+				if(pair.Key.Equals(tableName))
+				{
+					returnObj = pair.Value;
+					break;
+				}
 			}
-			if(pair.Key.Equals(tableName))
-			{
-				returnObj = pair.Value;
-				break;
-			}
-		}
 
-		if(returnObj == null)
-		{
-			returnObj = new ParseObject(tableName);
-			mParseObjDic.Add(tableName,returnObj);
+			if(returnObj == null)
+			{
+				returnObj = new ParseObject(tableName);
+				mParseObjDic.Add(tableName,returnObj);
+			}
 		}
 
 		return returnObj;
