@@ -166,6 +166,12 @@ public class BecomeParseServer : MonoBehaviour {
 					Debug.Log("LoadData IsFaulted : " +t.IsFaulted + " / LoadData Exception : " + t.Exception);
 				}
 				
+				if(t.IsFaulted)
+				{
+					Debug.LogError("BecomeParse: LoadData Error Exception : "+t.Exception.ToString());
+					return;
+				}
+				
 				lock(mDicLock)
 				{
 					if(ExistParseObject(tableName))
@@ -202,8 +208,8 @@ public class BecomeParseServer : MonoBehaviour {
 
 
 	/// <summary>
-	/// Only the first matching row is used. dataLoadFail is raised only when starting the query
-	/// throws, because errors from the server arrive inside the task and not in this catch.
+	/// Only the first matching row is used. dataLoadFail is raised when starting the query throws
+	/// and when the query fails inside the task.
 	/// </summary>
 	public void LoadData<T>(T objects, string findKey, string findValue)
 	{
@@ -220,7 +226,12 @@ public class BecomeParseServer : MonoBehaviour {
 
 			objs.FirstOrDefaultAsync().ContinueWith (t => 
 			{
-				if(t.Result != null)
+				if(t.IsFaulted)
+				{
+					dataLoadFail.Invoke(typeof (T).Name,null);
+					Debug.LogError("BecomeParse: LoadData FindKey Error Exception : "+t.Exception.ToString());
+				}
+				else if(t.Result != null)
 				{
 					if(showDebugLogging)
 					{
@@ -290,7 +301,12 @@ public class BecomeParseServer : MonoBehaviour {
 			
 			objs.FirstOrDefaultAsync().ContinueWith (t => 
 			{
-				if(t.Result != null)
+				if(t.IsFaulted)
+				{
+					Debug.LogError("BecomeParse: ExistData FindKey Error Exception : "+t.Exception.ToString());
+					dataExist.Invoke(false);
+				}
+				else if(t.Result != null)
 				{
 					Debug.Log("ExistData IsFaulted : " +t.IsFaulted + " / LoadData Exception : " + t.Exception);
 					
@@ -325,6 +341,12 @@ public class BecomeParseServer : MonoBehaviour {
 			
 			objs.FirstOrDefaultAsync().ContinueWith (t => 
 				{
+					if(t.IsFaulted)
+					{
+						Debug.LogError("BecomeParse: ChangeData FindKey Error Exception : "+t.Exception.ToString());
+						changeDelegate.Invoke(tableName,false);
+						return;
+					}
 					ParseObject temp = t.Result;
 					if(temp != null)
 					{
@@ -400,8 +422,11 @@ public class BecomeParseServer : MonoBehaviour {
 					{
 						if (enumerator.MoveNext()) 
 						{
-							ParseException parseException = (ParseException)enumerator.Current;
-							Debug.LogError("BecomeParse: Error Code : [" +  parseException.Code + "] Error Message : "+ parseException.Message);
+							ParseException parseException = enumerator.Current as ParseException;
+							if(parseException != null)
+								Debug.LogError("BecomeParse: Error Code : [" +  parseException.Code + "] Error Message : "+ parseException.Message);
+							else
+								Debug.LogError("BecomeParse: Error Message : "+ enumerator.Current.Message);
 						}
 					}
 				} 
