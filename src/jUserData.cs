@@ -939,7 +939,7 @@ public class jUserData : MonoSingleton<jUserData> {
             {
                 float[] array_new = new float[Material_Index_Max];
 
-                ES2.Save<float>(array_new, UserData_Fishery_MarketPrice);
+                ES2.Save<float>(array_new, _key);
 
                 return array_new;
             }
@@ -947,7 +947,7 @@ public class jUserData : MonoSingleton<jUserData> {
             {
                 float[] array_new = new float[Fish_Index_Max];
 
-                ES2.Save<float>(array_new, UserData_Fishery_MarketPrice);
+                ES2.Save<float>(array_new, _key);
 
                 return array_new;
             }
