@@ -32,6 +32,9 @@ public class BecomeParseServer : MonoBehaviour {
 
 	private Dictionary<string, string> mObjectIdDic = new Dictionary<string, string>();
 
+	// Load and save continuations run on worker threads, so both dictionaries are used under this lock.
+	private object mDicLock = new object();
+
 	public bool showDebugLogging = false;
 
 	private bool saveObjectIdFlag = false;
@@ -108,7 +111,10 @@ public class BecomeParseServer : MonoBehaviour {
 			// The flag is cleared before the write, so an id added during the write is saved on a
 			// later frame.
 			saveObjectIdFlag = false;
-			ES2.Save<string, string>(mObjectIdDic,OBJECTID_KEY);
+			lock(mDicLock)
+			{
+				ES2.Save<string, string>(mObjectIdDic,OBJECTID_KEY);
+			}
 		}
 	}
 
@@ -118,16 +124,19 @@ public class BecomeParseServer : MonoBehaviour {
 		// Builds stub objects that hold only the cached id, so a later SaveData updates the
 		// existing row instead of inserting a new one. Tables already in mParseObjDic are left as
 		// they are. Call this after Start has loaded the ids.
-		if(mObjectIdDic.Count > 0)
+		lock(mDicLock)
 		{
-			foreach (KeyValuePair<string, string> pair in mObjectIdDic) 
+			if(mObjectIdDic.Count > 0)
 			{
-				if(mParseObjDic.ContainsKey(pair.Key) == false)
+				foreach (KeyValuePair<string, string> pair in mObjectIdDic) 
 				{
-					Debug.LogError(string.Format("CreateDataObjects key:{0}, value:{1}", pair.Key, pair.Value));
-					ParseObject obj = new ParseObject(pair.Key);
-					obj.ObjectId = pair.Value;
-					mParseObjDic.Add(pair.Key,obj);
+					if(mParseObjDic.ContainsKey(pair.Key) == false)
+					{
+						Debug.LogError(string.Format("CreateDataObjects key:{0}, value:{1}", pair.Key, pair.Value));
+						ParseObject obj = new ParseObject(pair.Key);
+						obj.ObjectId = pair.Value;
+						mParseObjDic.Add(pair.Key,obj);
+					}
 				}
 			}
 		}
@@ -157,28 +166,37 @@ public class BecomeParseServer : MonoBehaviour {
 					Debug.Log("LoadData IsFaulted : " +t.IsFaulted + " / LoadData Exception : " + t.Exception);
 				}
 				
-				if(ExistParseObject(tableName))
+				if(t.IsFaulted)
 				{
-					mParseObjDic[tableName] = t.Result;
-				}
-				else
-				{
-					mParseObjDic.Add(tableName,t.Result);
+					Debug.LogError("BecomeParse: LoadData Error Exception : "+t.Exception.ToString());
+					return;
 				}
 				
-				string savedId = string.Empty;
+				lock(mDicLock)
+				{
+					if(ExistParseObject(tableName))
+					{
+						mParseObjDic[tableName] = t.Result;
+					}
+					else
+					{
+						mParseObjDic.Add(tableName,t.Result);
+					}
+				
+					string savedId = string.Empty;
 
-				// A table's first recorded id is kept. A different row loaded later does not
-				// replace the cached id.
-				if(mObjectIdDic.TryGetValue(tableName, out savedId))
-				{
-					Console.WriteLine("For key = \"tif\", value = {0}.", savedId);
-				}
-				else
-				{
-					mObjectIdDic.Add(tableName,t.Result.ObjectId);
-					saveObjectIdFlag = true;
-					Console.WriteLine("Key = \"tif\" is not found.");
+					// A table's first recorded id is kept. A different row loaded later does not
+					// replace the cached id.
+					if(mObjectIdDic.TryGetValue(tableName, out savedId))
+					{
+						Console.WriteLine("For key = \"tif\", value = {0}.", savedId);
+					}
+					else
+					{
+						mObjectIdDic.Add(tableName,t.Result.ObjectId);
+						saveObjectIdFlag = true;
+						Console.WriteLine("Key = \"tif\" is not found.");
+					}
 				}
 			});
 		}
@@ -190,8 +208,8 @@ public class BecomeParseServer : MonoBehaviour {
 
 
 	/// <summary>
-	/// Only the first matching row is used. dataLoadFail is raised only when starting the query
-	/// throws, because errors from the server arrive inside the task and not in this catch.
+	/// Only the first matching row is used. dataLoadFail is raised when starting the query throws
+	/// and when the query fails inside the task.
 	/// </summary>
 	public void LoadData<T>(T objects, string findKey, string findValue)
 	{
@@ -208,33 +226,41 @@ public class BecomeParseServer : MonoBehaviour {
 
 			objs.FirstOrDefaultAsync().ContinueWith (t => 
 			{
-				if(t.Result != null)
+				if(t.IsFaulted)
+				{
+					dataLoadFail.Invoke(typeof (T).Name,null);
+					Debug.LogError("BecomeParse: LoadData FindKey Error Exception : "+t.Exception.ToString());
+				}
+				else if(t.Result != null)
 				{
 					if(showDebugLogging)
 					{
 						Debug.Log("LoadData IsFaulted : " +t.IsFaulted + " / LoadData Exception : " + t.Exception);
 					}
 					
-					if(ExistParseObject(tableName))
+					lock(mDicLock)
 					{
-						mParseObjDic[tableName] = t.Result;
-					}
-					else
-					{
-						mParseObjDic.Add(tableName,t.Result);
-					}
+						if(ExistParseObject(tableName))
+						{
+							mParseObjDic[tableName] = t.Result;
+						}
+						else
+						{
+							mParseObjDic.Add(tableName,t.Result);
+						}
 					
-					string objectId = string.Empty;
+						string objectId = string.Empty;
 
-					if(mObjectIdDic.TryGetValue(tableName, out objectId))
-					{
-						Console.WriteLine("For key = \"tif\", value = {0}.", objectId);
-					}
-					else
-					{
-						mObjectIdDic.Add(tableName,t.Result.ObjectId);
-						saveObjectIdFlag = true;
-						Console.WriteLine("Key = \"tif\" is not found.");
+						if(mObjectIdDic.TryGetValue(tableName, out objectId))
+						{
+							Console.WriteLine("For key = \"tif\", value = {0}.", objectId);
+						}
+						else
+						{
+							mObjectIdDic.Add(tableName,t.Result.ObjectId);
+							saveObjectIdFlag = true;
+							Console.WriteLine("Key = \"tif\" is not found.");
+						}
 					}
 
 
@@ -275,7 +301,12 @@ public class BecomeParseServer : MonoBehaviour {
 			
 			objs.FirstOrDefaultAsync().ContinueWith (t => 
 			{
-				if(t.Result != null)
+				if(t.IsFaulted)
+				{
+					Debug.LogError("BecomeParse: ExistData FindKey Error Exception : "+t.Exception.ToString());
+					dataExist.Invoke(false);
+				}
+				else if(t.Result != null)
 				{
 					Debug.Log("ExistData IsFaulted : " +t.IsFaulted + " / LoadData Exception : " + t.Exception);
 					
@@ -310,6 +341,12 @@ public class BecomeParseServer : MonoBehaviour {
 			
 			objs.FirstOrDefaultAsync().ContinueWith (t => 
 				{
+					if(t.IsFaulted)
+					{
+						Debug.LogError("BecomeParse: ChangeData FindKey Error Exception : "+t.Exception.ToString());
+						changeDelegate.Invoke(tableName,false);
+						return;
+					}
 					ParseObject temp = t.Result;
 					if(temp != null)
 					{
@@ -385,24 +422,30 @@ public class BecomeParseServer : MonoBehaviour {
 					{
 						if (enumerator.MoveNext()) 
 						{
-							ParseException parseException = (ParseException)enumerator.Current;
-							Debug.LogError("BecomeParse: Error Code : [" +  parseException.Code + "] Error Message : "+ parseException.Message);
+							ParseException parseException = enumerator.Current as ParseException;
+							if(parseException != null)
+								Debug.LogError("BecomeParse: Error Code : [" +  parseException.Code + "] Error Message : "+ parseException.Message);
+							else
+								Debug.LogError("BecomeParse: Error Message : "+ enumerator.Current.Message);
 						}
 					}
 				} 
 				else 
 				{
-					string objectId = string.Empty;
+					lock(mDicLock)
+					{
+						string objectId = string.Empty;
 
-					if(mObjectIdDic.TryGetValue(tableName, out objectId))
-					{
-						Console.WriteLine("For key = \"tif\", value = {0}.", objectId);
-					}
-					else
-					{
-						mObjectIdDic.Add(tableName,parseObj.ObjectId);
-						saveObjectIdFlag = true;
-						Console.WriteLine("Key = \"tif\" is not found.");
+						if(mObjectIdDic.TryGetValue(tableName, out objectId))
+						{
+							Console.WriteLine("For key = \"tif\", value = {0}.", objectId);
+						}
+						else
+						{
+							mObjectIdDic.Add(tableName,parseObj.ObjectId);
+							saveObjectIdFlag = true;
+							Console.WriteLine("Key = \"tif\" is not found.");
+						}
 					}
 				}
 			});
@@ -419,14 +462,17 @@ public class BecomeParseServer : MonoBehaviour {
 	{
 		string returnId = string.Empty;
 
-		if(mObjectIdDic.TryGetValue(tableName, out returnId))
+		lock(mDicLock)
 		{
-			Console.WriteLine("For key = \"tif\", value = {0}.", returnId);
-			return returnId;
-		}
-		else
-		{
-			Console.WriteLine("Key = \"tif\" is not found.");
+			if(mObjectIdDic.TryGetValue(tableName, out returnId))
+			{
+				Console.WriteLine("For key = \"tif\", value = {0}.", returnId);
+				return returnId;
+			}
+			else
+			{
+				Console.WriteLine("Key = \"tif\" is not found.");
+			}
 		}
 
 		return string.Empty;
@@ -452,23 +498,26 @@ public class BecomeParseServer : MonoBehaviour {
 	{
 		ParseObject returnObj = null;
 
-		foreach (KeyValuePair<string, ParseObject> pair in mParseObjDic) 
+		lock(mDicLock)
 		{
-			if(showDebugLogging)
+			foreach (KeyValuePair<string, ParseObject> pair in mParseObjDic) 
 			{
-				Debug.Log(string.Format("Dictionary Key [{0}] with value [{1}]",pair.Key,pair.Value));
+				if(showDebugLogging)
+				{
+					Debug.Log(string.Format("Dictionary Key [{0}] with value [{1}]",pair.Key,pair.Value));
+				}
+				if(pair.Key.Equals(tableName))
+				{
+					returnObj = pair.Value;
+					break;
+				}
 			}
-			if(pair.Key.Equals(tableName))
-			{
-				returnObj = pair.Value;
-				break;
-			}
-		}
 
-		if(returnObj == null)
-		{
-			returnObj = new ParseObject(tableName);
-			mParseObjDic.Add(tableName,returnObj);
+			if(returnObj == null)
+			{
+				returnObj = new ParseObject(tableName);
+				mParseObjDic.Add(tableName,returnObj);
+			}
 		}
 
 		return returnObj;

@@ -86,8 +86,8 @@ public class jParseManager : MonoBehaviour
                 isSaveIng_UserData = true;
 
                 string name = obj.Get<string>("UserData_Name");
-                // An empty name counts as no profile: the flag stays set after the break, so later
-                // UserData saves keep returning early.
+                // An empty name counts as no profile: the flag is lifted before the break, so later
+                // UserData saves go through.
                 if(name != null && name.Length > 0){
                     MonoSingleton<jUserData>.inst.setName(name);
                     MonoSingleton<jStartManager>.inst.setStartButton(true);
@@ -98,6 +98,7 @@ public class jParseManager : MonoBehaviour
                 }else{
                     MonoSingleton<jStartManager>.inst.setStartButton(false);
                     MonoSingleton<jStartManager>.inst.showButtons();
+                    isSaveIng_UserData = false;
                     break;
                 }
 
@@ -240,9 +241,7 @@ public class jParseManager : MonoBehaviour
                 IList<object> mastersItem_Value = obj.Get<List<object>>("UserData_MastersItem_Value");
                 for(int i=0; i<mastersItem_Value.Count; i++){
                     int value = Convert.ToInt32(mastersItem_Value[i]);
-                    // Value entries are passed to setMastersItemLevel like the level entries, so
-                    // when both lists have data the later values replace the levels.
-                    MonoSingleton<jUserData>.inst.setMastersItemLevel(value, (i+1));
+                    MonoSingleton<jUserData>.inst.setMastersItemValue(value, (i+1));
                 }
 
                 isSaveIng_UserData = false;
@@ -340,9 +339,8 @@ public class jParseManager : MonoBehaviour
     }
 
     public void login(LoginType type){
-        loginType = type;
-        // newLoginType holds the requested account so loginFromGuest_Write can switch to it after
-        // a guest session.
+        // newLoginType holds the requested account until its sign-in succeeds, and so
+        // loginFromGuest_Write can switch to it after a guest session.
         newLoginType = type;
 
         switch(type){
@@ -367,6 +365,7 @@ public class jParseManager : MonoBehaviour
             if(success){
                 loginID = Social.localUser.id;
                 newLoginID = Social.localUser.id;
+                loginType = newLoginType;
 
                 // While a guest session is active, the new account is not loaded; listeners of
                 // LoginSuccessEvent decide between loading and overwriting.
@@ -400,6 +399,7 @@ public class jParseManager : MonoBehaviour
     void loginGuest(){
         // Guest identity is the device ID, so it follows the device, not the player.
         loginID = SystemInfo.deviceUniqueIdentifier;
+        loginType = newLoginType;
         loginSuccess();
     }
 
@@ -419,6 +419,7 @@ public class jParseManager : MonoBehaviour
         if(res.IsSucceeded){
             loginID = GameCenterManager.Player.Id;
             newLoginID = GameCenterManager.Player.Id;
+            loginType = newLoginType;
 
             if(jUserDefine.isGuestLogin){
                 loginSuccessAndSaveData();
@@ -442,6 +443,7 @@ public class jParseManager : MonoBehaviour
     void OnLoadedData(FB_Result res) {
         loginID = SA_Singleton<SPFacebook>.instance.userInfo.Id;
         newLoginID = SA_Singleton<SPFacebook>.instance.userInfo.Id;
+        loginType = newLoginType;
 
         if(jUserDefine.isGuestLogin){
             loginSuccessAndSaveData();
@@ -565,12 +567,10 @@ public class jParseManager : MonoBehaviour
         int max = 7;
         IList<int> mastersItem_Level = new List<int>();
         IList<int> mastersItem_Value = new List<int>();
-        // Both level and value are added to mastersItem_Level, so it gets 14 entries and
-        // mastersItem_Value stays empty.
         for(int i=0; i<max; i++){
             mastersItem_Level.Add(MonoSingleton<jUserData>.inst.getMastersItemLevel(i+1));
 
-            mastersItem_Level.Add(MonoSingleton<jUserData>.inst.getMastersItemValue(i+1));
+            mastersItem_Value.Add(MonoSingleton<jUserData>.inst.getMastersItemValue(i+1));
         }
 
         data.UserData_Name = MonoSingleton<jUserData>.inst.getName();
