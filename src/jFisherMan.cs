@@ -379,6 +379,7 @@ public class jFisherMan : MonoBehaviour
 				// fired, this call is the timeout itself and counts as a miss.
 				if (IsInvoking ("clickedButton_Bubble"))
 				{
+					CancelInvoke("clickedButton_Bubble");
 					MonoSingleton<jMainManager>.inst.showTunaAuction();
 					
 					if(!jUserDefine.isPlayingEvent)
@@ -396,6 +397,7 @@ public class jFisherMan : MonoBehaviour
 			{
 				if (IsInvoking ("clickedButton_Bubble"))
 				{
+					CancelInvoke("clickedButton_Bubble");
 					MonoSingleton<jMainManager>.inst.showTreasure(jTreasureManager.TreasureMode.TreasureMode_TreasureBox, 0);
 					
 					if(!jUserDefine.isPlayingEvent)

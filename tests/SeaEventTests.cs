@@ -180,13 +180,19 @@ public class SeaEventTests
 	public void Job36_TunaAuctionPaysTheShownPriceWhenClosed()
 	{
 		// seed 4: the bubble that rings at 132 s holds a tuna, caught by a tap within its 5 seconds
-		GameRun run = Sea(4, "wait 86", "jFisherMan.clickedButton_Bubble", "wait 1", "jTunaAuctionManager.clickedButton_StartAuction", "wait 1", "jTunaAuctionManager.ClickedButton_closeTunaAuction");
+		GameRun run = Sea(4, "wait 86", "jFisherMan.clickedButton_Bubble", "wait 1", "jTunaAuctionManager.clickedButton_StartAuction", "wait 1", "jTunaAuctionManager.ClickedButton_closeTunaAuction", "wait 12");
 		Assert.Contains("sound: catch", run.Output.Substring(0, run.Output.LastIndexOf("> jFisherMan.clickedButton_Bubble")));
 		long price = N(run.Label("Object_Tuna(Clone)/label_Gold").Split("[ffdf00]")[1]);
 		Assert.EndsWith("cm", run.Label("label_Ruler"));
 		Assert.Equal((Gold(run) + price).ToString(), run.Saved("UserData_Gold"));
 		Assert.Contains("hide: jMainManager/transform_EventParent/Object_Tuna(Clone)", run.Output);
+		// the tap ends the tuna's 5-second window: the next bubble waits the raft's 10 seconds
+		string[] next = run.Step("wait 12").Split('\n').Where(l => l.Contains("fisherMan_Normal_1/object_Bubble")).ToArray();
+		Assert.StartsWith("show:", next[0].Split(' ', 2)[1]);
+		Assert.InRange(At(next[1]) - At(next[0]), 9.9, 10.1);
 	}
+
+	static double At(string line) => double.Parse(line.Substring(1, line.IndexOf(' ') - 1), System.Globalization.CultureInfo.InvariantCulture);
 
 	[Fact]
 	public void Job37_FeverTimeCountsTenTicksOfFastCatchesThenRestores()
