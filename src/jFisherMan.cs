@@ -102,10 +102,10 @@ public class jFisherMan : MonoBehaviour
 			Invoke ("showBubble", Random.Range (fishingDelayRange.x, fishingDelayRange.y));
 		}
 		
-		if (IsInvoking ("clickedButton_Bubble")) 
+		if (IsInvoking ("clickedButton_Bubble") && bubbleItemType != Item_Type.Item_Type_Tuna && bubbleItemType != Item_Type.Item_Type_Treasure) 
 		{
 			CancelInvoke("clickedButton_Bubble");
-			Invoke ("clickedButton_Bubble", MonoSingleton<jMainManager>.inst.fisherManManager.fishingSpeed);
+			Invoke ("clickedButton_Bubble", MonoSingleton<jMainManager>.inst.fisherManManager.fishingSpeed * ratio_Speed);
 		}
 	}
 
@@ -125,10 +125,10 @@ public class jFisherMan : MonoBehaviour
 			Invoke ("showBubble", Random.Range (fishingDelayRange.x, fishingDelayRange.y));
 		}
 
-		if (IsInvoking ("clickedButton_Bubble")) 
+		if (IsInvoking ("clickedButton_Bubble") && bubbleItemType != Item_Type.Item_Type_Tuna && bubbleItemType != Item_Type.Item_Type_Treasure) 
 		{
 			CancelInvoke("clickedButton_Bubble");
-			Invoke ("clickedButton_Bubble", MonoSingleton<jMainManager>.inst.fisherManManager.fishingSpeed);
+			Invoke ("clickedButton_Bubble", MonoSingleton<jMainManager>.inst.fisherManManager.fishingSpeed * ratio_Speed);
 		}
 	}
 
