@@ -20,9 +20,10 @@ public class jFishMapManager : MonoBehaviour {
 
 		float distance = MonoSingleton<jUserData>.inst.getDistance();
 
-		int appellationIndex = 0;
-		int npcIndex = 0;
-		float rate = 0;
+		// Past the last appellation nothing below matches: the ship stays at the end of its last leg.
+		int appellationIndex = Data_Appellation.Count - 1;
+		int npcIndex = 5;
+		float rate = 1;
 		
 		int level = MonoSingleton<jUserData>.inst.getLevel();
 		// Starts at the appellation matching the level, five levels each, e.g. level 12 starts at

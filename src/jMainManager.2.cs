@@ -161,8 +161,8 @@ public class jMainManager : MonoSingleton<jMainManager> {
     int num2 = 1;
     int num3 = (num - 1) / 5 + 1;
     float num4 = MonoSingleton<jUserData>.inst.getDistance();
-    int num5 = 0;
-    int num6 = 0;
+    int num5 = this.Data_Appellation.Count + 1;
+    int num6 = 1;
     // Walks the title table from the block that holds the current level; each entry covers five
     // levels, so level 1 to 5 starts at entry 0 and level 6 to 10 at entry 1.
     for (int i = num3 - 1; i < this.Data_Appellation.Count; i++) {
@@ -219,7 +219,8 @@ public class jMainManager : MonoSingleton<jMainManager> {
       }
     }
     // Converts entry and step into a level, for example the third entry (num5 = 3) at step 2 gives
-    // (3 - 1) * 5 + 2 = 12. If no entry matched, num5 and num6 stay 0 and the level becomes -5.
+    // (3 - 1) * 5 + 2 = 12. If no entry matched, the voyage is past the last entry and the level
+    // becomes the one after it, 51 for ten entries.
     num2 = (num5 - 1) * 5 + num6;
     // A level change saves progress and shows the title reward instead of restarting the distance
     // timer, so the voyage does not move on while the reward is shown.
