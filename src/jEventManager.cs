@@ -351,7 +351,7 @@ public class jEventManager : MonoSingleton<jEventManager>
             grid_Special.transform.localPosition = new Vector3(-203f, 0f);
             object_SpecialItem.SetActive(false);
         }
-        if (!object_MastersItem[2].activeSelf && !object_SpecialItem.activeSelf)
+        if ((object_MastersItem[2] == null || !object_MastersItem[2].activeSelf) && !object_SpecialItem.activeSelf)
         {
             object_Special_SoldOut.SetActive(true);
             return;
@@ -542,7 +542,10 @@ public class jEventManager : MonoSingleton<jEventManager>
                     Object.Destroy(object_MastersItem[i]);
                     for (int j = i + 1; j < 4; j++)
                     {
-                        object_MastersItem[j].transform.localPosition = new Vector3(object_MastersItem[j].transform.localPosition.x - 214f, 0f);
+                        if (!(object_MastersItem[j] == null))
+                        {
+                            object_MastersItem[j].transform.localPosition = new Vector3(object_MastersItem[j].transform.localPosition.x - 214f, 0f);
+                        }
                     }
                 }
             }
