@@ -236,6 +236,7 @@ public class jEventManager : MonoSingleton<jEventManager>
     public void hideEvent()
     {
         object_Event.SetActive(false);
+        BecomeVideoAds.BecomeVideoAdsFinished -= videoAdFinished;
         MonoSingleton<jAudioManager>.inst.playSfx("button");
         MonoSingleton<jMainManager>.inst.hideMoneyButton();
     }
@@ -404,6 +405,7 @@ public class jEventManager : MonoSingleton<jEventManager>
         Debug.LogError("clickedButton_PurchasePosion : " + button.name);
         if (button.itemIndex == 0)
         {
+            BecomeVideoAds.BecomeVideoAdsFinished -= videoAdFinished;
             BecomeVideoAds.BecomeVideoAdsFinished += videoAdFinished;
             BecomeVideoAds.Instance.showVideo();
             return;

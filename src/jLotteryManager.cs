@@ -238,6 +238,7 @@ public class jLotteryManager : MonoBehaviour
         object_Lottery.SetActive(false);
         object_Lottery_Sub1.SetActive(false);
         object_Lottery_Sub2.SetActive(false);
+        BecomeVideoAds.BecomeVideoAdsFinished -= videoAdFinished;
 
         MonoSingleton<jMainManager>.inst.eventEnd();
         MonoSingleton<jAudioManager>.inst.playSfx("button");
@@ -880,6 +881,7 @@ public class jLotteryManager : MonoBehaviour
 
         // Two ad paths are started here. This handler subscribes to the video callback, and the
         // Unity Ads result callback below also resets the tries on Finished.
+        BecomeVideoAds.BecomeVideoAdsFinished -= videoAdFinished;
         BecomeVideoAds.BecomeVideoAdsFinished += videoAdFinished;
         BecomeVideoAds.Instance.showVideo();
 
