@@ -54,7 +54,6 @@ public class jLotteryGiftButton : MonoBehaviour
 		sprite_Gift_Box.gameObject.SetActive(false);
 		sprite_Gift_Twinkle.gameObject.SetActive(false);
 
-		// Potion types have no branch here, so their item sprite and label keep earlier values.
 		if(type == Gift_Type.Gift_Type_Gold)
 		{
 			sprite_Gift_Item.spriteName = "p21_item_gold1";
@@ -73,6 +72,11 @@ public class jLotteryGiftButton : MonoBehaviour
 		else if(type == Gift_Type.Gift_Type_BlackPearl)
 		{
 			sprite_Gift_Item.spriteName = "present_blackpearl";
+            label_Gift_Desc.text = value.ToString ("N0") + "개";
+        }
+		else if(type == Gift_Type.Gift_Type_Posion_Red || type == Gift_Type.Gift_Type_Posion_Blue || type == Gift_Type.Gift_Type_Posion_Green)
+		{
+			sprite_Gift_Item.spriteName = type == Gift_Type.Gift_Type_Posion_Red ? "present_red" : type == Gift_Type.Gift_Type_Posion_Blue ? "present_blue" : "present_green";
             label_Gift_Desc.text = value.ToString ("N0") + "개";
         }
 		else if(type == Gift_Type.Gift_Type_Special)
