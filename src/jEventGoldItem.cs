@@ -10,9 +10,8 @@ public class jEventGoldItem : jEventPremiumItem
 		// Cast to long before multiplying so a high fish price times the ratio does not overflow
 		// int.
 		long berry = (long)MonoSingleton<jUserData>.inst.getCurrentHighestFishPrice() * berryRatio;
-		// Bonus is a percentage of the base, e.g. 1000 with berryBonus 20 adds 200; float math can
-		// round large values.
-		long berryB = (long)(berry * berryBonus / 100.0f);
+		// Bonus is a percentage of the base, e.g. 1000 with berryBonus 20 adds 200.
+		long berryB = (long)(berry * berryBonus / 100.0);
 
 		if(MonoSingleton<jUIManager>.inst.isJapanese()){
 			label_Berry.text = (berry + berryB).ToString("N0") + "\n";
