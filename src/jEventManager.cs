@@ -236,6 +236,7 @@ public class jEventManager : MonoSingleton<jEventManager>
     public void hideEvent()
     {
         object_Event.SetActive(false);
+        BecomeVideoAds.BecomeVideoAdsFinished -= videoAdFinished;
         MonoSingleton<jAudioManager>.inst.playSfx("button");
         MonoSingleton<jMainManager>.inst.hideMoneyButton();
     }
@@ -351,7 +352,7 @@ public class jEventManager : MonoSingleton<jEventManager>
             grid_Special.transform.localPosition = new Vector3(-203f, 0f);
             object_SpecialItem.SetActive(false);
         }
-        if (!object_MastersItem[2].activeSelf && !object_SpecialItem.activeSelf)
+        if ((object_MastersItem[2] == null || !object_MastersItem[2].activeSelf) && !object_SpecialItem.activeSelf)
         {
             object_Special_SoldOut.SetActive(true);
             return;
@@ -404,6 +405,7 @@ public class jEventManager : MonoSingleton<jEventManager>
         Debug.LogError("clickedButton_PurchasePosion : " + button.name);
         if (button.itemIndex == 0)
         {
+            BecomeVideoAds.BecomeVideoAdsFinished -= videoAdFinished;
             BecomeVideoAds.BecomeVideoAdsFinished += videoAdFinished;
             BecomeVideoAds.Instance.showVideo();
             return;
@@ -542,7 +544,10 @@ public class jEventManager : MonoSingleton<jEventManager>
                     Object.Destroy(object_MastersItem[i]);
                     for (int j = i + 1; j < 4; j++)
                     {
-                        object_MastersItem[j].transform.localPosition = new Vector3(object_MastersItem[j].transform.localPosition.x - 214f, 0f);
+                        if (!(object_MastersItem[j] == null))
+                        {
+                            object_MastersItem[j].transform.localPosition = new Vector3(object_MastersItem[j].transform.localPosition.x - 214f, 0f);
+                        }
                     }
                 }
             }

@@ -102,10 +102,10 @@ public class jFisherMan : MonoBehaviour
 			Invoke ("showBubble", Random.Range (fishingDelayRange.x, fishingDelayRange.y));
 		}
 		
-		if (IsInvoking ("clickedButton_Bubble")) 
+		if (IsInvoking ("clickedButton_Bubble") && bubbleItemType != Item_Type.Item_Type_Tuna && bubbleItemType != Item_Type.Item_Type_Treasure) 
 		{
 			CancelInvoke("clickedButton_Bubble");
-			Invoke ("clickedButton_Bubble", MonoSingleton<jMainManager>.inst.fisherManManager.fishingSpeed);
+			Invoke ("clickedButton_Bubble", MonoSingleton<jMainManager>.inst.fisherManManager.fishingSpeed * ratio_Speed);
 		}
 	}
 
@@ -125,10 +125,10 @@ public class jFisherMan : MonoBehaviour
 			Invoke ("showBubble", Random.Range (fishingDelayRange.x, fishingDelayRange.y));
 		}
 
-		if (IsInvoking ("clickedButton_Bubble")) 
+		if (IsInvoking ("clickedButton_Bubble") && bubbleItemType != Item_Type.Item_Type_Tuna && bubbleItemType != Item_Type.Item_Type_Treasure) 
 		{
 			CancelInvoke("clickedButton_Bubble");
-			Invoke ("clickedButton_Bubble", MonoSingleton<jMainManager>.inst.fisherManManager.fishingSpeed);
+			Invoke ("clickedButton_Bubble", MonoSingleton<jMainManager>.inst.fisherManManager.fishingSpeed * ratio_Speed);
 		}
 	}
 
@@ -379,6 +379,7 @@ public class jFisherMan : MonoBehaviour
 				// fired, this call is the timeout itself and counts as a miss.
 				if (IsInvoking ("clickedButton_Bubble"))
 				{
+					CancelInvoke("clickedButton_Bubble");
 					MonoSingleton<jMainManager>.inst.showTunaAuction();
 					
 					if(!jUserDefine.isPlayingEvent)
@@ -396,6 +397,7 @@ public class jFisherMan : MonoBehaviour
 			{
 				if (IsInvoking ("clickedButton_Bubble"))
 				{
+					CancelInvoke("clickedButton_Bubble");
 					MonoSingleton<jMainManager>.inst.showTreasure(jTreasureManager.TreasureMode.TreasureMode_TreasureBox, 0);
 					
 					if(!jUserDefine.isPlayingEvent)
