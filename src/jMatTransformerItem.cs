@@ -162,13 +162,13 @@ public class jMatTransformerItem : MonoBehaviour {
 
         // The gold check covers all conversions together; there is no partial batch when gold is
         // short.
-        if(transformGold * times > MonoSingleton<jUserData>.inst.getGold())
+        if((long)transformGold * times > MonoSingleton<jUserData>.inst.getGold())
         {
             MonoSingleton<jAudioManager>.inst.playSfx("lack");
             return;
         }
 
-        MonoSingleton<jUserData>.inst.addGold(-1 * transformGold * times, true);
+        MonoSingleton<jUserData>.inst.addGold(-1L * transformGold * times, true);
         MonoSingleton<jUserData>.inst.addMaterialCount(itemIndex, -1 * times * transformCost, false);
         MonoSingleton<jUserData>.inst.addMaterialCount(itemIndex + 1, times, false);
 
