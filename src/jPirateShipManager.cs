@@ -146,6 +146,8 @@ public class jPirateShipManager : MonoBehaviour
 		jUserDefine.currentGambleBerry = berry_;
 		// The stake leaves the player's gold as soon as the cards are dealt, whatever the outcome.
 		MonoSingleton<jUserData>.inst.addGold(-1 * berry_, true);
+		// Cleared only once a stake is dealt, so a card can be picked again in the new round.
+		isCardClicked = false;
 		
 		object_Cards.SetActive(true);
 		object_Cards.GetComponentInChildren<Animation>().Play();
@@ -224,7 +226,7 @@ public class jPirateShipManager : MonoBehaviour
 			++winCount;
 			// The shown prize compounds on the original stake: a 1,000 stake shows 3,000 after one
 			// win and 9,000 after two, because winCount is already incremented.
-			MonoSingleton<jDialogueManager>.inst.showWinBerry((long)(jUserDefine.currentGambleBerry * Mathf.Pow(3, winCount)));
+			MonoSingleton<jDialogueManager>.inst.showWinBerry(jUserDefine.currentGambleBerry * (long) Mathf.Pow(3, winCount));
 			
 			if(MonoSingleton<jUIManager>.inst.isJapanese())
 			{
@@ -282,10 +284,8 @@ public class jPirateShipManager : MonoBehaviour
 		MonoSingleton<jDialogueManager>.inst.hideLoseBerry();
 		// A retry deals again from the input field value, deducting that stake a second time, and
 		// overwrites currentGambleBerry with it; winCount is kept, so the multiplier keeps
-		// growing.
+		// growing. A stake over the player's gold deals nothing, and the picked card stays locked.
 		clickedButton_ShowCard(string.Empty);
-		// Cleared after dealing so a card can be picked again in the new round.
-		isCardClicked = false;
 	}
 	
 	void clikcedButton_NoThanks(object obj) {
@@ -316,7 +316,7 @@ public class jPirateShipManager : MonoBehaviour
 			if(lastResult == 1)
 			{
 				// Same compounded figure as the payout, formatted with digit grouping.
-				text_ = "ギャンブルで、" + ((long)(jUserDefine.currentGambleBerry * Mathf.Pow(3, winCount))).ToString("N0") + "ゴールドをゲットしました。";	
+				text_ = "ギャンブルで、" + (jUserDefine.currentGambleBerry * (long) Mathf.Pow(3, winCount)).ToString("N0") + "ゴールドをゲットしました。";	
 			}
 			else if(lastResult == 2)
 			{
@@ -327,7 +327,7 @@ public class jPirateShipManager : MonoBehaviour
 		{
 			if(lastResult == 1)
 			{
-				text_ = "You won " + ((long)(jUserDefine.currentGambleBerry * Mathf.Pow(3, winCount))).ToString("N0") + " golds gambling.";	
+				text_ = "You won " + (jUserDefine.currentGambleBerry * (long) Mathf.Pow(3, winCount)).ToString("N0") + " golds gambling.";	
 			}
 			else if(lastResult == 2)
 			{

@@ -85,6 +85,16 @@ public class SeaEventTests
 		Assert.Contains("You lost 2,000 gold gambling.", run.Output);
 		Assert.Equal((Gold(run) - 2000).ToString(), run.Saved("UserData_Gold"));
 		Assert.Contains("hide: jDialogueManager/object_Dialogue", run.Output);
+		// seed 145: 6,000 staked wins 18,000; another round would stake 6,000 again, more than the gold left, so no card is dealt and the 18,000 is paid
+		GameRun retry = Sea(145, With(FirstRoll, D + "Next", D + "Next", D + "Next", D + "2", "type jDialogueManager.input_Field 6,000", D + "2", "wait 2",
+			"jPirateShipManager.clickedButton_Card renderer_Cards[1]", "wait 2", D + "2", "jPirateShipManager.clickedButton_Card renderer_Cards[2]", "wait 2", D + "1", D + "Next", D + "2"));
+		Assert.Contains("label_WinBerry = 18,000", retry.Output);
+		int at = retry.Output.IndexOf("> " + D + "2", retry.Output.IndexOf("renderer_Cards[1]"));
+		string again = retry.Output.Substring(at, retry.Output.IndexOf("> " + D + "1", at) - at);
+		Assert.DoesNotContain("label_Gold", again);
+		Assert.DoesNotContain("sound: pirate_", again);
+		Assert.Contains("You won 18,000 golds gambling.", retry.Output);
+		Assert.Equal((Gold(retry) - 6000 + 18000).ToString(), retry.Saved("UserData_Gold"));
 	}
 
 	[Fact]
