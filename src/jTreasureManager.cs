@@ -492,11 +492,12 @@ public class jTreasureManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ignored until a reward has been granted. A tap during the animation jumps it to its final
-    /// state and closes after 1.8 s; otherwise it closes at once.
+    /// Ignored until a reward has been granted, and after the first tap that follows. A tap during
+    /// the animation jumps it to its final state and closes after 1.8 s; otherwise it closes at once.
     /// </summary>
     public void clickedButton_HideTreasure() {
         if (isEnded) {
+            isEnded = false;
             if (GetComponent<Animation>().isPlaying) {
                 GetComponent<Animation>().Stop();
 
@@ -520,8 +521,7 @@ public class jTreasureManager : MonoBehaviour
                 closeTreasure();
             }
 
-            // Counts toward the quest on every tap after opening, including a second tap inside
-            // the 1.8 s delay, which can also lead to a second closeTreasure call.
+            // Counts toward the quest once, on the first tap after opening.
             MonoSingleton<jQuestManager>.inst.completeQuest3(1); // 보물상자
         }
     }
