@@ -74,8 +74,8 @@ public class jFisheryItem : MonoBehaviour
 		long price = 0;
 		if( fisheryItemType == (int)jUserData.Fish_Type.Fish_Type_Special )
 		{
-			// A special fish's shown price is its count.
-			price = fisheryItemCount;
+			// A special fish's shown price is its count times its jewel price, as setMarketPrice shows it.
+			price = (long)fisheryItemCount * fisheryData.price;
 		}
 		else
 		{
