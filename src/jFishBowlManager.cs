@@ -458,9 +458,8 @@ public class jFishBowlManager : MonoBehaviour {
 		else
 			label_HP.text			= "Hp : " + monsterData.hp.ToString("N0");
 		int		additionalValue		= MonoSingleton<jUserData>.inst.getGhostShopItemValue(6);
-		// Here the cast applies after division, so this can differ from the amount
-		// clickedButton_GetReward pays.
-		long	reward				= monsterData.reward * (long)(MonoSingleton<jUserData>.inst.getCurrentHighestFishPrice() * (100 + additionalValue) / 100f);
+		// The same figure clickedButton_GetReward pays.
+		long	reward				= monsterData.reward * (long)(MonoSingleton<jUserData>.inst.getCurrentHighestFishPrice() * ((100 + additionalValue) / 100f));
 		if (MonoSingleton<jUIManager>.inst.isJapanese())
 			label_Desc.text			= "5分に[ffff00]" + reward.ToString("N0") + "ゴールド[-]獲得";
 		else

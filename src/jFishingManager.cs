@@ -482,14 +482,14 @@ public class jFishingManager : MonoBehaviour
 		if(currentUpgrade_Index == 1) {
 			int fisherManLevel = MonoSingleton<jUserData>.inst.getFisherManLevel();
 			if(MonoSingleton<jUIManager>.inst.isJapanese()) {
-				if(fisherManLevel > 8) {
+				if(fisherManLevel >= 8) {
 					messageString = "漁師をアップグレードしますか？";
 				} else {
 					messageString = "漁師を追加しますか？";
 				}
 
 			} else {
-				if(fisherManLevel > 8) {
+				if(fisherManLevel >= 8) {
 					messageString = "Upgrade fisherman?";
 				} else {
 					messageString = "Add a fisherman?";

@@ -132,7 +132,8 @@ public class jLetterManager : MonoBehaviour
 
 			int i = button.index;
 
-			if( MonoSingleton<jUIManager>.inst.isJapanese())
+			if( i == jUserData.Spot_Index_Max + 1 ) label_Title.text = epilogue_;
+			else if( MonoSingleton<jUIManager>.inst.isJapanese())
 			{
 				label_Title.text = ((i) + "番目の手紙");
 			}

@@ -61,7 +61,7 @@ public class jQuestManager : MonoSingleton<jQuestManager>
 			ES2.Delete(UserData_Quest_State + (i+1));
 			ES2.Delete(UserData_Quest_Count + (i+1));
 			ES2.Delete(UserData_Quest_Request + (i+1));
-			ES2.Delete(UserData_Quest_RequestIndex + (i+1));
+			ES2.Delete(UserData_Quest_RequestIndex);
 		}
 	}
 

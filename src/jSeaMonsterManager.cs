@@ -227,14 +227,12 @@ public class jSeaMonsterManager : MonoBehaviour
 		if (MonoSingleton<jUIManager>.inst.isJapanese() == true) {
 			label_Hp.text = "体力 : " + monsterData.hp.ToString("N0");
 			label_LimitedTime.text = "制限時間 : " + monsterData.timeString;
-			// currentTime still holds the previous value here (0 on first showing) because it is
-			// assigned from monsterData only below; this text is overwritten by the first timer
-			// tick anyway.
-			label_Timer.text = "制限時間 : " + (currentTime / 60) + "." + (currentTime % 60);
+			// The full time from monsterData, since currentTime is assigned from it only below.
+			label_Timer.text = "制限時間 : " + (monsterData.time / 60) + "." + (monsterData.time % 60);
 		} else {
 			label_Hp.text = "HP : " + monsterData.hp.ToString("N0");
 			label_LimitedTime.text = "Time Limit : " + monsterData.timeString;
-			label_Timer.text = "Time Limit : " + (currentTime / 60) + "." + (currentTime % 60);
+			label_Timer.text = "Time Limit : " + (monsterData.time / 60) + "." + (monsterData.time % 60);
 		}
 
 		// HP and time are reset on each showing; the attack handler and the timer coroutine both

@@ -141,9 +141,6 @@ public class jTunaAuctionManager : MonoBehaviour
         else {
             closeTunaAuction();
         }
-
-        // Quest progress is counted on every close tap.
-        MonoSingleton<jQuestManager>.inst.completeQuest3(2);
     }
 
     void closeTunaAuction() {
@@ -171,6 +168,8 @@ public class jTunaAuctionManager : MonoBehaviour
         }
 
         MonoSingleton<jMainManager>.inst.eventEnd();
+        // Quest progress is counted once an auction closes, as the achievement is.
+        MonoSingleton<jQuestManager>.inst.completeQuest3(2);
         MonoSingleton<jAchievementManager>.inst.addAchievementCount(1, jAchievementManager.AchieveType.AchieveType_Tuna);
         Destroy(gameObject);
     }

@@ -302,7 +302,7 @@ public class jTutorialManager : MonoSingleton<jTutorialManager>{
 		if(MonoSingleton<jUIManager>.inst.isJapanese()){
 			MonoSingleton<jMainManager>.inst.dripPopupManager.showDripPopup("3種の釣器をアップグレードすると、より多くの魚を捕まえることができます。", jDripPopupManager.FaceType.FaceType_Default, jDripPopupManager.DurationType.DurationType_Short);
 		}else{
-			MonoSingleton<jMainManager>.inst.dripPopupManager.showDripPopup("You can catch more fish by upgrading your boat.", jDripPopupManager.FaceType.FaceType_Default, jDripPopupManager.DurationType.DurationType_Short);
+			MonoSingleton<jMainManager>.inst.dripPopupManager.showDripPopup("You can catch more fish by upgrading your three fishing tools.", jDripPopupManager.FaceType.FaceType_Default, jDripPopupManager.DurationType.DurationType_Short);
 		}
 		
 		setFingerPosition(new Vector3(-30f, 208f));

@@ -11,7 +11,7 @@ public class jWave : MonoBehaviour {
 		// units.
 		if(transform.localPosition.x <= -870)
 		{
-			transform.localPosition = new Vector3(-404f, transform.localPosition.y);
+			transform.localPosition = new Vector3(-404f, transform.localPosition.y, transform.localPosition.z);
 		}
 	}
 }
