@@ -12,8 +12,8 @@ public class BecomeSNS : MonoBehaviour
 	/// Static, so login state is shared by every instance and kept across scene loads, but not
 	/// across app restarts.
 	/// </summary>
-	private static bool IsTwitterAuntifivated = false;
-	private static bool IsFacebookAuntifivated = false;
+	private static bool IsTwitterAuthenticated = false;
+	private static bool IsFacebookAuthenticated = false;
 
 	private Sprite twitter_Image;
 	private string twitter_Message = "";
@@ -89,7 +89,7 @@ public class BecomeSNS : MonoBehaviour
 	
 	public void TwitterTextSend(string message)
 	{
-		if(IsTwitterAuntifivated == false)
+		if(IsTwitterAuthenticated == false)
 		{
 			// Kept so OnTwitterAuth can send this post after login succeeds; no image goes with it.
 			twitter_Image = null;
@@ -106,7 +106,7 @@ public class BecomeSNS : MonoBehaviour
 	
 	private IEnumerator TwitterScreenShotSend(string message) 
 	{
-		if(IsTwitterAuntifivated == false)
+		if(IsTwitterAuthenticated == false)
 		{
 			SA_Singleton<SPTwitter>.Instance.AuthenticateUser();
 		}
@@ -131,7 +131,7 @@ public class BecomeSNS : MonoBehaviour
 	
 	public void TwitterImageSend(string message, Sprite Image)
 	{
-		if(IsTwitterAuntifivated == false)
+		if(IsTwitterAuthenticated == false)
 		{
 			// Kept so OnTwitterAuth can send this post after login succeeds.
 			twitter_Image = Image;
@@ -162,7 +162,7 @@ public class BecomeSNS : MonoBehaviour
 		
 		if(res.IsSucceeded) 
 		{
-			IsTwitterAuntifivated = true;
+			IsTwitterAuthenticated = true;
 
 			if(twitter_Image == null) TwitterTextSend(twitter_Message);
 			else TwitterImageSend(twitter_Message,twitter_Image);
@@ -183,7 +183,7 @@ public class BecomeSNS : MonoBehaviour
 
 	public void FacebookTextSend(string link, string linkName, string linkCaption, string linkDescription, string picture)
 	{
-		if(IsFacebookAuntifivated == false)
+		if(IsFacebookAuthenticated == false)
 		{
 			// Subscribed once however many calls wait for the login; OnFacebookAuth removes it on
 			// its first call. The stored link fields hold only the latest call's values.
@@ -217,7 +217,7 @@ public class BecomeSNS : MonoBehaviour
 		// An existing session found at init counts as authenticated, with no login prompt.
 		if(SA_Singleton<SPFacebook>.instance.IsLoggedIn)
 		{
-			IsFacebookAuntifivated = true;
+			IsFacebookAuthenticated = true;
 
 		}
 	}
@@ -231,7 +231,7 @@ public class BecomeSNS : MonoBehaviour
 		// Checks IsLoggedIn rather than res.IsSucceeded before sending the pending post.
 		if(SA_Singleton<SPFacebook>.instance.IsLoggedIn)
 		{
-			IsFacebookAuntifivated = true;
+			IsFacebookAuthenticated = true;
 
 			FacebookTextSend(facebook_Link,facebook_LinkName,facebook_LinkCaption,facebook_LinkDesc,facebook_Image);
 		}
