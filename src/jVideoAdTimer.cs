@@ -8,15 +8,15 @@ public class jVideoAdTimer : MonoBehaviour {
     private int totalTime;
     private int remainTime;
     private bool isCounting;
-    private float deltaTime;
+    private float elapsedTime;
     private UILabel label_Timer;
 
     void FixedUpdate()
     {
         if(isCounting == true) {
-            deltaTime += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
             // Whole seconds left, computed from the accumulated scaled frame time.
-            remainTime = totalTime - (int)deltaTime;
+            remainTime = totalTime - (int)elapsedTime;
             if(remainTime < 0) {
                 endTimer();
             } else {
@@ -53,10 +53,10 @@ public class jVideoAdTimer : MonoBehaviour {
         DateTime nowDateTime = System.DateTime.Now;
         if (expireDateTime.CompareTo(nowDateTime) > 0)
         {
-            TimeSpan sp = expireDateTime - nowDateTime;
+            TimeSpan timeLeft = expireDateTime - nowDateTime;
             // The elapsed counter restarts, so totalTime alone holds what is left from now.
-            totalTime = (int)sp.TotalSeconds;
-            deltaTime = 0f;
+            totalTime = (int)timeLeft.TotalSeconds;
+            elapsedTime = 0f;
         }
         else
         {
@@ -70,7 +70,7 @@ public class jVideoAdTimer : MonoBehaviour {
             label_Timer = gameObject.GetComponent<UILabel>();
         
         totalTime = (int)duration;
-        deltaTime = 0f;
+        elapsedTime = 0f;
         Debug.Log(totalTime);
         isCounting = true;
     }
