@@ -224,8 +224,8 @@ public class jDataBackupManager : MonoBehaviour
 			return;
 		}
 
-		string _fisherman_code_ = jsonResult.GetField("code").str;
-		if(_fisherman_code_.Equals("Y"))
+		string code = jsonResult.GetField("code").str;
+		if(code.Equals("Y"))
 		{
 			object_Reg.SetActive(false);
 			object_Backup.SetActive(false);
@@ -271,9 +271,9 @@ public class jDataBackupManager : MonoBehaviour
 			return;
 		}
 
-		string _fisherman_code_ = jsonResult.GetField("code").str;
+		string code = jsonResult.GetField("code").str;
 		
-		if(_fisherman_code_.Equals("Y"))
+		if(code.Equals("Y"))
 		{
 			setLoginState(false);
 			setLoginID(string.Empty);
@@ -325,8 +325,8 @@ public class jDataBackupManager : MonoBehaviour
 			return;
 		}
 
-		string _fisherman_code_ = jsonResult.GetField("code").str;
-		if(_fisherman_code_.Equals("Y"))
+		string code = jsonResult.GetField("code").str;
+		if(code.Equals("Y"))
 		{
 			setLoginTime(jsonResult.GetField("data").str);
 			label_Backup_LastTime.text = getLoginTime();
@@ -504,8 +504,8 @@ public class jDataBackupManager : MonoBehaviour
 			return;
 		}
 
-		string _fisherman_code_ = jsonResult.GetField("code").str;
-		if(_fisherman_code_.Equals("Y"))
+		string code = jsonResult.GetField("code").str;
+		if(code.Equals("Y"))
 		{
 			setLoginState(true);
 			setLoginID(input_Restore_Id.value);
@@ -548,8 +548,8 @@ public class jDataBackupManager : MonoBehaviour
 			return;
 		}
 
-		string _fisherman_code_ = jsonResult.GetField("code").str;
-		if(_fisherman_code_.Equals("Y"))
+		string code = jsonResult.GetField("code").str;
+		if(code.Equals("Y"))
 		{
 			JSONObject jsonData = jsonResult.GetField("data");
 
@@ -601,8 +601,8 @@ public class jDataBackupManager : MonoBehaviour
 			MonoSingleton<jUserData>.inst.setFisheryLevel( int.Parse(userData_Level_Fishery) );
 			MonoSingleton<jUserData>.inst.setFishBoatLevel( int.Parse(userData_Level_Fishboat) );
 
-			int spec = int.Parse(userData_Level_SpecialFisherman);
-			for(int i = 0; i < spec; i++)
+			int specialFishermanCount = int.Parse(userData_Level_SpecialFisherman);
+			for(int i = 0; i < specialFishermanCount; i++)
 			{
 				MonoSingleton<jUserData>.inst.setSpecialFisherman_New((i+1));
 			}
@@ -697,12 +697,12 @@ public class jDataBackupManager : MonoBehaviour
 			{
 				for(int i = 0; i < userData_Monster.keys.Count; i++)
 				{
-					string ach = userData_Monster.keys[i];
-					if(ach.Equals("0"))
+					string monsterKey = userData_Monster.keys[i];
+					if(monsterKey.Equals("0"))
 						continue;
 
 					int add = int.Parse(userData_Monster.GetField(userData_Monster.keys[i]).str);
-					MonoSingleton<jUserData>.inst.addFishbowlMonster(ach, add);
+					MonoSingleton<jUserData>.inst.addFishbowlMonster(monsterKey, add);
 					MonoSingleton<jUserData>.inst.setShowFishBowl();
 				}
 			}
@@ -713,9 +713,9 @@ public class jDataBackupManager : MonoBehaviour
 				if(userData_Reward_Coupon.keys[i].Equals("0"))
 					continue;
 
-				string vlu = userData_Reward_Coupon.GetField(userData_Reward_Coupon.keys[i]).str;
+				string usedCoupon = userData_Reward_Coupon.GetField(userData_Reward_Coupon.keys[i]).str;
 				int ind = int.Parse(userData_Reward_Coupon.keys[i]);
-				coupon.Add(vlu);
+				coupon.Add(usedCoupon);
 			}
 			MonoSingleton<jCouponQuizManager>.inst.setUsedCouponQuiz(coupon);
 
