@@ -369,16 +369,16 @@ public class jUserData : MonoSingleton<jUserData> {
     public void addLevel()
     {
         // A missing level is treated as 1, so the first addLevel stores 2.
-        int totalSubmitCount = 1;
+        int level = 1;
 
         if (ES2.Exists(UserData_Level) == true)
         {
-            totalSubmitCount = ES2.Load<int>(UserData_Level);
+            level = ES2.Load<int>(UserData_Level);
         }
 
-        totalSubmitCount += 1;
+        level += 1;
 
-        setLevel(totalSubmitCount);
+        setLevel(level);
         
     }
 
@@ -1503,29 +1503,29 @@ public class jUserData : MonoSingleton<jUserData> {
 
     public int getPuzzleCount(int tabIndex)
     {
-		int totalSubmitCount = 0;
+		int puzzle = 0;
 
 		if (ES2.Exists (UserData_Puzzle) == true) {
-			totalSubmitCount = ES2.Load<int> (UserData_Puzzle);
+			puzzle = ES2.Load<int> (UserData_Puzzle);
 		}
 
 		// Puzzle pieces are shown in tabs of 10, taken from one running total. With a total of 23,
 		// tab 1 and tab 2 show 10 each, tab 3 shows 3 and tab 4 shows 0. Both clamps keep each tab
 		// within 0..10.
-		int count = Mathf.Max(Mathf.Min(totalSubmitCount - (tabIndex - 1) * 10, 10), 0);
+		int count = Mathf.Max(Mathf.Min(puzzle - (tabIndex - 1) * 10, 10), 0);
 
         return count;
     }
 
 	public int getPuzzle()
 	{
-		int totalSubmitCount = 0;
+		int puzzle = 0;
 
 		if (ES2.Exists (UserData_Puzzle) == true) {
-			totalSubmitCount = ES2.Load<int> (UserData_Puzzle);
+			puzzle = ES2.Load<int> (UserData_Puzzle);
 		}
 
-		return totalSubmitCount;
+		return puzzle;
 	}
 	public void setPuzzle(int puzzle)
 	{
@@ -1535,18 +1535,18 @@ public class jUserData : MonoSingleton<jUserData> {
     }
 	public void addPuzzle()
 	{
-		int totalSubmitCount = 0;
+		int puzzle = 0;
 
 		if (ES2.Exists (UserData_Puzzle) == true) {
-			totalSubmitCount = ES2.Load<int> (UserData_Puzzle);
+			puzzle = ES2.Load<int> (UserData_Puzzle);
 		}
 
-        totalSubmitCount += 1;
+        puzzle += 1;
 
-        setPuzzle(totalSubmitCount);
+        setPuzzle(puzzle);
 
         // Analytics gets the running island-arrival number after it is saved.
-        FenrivikStats.sendRetention("섬도착 " + totalSubmitCount + "번째");
+        FenrivikStats.sendRetention("섬도착 " + puzzle + "번째");
 	}
 
     public bool getPuzzleRewardState(int index)
