@@ -928,9 +928,7 @@ public class jUserData : MonoSingleton<jUserData> {
 
         if (ES2.Exists(_key) == true)
         {
-            float[] marketPrice = ES2.LoadArray<float>(_key);
-        
-            return marketPrice;
+            return ES2.LoadArray<float>(_key);
         } else
         {
             // With nothing stored yet, the method returns an all-zero array sized
@@ -966,9 +964,7 @@ public class jUserData : MonoSingleton<jUserData> {
 			return 0;
 		}
 
-		long temp = ES2.Load<long> (UserData_Fishery_MarketPrice + "_Time");
-
-		System.DateTime oldTime = System.DateTime.FromBinary (temp);
+		System.DateTime oldTime = System.DateTime.FromBinary (ES2.Load<long> (UserData_Fishery_MarketPrice + "_Time"));
 
 		// The difference is truncated to whole seconds. If the device clock moved backwards, diff
 		// is negative and the result can exceed Fishery_MarketPrice_Time.
@@ -1416,7 +1412,7 @@ public class jUserData : MonoSingleton<jUserData> {
     {
         // Five flags, one per special fisherman. The index is 1-based, 1..5, and an out-of-range
         // index throws.
-        bool[] userData_SpecialFisherman_New = new bool[5];
+        bool[] userData_SpecialFisherman_New = new bool[SpecialFisherMan_Count];
 
         if (ES2.Exists(UserData_Special_Fisherman_New)) {
             userData_SpecialFisherman_New = ES2.LoadArray<bool>(UserData_Special_Fisherman_New);
@@ -1436,7 +1432,7 @@ public class jUserData : MonoSingleton<jUserData> {
 
     public bool getSpecialFisherman_New(int index)
     {
-        bool[] userData_SpecialFisherman_New = new bool[5];
+        bool[] userData_SpecialFisherman_New = new bool[SpecialFisherMan_Count];
 
         if (ES2.Exists(UserData_Special_Fisherman_New)) {
             userData_SpecialFisherman_New = ES2.LoadArray<bool>(UserData_Special_Fisherman_New);
@@ -1447,7 +1443,7 @@ public class jUserData : MonoSingleton<jUserData> {
     
     public bool[] getSpecialFisherman_All()
     {
-        bool[] userData_SpecialFisherman_New = new bool[5];
+        bool[] userData_SpecialFisherman_New = new bool[SpecialFisherMan_Count];
 
         if (ES2.Exists(UserData_Special_Fisherman_New)) {
             userData_SpecialFisherman_New = ES2.LoadArray<bool>(UserData_Special_Fisherman_New);
