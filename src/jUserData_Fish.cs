@@ -32,12 +32,12 @@ public class jUserData_Fish : MonoBehaviour
             int[] newFishInfo = new int[jUserData.Fish_Index_Max];
             // Example: old length 10 and new length 12 copy 0..6 to 0..6, then old 7..9 move to
             // new 9..11, leaving 7..8 at zero.
-            for (int i = 0; i < fishCount.Length - 3; i++)
+            for (int i = 0; i < fishCount.Length - jUserData.SpecialFish_Count; i++)
             {
                 newFishInfo[i] = fishCount[i];
             }
 
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < jUserData.SpecialFish_Count; i++)
             {
                 newFishInfo[newFishInfo.Length - 1 - i] = fishCount[fishCount.Length - 1 - i];
             }

@@ -8,7 +8,7 @@ public class jUserData_Material : MonoBehaviour
 {
 	private static string UserData_Material_Count_New = "UserData_Material_Count_New";
 
-    public static int[] materialCount = new int[14];
+    public static int[] materialCount = new int[jUserData.Material_Index_Max];
 	public static void saveMaterial()
 	{
 		ES2.Save<int>(materialCount, UserData_Material_Count_New);
@@ -57,6 +57,6 @@ public class jUserData_Material : MonoBehaviour
     public static void resetMaterial()
     {
         ES2.Delete(UserData_Material_Count_New);
-        materialCount = new int[14];
+        materialCount = new int[jUserData.Material_Index_Max];
     }
 }
