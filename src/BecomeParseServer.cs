@@ -156,9 +156,9 @@ public class BecomeParseServer : MonoBehaviour {
 		
 		try
 		{
-			ParseQuery<ParseObject> objs = ParseObject.GetQuery(tableName);
+			ParseQuery<ParseObject> query = ParseObject.GetQuery(tableName);
 			
-			objs.GetAsync(objectId).ContinueWith(t => 
+			query.GetAsync(objectId).ContinueWith(t => 
 								{
 				
 				if(showDebugLogging)
@@ -222,9 +222,9 @@ public class BecomeParseServer : MonoBehaviour {
 
 		try
 		{
-			ParseQuery<ParseObject> objs = ParseObject.GetQuery(tableName).WhereEqualTo(findKey,findValue);
+			ParseQuery<ParseObject> query = ParseObject.GetQuery(tableName).WhereEqualTo(findKey,findValue);
 
-			objs.FirstOrDefaultAsync().ContinueWith (t => 
+			query.FirstOrDefaultAsync().ContinueWith (t => 
 			{
 				if(t.IsFaulted)
 				{
@@ -297,9 +297,9 @@ public class BecomeParseServer : MonoBehaviour {
 		
 		try
 		{
-			ParseQuery<ParseObject> objs = ParseObject.GetQuery(tableName).WhereEqualTo(findKey,findValue);
+			ParseQuery<ParseObject> query = ParseObject.GetQuery(tableName).WhereEqualTo(findKey,findValue);
 			
-			objs.FirstOrDefaultAsync().ContinueWith (t => 
+			query.FirstOrDefaultAsync().ContinueWith (t => 
 			{
 				if(t.IsFaulted)
 				{
@@ -337,9 +337,9 @@ public class BecomeParseServer : MonoBehaviour {
 		
 		try
 		{
-			ParseQuery<ParseObject> objs = ParseObject.GetQuery(tableName).WhereEqualTo(findKey,findValue);
+			ParseQuery<ParseObject> query = ParseObject.GetQuery(tableName).WhereEqualTo(findKey,findValue);
 			
-			objs.FirstOrDefaultAsync().ContinueWith (t => 
+			query.FirstOrDefaultAsync().ContinueWith (t => 
 				{
 					if(t.IsFaulted)
 					{
@@ -347,12 +347,12 @@ public class BecomeParseServer : MonoBehaviour {
 						changeDelegate.Invoke(tableName,false);
 						return;
 					}
-					ParseObject temp = t.Result;
-					if(temp != null)
+					ParseObject row = t.Result;
+					if(row != null)
 					{
 						// Writes the literal string "NULL", not a null value.
-						temp["UserID"]="NULL";
-						temp.SaveAsync();
+						row["UserID"]="NULL";
+						row.SaveAsync();
 						Debug.Log("ChangeData IsFaulted : " +t.IsFaulted + " / LoadData Exception : " + t.Exception);
 						// Raised as soon as the save has started, so true only means a row was
 						// found, not that the save finished.
