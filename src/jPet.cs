@@ -175,12 +175,12 @@ public class jPet : MonoBehaviour {
     {
         // This uses the Minutes and Seconds components, not the totals. A remaining time of 1 h 5
         // m would show as 05:00; this is fine only because rewardTime stays under an hour.
-        double low = (endTime - DateTime.Now).Minutes;
+        double minute = (endTime - DateTime.Now).Minutes;
         double second = (endTime - DateTime.Now).Seconds;
 
-        if (low < 0)
+        if (minute < 0)
         {
-            low = 0;
+            minute = 0;
         }
 
         if (second < 0)
@@ -188,7 +188,7 @@ public class jPet : MonoBehaviour {
             second = 0;
         }
 
-        string time = "(" + low.ToString("00") + ":" + second.ToString("00") + ")";
+        string time = "(" + minute.ToString("00") + ":" + second.ToString("00") + ")";
 
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
@@ -574,17 +574,17 @@ public class jPet : MonoBehaviour {
                 // Elapsed time is server-to-server seconds. Once it reaches rewardTime the bubble
                 // shows immediately; otherwise the remainder is scheduled. For example, 1200 − 700
                 // gives 500 s.
-                int chk = (int)(cur - prev).TotalSeconds;
+                int elapsed = (int)(cur - prev).TotalSeconds;
 
-                if (chk >= rewardTime)
+                if (elapsed >= rewardTime)
                 {
                     showRewardButton();
                     endTime = DateTime.Now;
                 }
                 else
                 {
-                    this.Invoke("showRewardButton", rewardTime - chk);
-                    endTime = DateTime.Now.AddSeconds(rewardTime - chk);
+                    this.Invoke("showRewardButton", rewardTime - elapsed);
+                    endTime = DateTime.Now.AddSeconds(rewardTime - elapsed);
                 }
             }
             else
@@ -624,10 +624,8 @@ public class jPet : MonoBehaviour {
             yield break;
         }
 
-        string result = www.text;
-
         // Regex.Unescape is applied to the whole response body before JSON parsing.
-        string unescape = Regex.Unescape(result);
+        string unescape = Regex.Unescape(www.text);
 
         callback(unescape);
     }
