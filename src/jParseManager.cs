@@ -511,11 +511,11 @@ public class jParseManager : MonoBehaviour
         data.UserID = userID;
 
         int level_SpecialFisherman = 0;
-        bool[] booleans = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
+        bool[] specialFisherman = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
         // Keeps the highest unlocked index, e.g. unlocked 1, 2 and 4 saves 4, and loading then
         // unlocks 1 to 4.
         for(int i=0; i<jUserData.SpecialFisherMan_Count; i++){
-            if(booleans[i]){
+            if(specialFisherman[i]){
                 level_SpecialFisherman = i+1;
             }
         }
