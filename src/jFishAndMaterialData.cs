@@ -23,18 +23,10 @@ public class jFishAndMaterialData : MonoSingleton<jFishAndMaterialData>
 {	
 	public List<FisheryItemData>		getFishData()
 	{
-		List<FisheryItemData>		result;
-		
-		result			= XmlParser.Read<FisheryItemData>( jUserDefine.localeCode + "/FishData", false, false );
-		
-		return result;
+		return XmlParser.Read<FisheryItemData>( jUserDefine.localeCode + "/FishData", false, false );
 	}
 	public List<FisheryItemData>		getMaterialData()
 	{
-		List<FisheryItemData>		result;
-		
-		result			= XmlParser.Read<FisheryItemData>( jUserDefine.localeCode + "/MaterialData", false, false );
-		
-		return result;
+		return XmlParser.Read<FisheryItemData>( jUserDefine.localeCode + "/MaterialData", false, false );
 	}
 }

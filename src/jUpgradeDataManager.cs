@@ -28,32 +28,26 @@ public class jUpgradeDataManager : MonoBehaviour
     /// cache the result if you call it often.
     /// </summary>
     public static List<UpgradeData> getUpgradeData_FishBoat() {
-        List<UpgradeData> returnList = XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_FishBoat");
-        return returnList;
+        return XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_FishBoat");
     }
 
     public static List<UpgradeData> getUpgradeData_FisherMan() {
-        List<UpgradeData> returnList = XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_Fisherman");
-        return returnList;
+        return XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_Fisherman");
     }
 
     public static List<UpgradeData> getUpgradeData_FishNet() {
-        List<UpgradeData> returnList = XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_FishNet");
-        return returnList;
+        return XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_FishNet");
     }
 
     public static List<UpgradeData> getUpgradeData_Bait() {
-        List<UpgradeData> returnList = XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_Bait");
-        return returnList;
+        return XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_Bait");
     }
 
     public static List<UpgradeData> getUpgradeData_Fishery() {
-        List<UpgradeData> returnList = XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_Fishery");
-        return returnList;
+        return XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_Fishery");
     }
 
     public static List<UpgradeData> getUpgradeData_FishBowl() {
-        List<UpgradeData> returnList = XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_FishBowl");
-        return returnList;
+        return XmlParser.Read<UpgradeData>(jUserDefine.localeCode + "/UpgradeData_FishBowl");
     }
 }
