@@ -75,8 +75,7 @@ public class jCouponQuizManager : MonoSingleton<jCouponQuizManager> {
 
     public void couponCodeFieldChanged()
     {
-        string currentText = input_Coupon.value; 
-        input_Coupon.value =  currentText.ToUpper();
+        input_Coupon.value =  input_Coupon.value.ToUpper();
     }
 
     void checkAnswerAndReward(string answer)
@@ -184,8 +183,7 @@ public class jCouponQuizManager : MonoSingleton<jCouponQuizManager> {
 
     private bool isUsedCouponQuiz(CouponQuizData data_)
     {
-        List<string> data;
-        data = getUsedCouponQuiz();
+        List<string> data = getUsedCouponQuiz();
 
         bool isUsed = false;
         if (data.Count > 0)
