@@ -187,8 +187,8 @@ public class jStartManager : MonoSingleton<jStartManager>
             return;
         }
 
-        string result = node.GetField("code").str;
-        if (result.Equals("Y") == true)
+        string code = node.GetField("code").str;
+        if (code.Equals("Y") == true)
         {
             jUserData.inst.setName(Input_Name.value);
             jFadeIOManager.inst.showFadeInOutWithScene(jUIManager.SCENELIST.scMain);
@@ -550,10 +550,10 @@ public class jStartManager : MonoSingleton<jStartManager>
         // 0 means every special fisherman is already owned. The loop assumes the list has at least
         // SpecialFisherMan_Count entries and the price and text arrays have one entry per slot.
         int cycle = 0;
-        bool[] list = jUserData.inst.getSpecialFisherman_All();
+        bool[] specialFisherman = jUserData.inst.getSpecialFisherman_All();
         for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
         {
-            if (list[i] == false)
+            if (specialFisherman[i] == false)
             {
                 cycle = i + 1;
                 break;
@@ -621,10 +621,10 @@ public class jStartManager : MonoSingleton<jStartManager>
         {
             //노말상품 확률적으로 판매
             int cycle = 0;
-            bool[] list = jUserData.inst.getSpecialFisherman_All();
+            bool[] specialFisherman = jUserData.inst.getSpecialFisherman_All();
             for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
             {
-                if (list[i] == false)
+                if (specialFisherman[i] == false)
                 {
                     cycle = i + 1;
                     break;
@@ -688,10 +688,10 @@ public class jStartManager : MonoSingleton<jStartManager>
                 else
                 {
                     int cycle = 0;
-                    bool[] list = jUserData.inst.getSpecialFisherman_All();
+                    bool[] specialFisherman = jUserData.inst.getSpecialFisherman_All();
                     for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
                     {
-                        if (list[i] == false)
+                        if (specialFisherman[i] == false)
                         {
                             cycle = i + 1;
                             break;
@@ -721,10 +721,10 @@ public class jStartManager : MonoSingleton<jStartManager>
                 else
                 {
                     int cycle = 0;
-                    bool[] list = jUserData.inst.getSpecialFisherman_All();
+                    bool[] specialFisherman = jUserData.inst.getSpecialFisherman_All();
                     for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
                     {
-                        if (list[i] == false)
+                        if (specialFisherman[i] == false)
                         {
                             cycle = i + 1;
                             break;
@@ -763,10 +763,10 @@ public class jStartManager : MonoSingleton<jStartManager>
         Invoke("clickedButton_ClosePurchase", 1.0f);
         
         int cycle = 0;
-        bool[] list = jUserData.inst.getSpecialFisherman_All();
+        bool[] specialFisherman = jUserData.inst.getSpecialFisherman_All();
         for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
         {
-            if (list[i] == false)
+            if (specialFisherman[i] == false)
             {
                 cycle = i + 1;
                 break;
