@@ -26,7 +26,7 @@ public class BecomeParseServer : MonoBehaviour {
 	public string ServerURL = string.Empty;
 	public string PackageName = string.Empty;
 
-	BindingFlags bf = BindingFlags.Public | BindingFlags.Instance;
+	BindingFlags propertyFlags = BindingFlags.Public | BindingFlags.Instance;
 
 	public Dictionary<string, ParseObject> mParseObjDic = new Dictionary<string, ParseObject>();
 
@@ -393,7 +393,7 @@ public class BecomeParseServer : MonoBehaviour {
 			// Reusing the cached object makes this an update of the loaded or stubbed row. A new
 			// object here would insert a new row on every save.
 			ParseObject parseObj = checkParseObject(tableName);
-			foreach (PropertyInfo info in typeof(T).GetProperties(bf))
+			foreach (PropertyInfo info in typeof(T).GetProperties(propertyFlags))
 			{
 				var value = info.GetValue(objects,null);	
 				if(value != null)
