@@ -113,34 +113,34 @@ public class jEventManager : MonoSingleton<jEventManager>
 
     private void refreshEvent()
     {
-        int num = 0;
+        int premiumIndex = 0;
         bool[] specialFisherman_All = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
         for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
         {
             if (!specialFisherman_All[i])
             {
-                num = i + 1;
+                premiumIndex = i + 1;
                 break;
             }
         }
-        currentPremiumIndex = num;
-        if (num == 0)
+        currentPremiumIndex = premiumIndex;
+        if (premiumIndex == 0)
         {
             object_Premium_Items[0].SetActive(false);
             return;
         }
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
-            label_Premium_Desc.text = premium_Ment_JPN[num - 1];
-            label_Premium_Left.text = "宝石" + premium_Jewel[num - 1].ToString("N0") + "コ";
+            label_Premium_Desc.text = premium_Ment_JPN[premiumIndex - 1];
+            label_Premium_Left.text = "宝石" + premium_Jewel[premiumIndex - 1].ToString("N0") + "コ";
         }
         else
         {
-            label_Premium_Desc.text = premium_Ment_Eng[num - 1];
-            label_Premium_Left.text = premium_Jewel[num - 1].ToString("N0") + " Jewels";
+            label_Premium_Desc.text = premium_Ment_Eng[premiumIndex - 1];
+            label_Premium_Left.text = premium_Jewel[premiumIndex - 1].ToString("N0") + " Jewels";
         }
-        label_Premium_Price.text = premium_Price[num - 1];
-        switch (num)
+        label_Premium_Price.text = premium_Price[premiumIndex - 1];
+        switch (premiumIndex)
         {
             case 1:
                 sprite_Premium_Left.spriteName = "p21_item_jewel1";
@@ -163,10 +163,10 @@ public class jEventManager : MonoSingleton<jEventManager>
         {
             Data_SpecialFisherMan = XmlParser.Read<SpecialFisherManData>(jUserDefine.localeCode + "/SpecialFisherManData");
         }
-        SpecialFisherManData specialFisherManData = Data_SpecialFisherMan[num - 1];
-        sprite_Premium_Right.spriteName = "special_" + num;
+        SpecialFisherManData specialFisherManData = Data_SpecialFisherMan[premiumIndex - 1];
+        sprite_Premium_Right.spriteName = "special_" + premiumIndex;
         sprite_Premium_Right.MakePixelPerfect();
-        sprite_Premium_RightAura.spriteName = "bg_special_c" + num;
+        sprite_Premium_RightAura.spriteName = "bg_special_c" + premiumIndex;
         label_Premium_Right.text = specialFisherManData.name;
         label_Premium_FishermanDesc.text = specialFisherManData.desc;
     }
@@ -202,16 +202,16 @@ public class jEventManager : MonoSingleton<jEventManager>
             if (i + 1 == index)
             {
                 object_Tab[i].SetActive(true);
-                string text = string.Format("btn_p21_tap{0}_sel_{1}", i + 1, jUserDefine.localeCode);
-                object_Button[i].normalSprite = text;
-                object_Button[i].gameObject.GetComponent<UISprite>().spriteName = text;
+                string spriteName = string.Format("btn_p21_tap{0}_sel_{1}", i + 1, jUserDefine.localeCode);
+                object_Button[i].normalSprite = spriteName;
+                object_Button[i].gameObject.GetComponent<UISprite>().spriteName = spriteName;
             }
             else
             {
                 object_Tab[i].SetActive(false);
-                string text2 = string.Format("btn_p21_tap{0}_off_{1}", i + 1, jUserDefine.localeCode);
-                object_Button[i].normalSprite = text2;
-                object_Button[i].gameObject.GetComponent<UISprite>().spriteName = text2;
+                string spriteName = string.Format("btn_p21_tap{0}_off_{1}", i + 1, jUserDefine.localeCode);
+                object_Button[i].normalSprite = spriteName;
+                object_Button[i].gameObject.GetComponent<UISprite>().spriteName = spriteName;
             }
         }
         if (index == 1)
@@ -250,15 +250,15 @@ public class jEventManager : MonoSingleton<jEventManager>
 
     private void refreshPremium()
     {
-        int petLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Dolphin);
-        int petLevel2 = jPetManager.getPetLevel(jPetManager.PetType.PetType_Parrot);
-        int petLevel3 = jPetManager.getPetLevel(jPetManager.PetType.PetType_RubberDuck);
-        int petLevel4 = jPetManager.getPetLevel(jPetManager.PetType.PetType_Mermaid);
-        if (petLevel > 0 || petLevel2 > 0 || petLevel3 > 0 || petLevel4 > 0)
+        int dolphinLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Dolphin);
+        int parrotLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Parrot);
+        int rubberDuckLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_RubberDuck);
+        int mermaidLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Mermaid);
+        if (dolphinLevel > 0 || parrotLevel > 0 || rubberDuckLevel > 0 || mermaidLevel > 0)
         {
             object_Premium_Items[1].SetActive(false);
         }
-        if (petLevel > 0 || petLevel2 > 0 || petLevel3 > 0 || petLevel4 > 0)
+        if (dolphinLevel > 0 || parrotLevel > 0 || rubberDuckLevel > 0 || mermaidLevel > 0)
         {
             object_Premium_Items[2].SetActive(false);
         }
@@ -303,17 +303,17 @@ public class jEventManager : MonoSingleton<jEventManager>
 
     private void refreshSpecialFisherman()
     {
-        int num = 0;
+        int premiumIndex = 0;
         bool[] specialFisherman_All = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
         for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
         {
             if (!specialFisherman_All[i])
             {
-                num = i + 1;
+                premiumIndex = i + 1;
                 break;
             }
         }
-        if (num == 0)
+        if (premiumIndex == 0)
         {
             object_SpecialFishermanItem_Sale.SetActive(false);
             object_SpecialFishermanItem_SoldOut.SetActive(true);
@@ -337,17 +337,17 @@ public class jEventManager : MonoSingleton<jEventManager>
 
     private void refreshSpecial()
     {
-        int num = 0;
+        int premiumIndex = 0;
         bool[] specialFisherman_All = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
         for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
         {
             if (!specialFisherman_All[i])
             {
-                num = i + 1;
+                premiumIndex = i + 1;
                 break;
             }
         }
-        if (num == 0)
+        if (premiumIndex == 0)
         {
             grid_Special.transform.localPosition = new Vector3(-203f, 0f);
             object_SpecialItem.SetActive(false);
@@ -420,7 +420,7 @@ public class jEventManager : MonoSingleton<jEventManager>
         string param = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
-            string[] array = new string[8]
+            string[] potionNames = new string[8]
             {
                 "レッドポ-ション１個",
                 "ブルーポ-ション１個",
@@ -431,11 +431,11 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "グリーンポｰション11個",
                 "無限のポ-ション11個"
             };
-            param = array[button.itemIndex - 1] + "を購入しますか？";
+            param = potionNames[button.itemIndex - 1] + "を購入しますか？";
         }
         else
         {
-            string[] array2 = new string[8]
+            string[] potionNames = new string[8]
             {
                 "1 Red Potion",
                 "1 Blue Potion",
@@ -446,7 +446,7 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "11 Green Potion",
                 "11 Infinite Potion"
             };
-            param = "Buy " + array2[button.itemIndex - 1] + "?";
+            param = "Buy " + potionNames[button.itemIndex - 1] + "?";
         }
         MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePosion);
     }
@@ -475,7 +475,7 @@ public class jEventManager : MonoSingleton<jEventManager>
         string param = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
-            string[] array = new string[6]
+            string[] itemNames = new string[6]
             {
                 "Raffle Challenge",
                 "Lottery",
@@ -484,11 +484,11 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "大漁師マスター",
                 "黒真珠マスタ-"
             };
-            param = array[button.itemIndex - 1] + "を購入しますか？";
+            param = itemNames[button.itemIndex - 1] + "を購入しますか？";
         }
         else
         {
-            string[] array2 = new string[6]
+            string[] itemNames = new string[6]
             {
                 "Raffle Challenge",
                 "Lottery",
@@ -497,7 +497,7 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "Great Fisher Master",
                 "Black Pearl Master"
             };
-            param = "Buy " + array2[button.itemIndex - 1] + "?";
+            param = "Buy " + itemNames[button.itemIndex - 1] + "?";
         }
         MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseItem);
     }
@@ -537,9 +537,9 @@ public class jEventManager : MonoSingleton<jEventManager>
         {
             if (!(object_MastersItem[i] == null))
             {
-                List<GhostShopItemData> list = XmlParser.Read<GhostShopItemData>(jUserDefine.localeCode + "/MastersItemData" + (i + 1));
+                List<GhostShopItemData> mastersItemData = XmlParser.Read<GhostShopItemData>(jUserDefine.localeCode + "/MastersItemData" + (i + 1));
                 int mastersItemLevel = MonoSingleton<jUserData>.inst.getMastersItemLevel(i + 1);
-                if (mastersItemLevel >= list.Count)
+                if (mastersItemLevel >= mastersItemData.Count)
                 {
                     Object.Destroy(object_MastersItem[i]);
                     for (int j = i + 1; j < 4; j++)
@@ -552,9 +552,9 @@ public class jEventManager : MonoSingleton<jEventManager>
                 }
             }
         }
-        List<GhostShopItemData> list2 = XmlParser.Read<GhostShopItemData>(jUserDefine.localeCode + "/GhostShopItemData/GhostShopItemData13");
+        List<GhostShopItemData> ghostShopItemData = XmlParser.Read<GhostShopItemData>(jUserDefine.localeCode + "/GhostShopItemData/GhostShopItemData13");
         int ghostShopItemLevel = MonoSingleton<jUserData>.inst.getGhostShopItemLevel(13);
-        if (ghostShopItemLevel >= list2.Count)
+        if (ghostShopItemLevel >= ghostShopItemData.Count)
         {
             Object.Destroy(object_MastersItem[3]);
         }
@@ -569,23 +569,23 @@ public class jEventManager : MonoSingleton<jEventManager>
 
     private void refreshPet()
     {
-        int petLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Dolphin);
-        int petLevel2 = jPetManager.getPetLevel(jPetManager.PetType.PetType_Parrot);
-        int petLevel3 = jPetManager.getPetLevel(jPetManager.PetType.PetType_RubberDuck);
-        int petLevel4 = jPetManager.getPetLevel(jPetManager.PetType.PetType_Mermaid);
-        if (petLevel >= jPetManager.PetData_MaxLevel)
+        int dolphinLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Dolphin);
+        int parrotLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Parrot);
+        int rubberDuckLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_RubberDuck);
+        int mermaidLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Mermaid);
+        if (dolphinLevel >= jPetManager.PetData_MaxLevel)
         {
             object_Pet_Items[0].SetActive(false);
         }
-        if (petLevel2 >= jPetManager.PetData_MaxLevel)
+        if (parrotLevel >= jPetManager.PetData_MaxLevel)
         {
             object_Pet_Items[1].SetActive(false);
         }
-        if (petLevel3 >= jPetManager.PetData_MaxLevel)
+        if (rubberDuckLevel >= jPetManager.PetData_MaxLevel)
         {
             object_Pet_Items[2].SetActive(false);
         }
-        if (petLevel4 >= jPetManager.PetData_MaxLevel)
+        if (mermaidLevel >= jPetManager.PetData_MaxLevel)
         {
             object_Pet_Items[3].SetActive(false);
         }
@@ -611,25 +611,25 @@ public class jEventManager : MonoSingleton<jEventManager>
         string param = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
-            string[] array = new string[4]
+            string[] petNames = new string[4]
             {
                 "ドルフィン",
                 "フルーティ",
                 "ラバーダック",
                 "人魚姫"
             };
-            param = array[button.itemIndex - 1] + "を購入しますか？";
+            param = petNames[button.itemIndex - 1] + "を購入しますか？";
         }
         else
         {
-            string[] array2 = new string[4]
+            string[] petNames = new string[4]
             {
                 "Dolphin ",
                 "Fruti ",
                 "Rubber Duck ",
                 "Princess Mermaid "
             };
-            param = "Buy " + array2[button.itemIndex - 1] + "?";
+            param = "Buy " + petNames[button.itemIndex - 1] + "?";
         }
         MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePet, "1");
     }
@@ -647,25 +647,25 @@ public class jEventManager : MonoSingleton<jEventManager>
         string param = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
-            string[] array = new string[4]
+            string[] petNames = new string[4]
             {
                 "ドルフィン",
                 "フルーティ",
                 "ラバーダック",
                 "人魚姫"
             };
-            param = array[button.itemIndex - 1] + "を購入しますか？";
+            param = petNames[button.itemIndex - 1] + "を購入しますか？";
         }
         else
         {
-            string[] array2 = new string[4]
+            string[] petNames = new string[4]
             {
                 "Dolphin ",
                 "Fruti ",
                 "Rubber Duck ",
                 "Princess Mermaid "
             };
-            param = "Buy " + array2[button.itemIndex - 1] + "?";
+            param = "Buy " + petNames[button.itemIndex - 1] + "?";
         }
         MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePet, "2");
     }
