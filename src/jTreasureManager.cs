@@ -157,45 +157,45 @@ public class jTreasureManager : MonoBehaviour
 
         // Material roll out of 1000, cumulative bands: index 2 covers 0-199 (20%) down to index 14
         // at 660 (0.1%); anything 661 or above keeps index 1 (33.9%).
-        int rand2 = UnityEngine.Random.Range(0, 1000);
+        int materialRoll = UnityEngine.Random.Range(0, 1000);
         int index = 1;
-        if (rand2 < 200) {
+        if (materialRoll < 200) {
             index = 2;
         }
-        else if (rand2 < 300) {
+        else if (materialRoll < 300) {
             index = 3;
         }
-        else if (rand2 < 390) {
+        else if (materialRoll < 390) {
             index = 4;
         }
-        else if (rand2 < 470) {
+        else if (materialRoll < 470) {
             index = 5;
         }
-        else if (rand2 < 540) {
+        else if (materialRoll < 540) {
             index = 6;
         }
-        else if (rand2 < 590) {
+        else if (materialRoll < 590) {
             index = 7;
         }
-        else if (rand2 < 620) {
+        else if (materialRoll < 620) {
             index = 8;
         }
-        else if (rand2 < 640) {
+        else if (materialRoll < 640) {
             index = 9;
         }
-        else if (rand2 < 650) {
+        else if (materialRoll < 650) {
             index = 10;
         }
-        else if (rand2 < 655) {
+        else if (materialRoll < 655) {
             index = 11;
         }
-        else if (rand2 < 658) {
+        else if (materialRoll < 658) {
             index = 12;
         }
-        else if (rand2 < 660) {
+        else if (materialRoll < 660) {
             index = 13;
         }
-        else if (rand2 < 661) {
+        else if (materialRoll < 661) {
             index = 14;
         }
 
@@ -306,45 +306,45 @@ public class jTreasureManager : MonoBehaviour
         case TreasureType.TreasureType_Material:
             // Uses a flatter table than showOpenAnimation_Material: index 1 keeps 36.5% (rolls 635
             // and above) and index 14 gets 0.5%.
-            int rand2 = UnityEngine.Random.Range(0, 1000);
+            int materialRoll = UnityEngine.Random.Range(0, 1000);
             int index = 1;
-            if (rand2 < 200) {
+            if (materialRoll < 200) {
                 index = 2;
             }
-            else if (rand2 < 300) {
+            else if (materialRoll < 300) {
                 index = 3;
             }
-            else if (rand2 < 360) {
+            else if (materialRoll < 360) {
                 index = 4;
             }
-            else if (rand2 < 410) {
+            else if (materialRoll < 410) {
                 index = 5;
             }
-            else if (rand2 < 455) {
+            else if (materialRoll < 455) {
                 index = 6;
             }
-            else if (rand2 < 495) {
+            else if (materialRoll < 495) {
                 index = 7;
             }
-            else if (rand2 < 530) {
+            else if (materialRoll < 530) {
                 index = 8;
             }
-            else if (rand2 < 560) {
+            else if (materialRoll < 560) {
                 index = 9;
             }
-            else if (rand2 < 585) {
+            else if (materialRoll < 585) {
                 index = 10;
             }
-            else if (rand2 < 605) {
+            else if (materialRoll < 605) {
                 index = 11;
             }
-            else if (rand2 < 620) {
+            else if (materialRoll < 620) {
                 index = 12;
             }
-            else if (rand2 < 630) {
+            else if (materialRoll < 630) {
                 index = 13;
             }
-            else if (rand2 < 635) {
+            else if (materialRoll < 635) {
                 index = 14;
             }
 
