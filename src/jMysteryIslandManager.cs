@@ -34,14 +34,14 @@ public class jMysteryIslandManager: MonoBehaviour
 		List<MysteryIslandData> list = XmlParser.Read<MysteryIslandData>(jUserDefine.localeCode + "/MysteryIslandData", false, false);
 
         int index = 0;
-        int randomBonus = UnityEngine.Random.Range(0, 100);
-        Debug.Log("random : " + randomBonus);
+        int roll = UnityEngine.Random.Range(0, 100);
+        Debug.Log("random : " + roll);
         for (int i = 0; i < list.Count; i++)
         {
             // Example: probabilities 30 and 70 with a roll of 45 leave 15, then -55, so row 1 is
             // picked.
-            randomBonus -= list[i].probability;
-            if (randomBonus < 0)
+            roll -= list[i].probability;
+            if (roll < 0)
             {
                 index = i;
                 break;
@@ -102,7 +102,7 @@ public class jMysteryIslandManager: MonoBehaviour
         mysteryMentIndex++;
     }
     
-    private void hideMysteryIsland1(object obj)
+    private void hideMysteryIsland(object obj)
     {
         // Gold is only granted here, when OK is pressed after the result, not when it is shown.
         MonoSingleton<jUserData>.inst.addGold(currentBerry, true);
@@ -121,7 +121,7 @@ public class jMysteryIslandManager: MonoBehaviour
         MonoSingleton<jDialogueManager>.inst.hideMainCharacter();
         // Cast to long before multiplying so large prices times the magnification do not overflow
         // int.
-        currentBerry = (long) MonoSingleton<jUserData>.inst.getCurrentHighestFishPrice() * (long) mysteryData_.magnification;
+        currentBerry = (long) MonoSingleton<jUserData>.inst.getCurrentHighestFishPrice() * mysteryData_.magnification;
         
         if(MonoSingleton<jUIManager>.inst.isJapanese())
         {
@@ -131,7 +131,7 @@ public class jMysteryIslandManager: MonoBehaviour
         {
             MonoSingleton<jDialogueManager>.inst.showDialogue(string.Empty, "You got " + currentBerry.ToString("N0") + " gold.", true);
         }
-        MonoSingleton<jDialogueManager>.inst.showButton2("OK", Color.yellow, hideMysteryIsland1, 1, 0);
+        MonoSingleton<jDialogueManager>.inst.showButton2("OK", Color.yellow, hideMysteryIsland, 1, 0);
         // The island visual is hidden while the result dialogue stays up.
         object_MysteryIsland.SetActive(false);
     }

@@ -32,12 +32,12 @@ public class jNaturalDisasterManager : MonoBehaviour
 		List<NaturalDisasterData> list = XmlParser.Read<NaturalDisasterData>(jUserDefine.localeCode + "/NaturalDisasterData", false, false);
 
         int index = 0;
-        int randomBonus = UnityEngine.Random.Range(0, 100);
-        Debug.Log("random : " + randomBonus);
+        int roll = UnityEngine.Random.Range(0, 100);
+        Debug.Log("random : " + roll);
         for (int i = 0; i < list.Count; i++)
         {
-            randomBonus -= list[i].probability;
-            if (randomBonus < 0)
+            roll -= list[i].probability;
+            if (roll < 0)
             {
                 index = i;
                 break;
@@ -46,7 +46,7 @@ public class jNaturalDisasterManager : MonoBehaviour
 
         long currentGold = MonoSingleton<jUserData>.inst.getGold();
         // This loss is computed from the rolled row and kept for the result and the OK payment.
-        currentBerry = (long)MonoSingleton<jUserData>.inst.getCurrentHighestFishPrice() * (long)list[index].magnification;
+        currentBerry = (long)MonoSingleton<jUserData>.inst.getCurrentHighestFishPrice() * list[index].magnification;
         // If the player cannot pay that loss, row 0 is used instead. currentBerry still holds the
         // rolled row's amount.
         if (currentGold < currentBerry)

@@ -110,10 +110,10 @@ public class jSeaMonsterManager : MonoBehaviour
 
 		// Upper bound of Range(int, int) is exclusive, so the roll is 0..999 and matches the 1000
 		// total the ratios are scaled to.
-		int value = UnityEngine.Random.Range(0, 1000);
+		int roll = UnityEngine.Random.Range(0, 1000);
 
 		Debug.Log("================================");
-		Debug.Log("바다괴물 랜덤 값 : " + value);
+		Debug.Log("바다괴물 랜덤 값 : " + roll);
 
 		int monster_Number = 1;
 		for (int i = 0; i < allMonsterData.Count; i++)
@@ -122,8 +122,8 @@ public class jSeaMonsterManager : MonoBehaviour
 			// ratios are on a 0..100 scale. Ratios 30, 50, 20 give 300, 500, 200; a roll of 650
 			// falls past 300 and 800 lands on the second monster. If the scaled ratios sum to less
 			// than 1000, a high roll runs off the end and keeps the default of monster 1.
-			value -= (int)(allMonsterData[i].ratio * 10);
-			if (value < 0)
+			roll -= (int)(allMonsterData[i].ratio * 10);
+			if (roll < 0)
 			{
 				monster_Number = i + 1;
 				break;
