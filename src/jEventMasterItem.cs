@@ -6,23 +6,23 @@ public class jEventMasterItem : jEventPremiumItem
 	public void purchaseCurrentLevel()
 	{
 		int index = 0;
-		string temp = "0";
+		string effectValue = "0";
 		switch(itemIndex)
 		{
 		case 3:
 		case 4:
 		case 5:
 			index = MonoSingleton<jUserData>.inst.getMastersItemLevel(itemIndex-2);
-			temp = Regex.Replace(Data_Master[index].effect, @"\D", string.Empty);
+			effectValue = Regex.Replace(Data_Master[index].effect, @"\D", string.Empty);
 			MonoSingleton<jUserData>.inst.setMastersItemLevel(index + 1, itemIndex-2);
-			MonoSingleton<jUserData>.inst.setMastersItemValue(int.Parse(temp),itemIndex-2);
+			MonoSingleton<jUserData>.inst.setMastersItemValue(int.Parse(effectValue),itemIndex-2);
 			break;
 
 		case 6:
 			index = MonoSingleton<jUserData>.inst.getGhostShopItemLevel(13);
-			temp = Regex.Replace(Data_Master[index].effect, @"\D", string.Empty);
+			effectValue = Regex.Replace(Data_Master[index].effect, @"\D", string.Empty);
 			MonoSingleton<jUserData>.inst.setGhostShopItemLevel(index + 1, 13, false);
-			MonoSingleton<jUserData>.inst.setGhostShopItemValue(int.Parse(temp), 13, false);
+			MonoSingleton<jUserData>.inst.setGhostShopItemValue(int.Parse(effectValue), 13, false);
 			break;
 		}
 		

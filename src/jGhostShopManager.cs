@@ -469,13 +469,13 @@ public class jGhostShopManager : MonoBehaviour {
         // of 1.2, and value 2 on item 5 gives a material value of 300.
         if(currentIndex == 3)
         {
-            int temp1 = int.Parse(val);
-            jUserDefine.ghostShopItemValue_Treasure = (100 + temp1) / 100f;
+            int itemValue = int.Parse(val);
+            jUserDefine.ghostShopItemValue_Treasure = (100 + itemValue) / 100f;
         }
         else if(currentIndex == 5)
         {
-            int temp1 = int.Parse(val);
-            jUserDefine.ghostShopItemValue_Material = temp1 * 150;
+            int itemValue = int.Parse(val);
+            jUserDefine.ghostShopItemValue_Material = itemValue * 150;
         }
     }
     /// <summary>

@@ -211,21 +211,21 @@ public class jLotteryManager : MonoBehaviour
             label_Desc.text = Data_SpecialFisherMan[currentFishermanIndex - 1].desc;
 
 
-            GameObject temp = GameObject.Instantiate(prefab_SpecialCharacter[currentFishermanIndex - 1]);
-            temp.transform.parent = transform_SpecialCharacterParent;
-            temp.transform.localScale = Vector3.one;
+            GameObject character = GameObject.Instantiate(prefab_SpecialCharacter[currentFishermanIndex - 1]);
+            character.transform.parent = transform_SpecialCharacterParent;
+            character.transform.localScale = Vector3.one;
 
             // The fifth fisherman's prefab sits lower by 32 local units, so it fits the frame.
             if (currentFishermanIndex == 5)
             {
-                temp.transform.localPosition = new Vector3(0, -32, 0);
+                character.transform.localPosition = new Vector3(0, -32, 0);
             }
             else
             {
-                temp.transform.localPosition = Vector3.zero;
+                character.transform.localPosition = Vector3.zero;
             }
             // Strips the jFisherMan behaviour from the copy. Only its visuals stay as a preview.
-            GameObject.Destroy(temp.GetComponent<jFisherMan>());
+            GameObject.Destroy(character.GetComponent<jFisherMan>());
         }
 
         // Refreshes the ticket count each time the screen opens. It can change while the screen is
@@ -276,20 +276,20 @@ public class jLotteryManager : MonoBehaviour
             return;
         }
 
-        string text = string.Empty;
+        string message = string.Empty;
         string fishermanName = MonoSingleton<jUserData>.inst.getSpecialFisherMan_Name(currentFishermanIndex);
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
-            text = string.Format("{0}を迎え入れますか？", fishermanName);
+            message = string.Format("{0}を迎え入れますか？", fishermanName);
         }
         else
         {
-            text = string.Format("Employ {0}?", fishermanName);
+            message = string.Format("Employ {0}?", fishermanName);
         }
 
         // purchaseSpecialCharacter runs only when the player picks the confirm choice of this
         // select popup.
-        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(text, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseSpecialCharacter, string.Empty, null, string.Empty, "Cancel", "OK");
+        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(message, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseSpecialCharacter, string.Empty, null, string.Empty, "Cancel", "OK");
     }
 
     private void purchaseSpecialCharacter(string param)
