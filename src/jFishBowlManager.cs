@@ -183,11 +183,11 @@ public class jFishBowlManager : MonoBehaviour {
 		Dictionary<string, int>		monsterDict	= MonoSingleton<jUserData>.inst.getFishBowlMonster();		// 보상을 받지 않은 몬스터가 있는지 검사
 		if (monsterDict.Count > 0)
 		{
-			foreach (KeyValuePair<string, int> kvpos in monsterDict)
+			foreach (KeyValuePair<string, int> kvp in monsterDict)
 			{
-				if (ES2.Exists(kvpos.Key))
+				if (ES2.Exists(kvp.Key))
 				{
-					DateTime 	startTime	= DateTime.FromBinary(ES2.Load<long>(kvpos.Key));
+					DateTime 	startTime	= DateTime.FromBinary(ES2.Load<long>(kvp.Key));
 					// The start time is saved under the monster's key as DateTime binary.
 					int			interval	= (int)((DateTime.Now - startTime).TotalSeconds);
 					if (interval >= jUserData.SeaMonster_RewardTime)
@@ -464,8 +464,7 @@ public class jFishBowlManager : MonoBehaviour {
 			label_Desc.text			= "5分に[ffff00]" + reward.ToString("N0") + "ゴールド[-]獲得";
 		else
 			label_Desc.text			= "Get [ffff00]" + reward.ToString("N0") + " Gold[-] in 5 minutes";
-		int		value		 		= monsterData.gold;
-		label_Price.text	= value.ToString("N0");					// 가격
+		label_Price.text	= monsterData.gold.ToString("N0");					// 가격
 	}
 	public void		clickedButton_CloseFishDetail()
 	{

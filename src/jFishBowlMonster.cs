@@ -102,7 +102,7 @@ public class jFishBowlMonster : MonoBehaviour {
 		float		distance		= Vector3.Distance(transform.localPosition, position);
 		// Moves at 50 local units per second, then waits up to 3 more seconds before the next
 		// move.
-		float		amountOfTime	= distance / (float)(50);
+		float		amountOfTime	= distance / 50f;
 		TweenPosition.Begin (gameObject, amountOfTime, position);
 		TweenRotation.Begin (gameObject, amountOfTime, Quaternion.identity);
 		Invoke("setNewPosition", amountOfTime + UnityEngine.Random.Range(0f, 3f));
