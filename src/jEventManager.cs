@@ -371,16 +371,16 @@ public class jEventManager : MonoSingleton<jEventManager>
             MonoSingleton<jAudioManager>.inst.playSfx("lack");
             return;
         }
-        string param = string.Empty;
+        string message = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
-            param = MonoSingleton<jUserData>.inst.getSpecialFisherMan_Name(currentPremiumIndex) + "を迎え入れますか？";
+            message = MonoSingleton<jUserData>.inst.getSpecialFisherMan_Name(currentPremiumIndex) + "を迎え入れますか？";
         }
         else
         {
-            param = "Employ " + MonoSingleton<jUserData>.inst.getSpecialFisherMan_Name(currentPremiumIndex) + "?";
+            message = "Employ " + MonoSingleton<jUserData>.inst.getSpecialFisherMan_Name(currentPremiumIndex) + "?";
         }
-        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseSpecialFisherman, button.itemPrice.ToString(), null, string.Empty, "Cancel", "OK");
+        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(message, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseSpecialFisherman, button.itemPrice.ToString(), null, string.Empty, "Cancel", "OK");
     }
 
     private void purchaseSpecialFisherman(string param)
@@ -417,7 +417,7 @@ public class jEventManager : MonoSingleton<jEventManager>
             return;
         }
         currentItem = button;
-        string param = string.Empty;
+        string message = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
             string[] potionNames = new string[8]
@@ -431,7 +431,7 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "グリーンポｰション11個",
                 "無限のポ-ション11個"
             };
-            param = potionNames[button.itemIndex - 1] + "を購入しますか？";
+            message = potionNames[button.itemIndex - 1] + "を購入しますか？";
         }
         else
         {
@@ -446,9 +446,9 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "11 Green Potion",
                 "11 Infinite Potion"
             };
-            param = "Buy " + potionNames[button.itemIndex - 1] + "?";
+            message = "Buy " + potionNames[button.itemIndex - 1] + "?";
         }
-        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePosion);
+        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(message, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePosion);
     }
 
     private void purchasePosion(string param)
@@ -472,7 +472,7 @@ public class jEventManager : MonoSingleton<jEventManager>
             return;
         }
         currentItem = button;
-        string param = string.Empty;
+        string message = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
             string[] itemNames = new string[6]
@@ -484,7 +484,7 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "大漁師マスター",
                 "黒真珠マスタ-"
             };
-            param = itemNames[button.itemIndex - 1] + "を購入しますか？";
+            message = itemNames[button.itemIndex - 1] + "を購入しますか？";
         }
         else
         {
@@ -497,9 +497,9 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "Great Fisher Master",
                 "Black Pearl Master"
             };
-            param = "Buy " + itemNames[button.itemIndex - 1] + "?";
+            message = "Buy " + itemNames[button.itemIndex - 1] + "?";
         }
-        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseItem);
+        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(message, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseItem);
     }
 
     private void purchaseItem(string param)
@@ -608,7 +608,7 @@ public class jEventManager : MonoSingleton<jEventManager>
             return;
         }
         currentPetItem = button;
-        string param = string.Empty;
+        string message = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
             string[] petNames = new string[4]
@@ -618,7 +618,7 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "ラバーダック",
                 "人魚姫"
             };
-            param = petNames[button.itemIndex - 1] + "を購入しますか？";
+            message = petNames[button.itemIndex - 1] + "を購入しますか？";
         }
         else
         {
@@ -629,9 +629,9 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "Rubber Duck ",
                 "Princess Mermaid "
             };
-            param = "Buy " + petNames[button.itemIndex - 1] + "?";
+            message = "Buy " + petNames[button.itemIndex - 1] + "?";
         }
-        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePet, "1");
+        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(message, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePet, "1");
     }
 
     public void clickedButton_PurchasePet_BlackPearl(jEventPetItem button)
@@ -644,7 +644,7 @@ public class jEventManager : MonoSingleton<jEventManager>
             return;
         }
         currentPetItem = button;
-        string param = string.Empty;
+        string message = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
             string[] petNames = new string[4]
@@ -654,7 +654,7 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "ラバーダック",
                 "人魚姫"
             };
-            param = petNames[button.itemIndex - 1] + "を購入しますか？";
+            message = petNames[button.itemIndex - 1] + "を購入しますか？";
         }
         else
         {
@@ -665,9 +665,9 @@ public class jEventManager : MonoSingleton<jEventManager>
                 "Rubber Duck ",
                 "Princess Mermaid "
             };
-            param = "Buy " + petNames[button.itemIndex - 1] + "?";
+            message = "Buy " + petNames[button.itemIndex - 1] + "?";
         }
-        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePet, "2");
+        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(message, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchasePet, "2");
     }
 
     private void purchasePet(string param)
@@ -696,16 +696,16 @@ public class jEventManager : MonoSingleton<jEventManager>
             return;
         }
         currentItem = button;
-        string param = string.Empty;
+        string message = string.Empty;
         if (MonoSingleton<jUIManager>.inst.isJapanese())
         {
-            param = button.itemReward_Gold.ToString("N0") + "ゴールドを購入しますか？";
+            message = button.itemReward_Gold.ToString("N0") + "ゴールドを購入しますか？";
         }
         else
         {
-            param = "Buy " + button.itemReward_Gold.ToString("N0") + " Gold?";
+            message = "Buy " + button.itemReward_Gold.ToString("N0") + " Gold?";
         }
-        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(param, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseBerry);
+        MonoSingleton<jSimplePopupManager>.inst.showSimplePopup(message, 2f, jSimplePopupManager.PopupType.PopupType_Select, purchaseBerry);
     }
 
     private void purchaseBerry(string param)
