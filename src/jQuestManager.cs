@@ -787,3 +787,16 @@ public class jQuestManager : MonoSingleton<jQuestManager>
 		}
 	}
 }
+
+public class QuestData
+{
+	public int index;
+	public string name = string.Empty;
+	public string contents = string.Empty;
+	public string prologue = string.Empty;
+	public string epilogue = string.Empty;
+	/// <summary>
+	/// The reward type is float, and this class only holds values.
+	/// </summary>
+	public float reward;
+}
