@@ -148,8 +148,7 @@ public class jMainManager : MonoSingleton<jMainManager> {
     else {
       this.label_Title.text = "Voyage #" + (MonoSingleton<jUserData>.inst.getResetCount() + 1);
     }
-    int num = MonoSingleton<jUserData>.inst.getLevel();
-    this.label_Map_Level.text = "Lv." + num;
+    this.label_Map_Level.text = "Lv." + MonoSingleton<jUserData>.inst.getLevel();
   }
 
   private void refreshAppellationData()
@@ -157,75 +156,75 @@ public class jMainManager : MonoSingleton<jMainManager> {
     if (this.Data_Appellation == null) {
       this.Data_Appellation = XmlParser.Read<AppellationData>(jUserDefine.localeCode + "/AppellationData", false, false);
     }
-    int num = MonoSingleton<jUserData>.inst.getLevel();
-    int num2 = 1;
-    int num3 = (num - 1) / 5 + 1;
-    float num4 = MonoSingleton<jUserData>.inst.getDistance();
-    int num5 = this.Data_Appellation.Count + 1;
-    int num6 = 1;
+    int currentLevel = MonoSingleton<jUserData>.inst.getLevel();
+    int newLevel = 1;
+    int firstEntry = (currentLevel - 1) / 5 + 1;
+    float distanceLeft = MonoSingleton<jUserData>.inst.getDistance();
+    int entryNumber = this.Data_Appellation.Count + 1;
+    int step = 1;
     // Walks the title table from the block that holds the current level; each entry covers five
     // levels, so level 1 to 5 starts at entry 0 and level 6 to 10 at entry 1.
-    for (int i = num3 - 1; i < this.Data_Appellation.Count; i++) {
+    for (int i = firstEntry - 1; i < this.Data_Appellation.Count; i++) {
       // totalDistance is the cumulative distance at the end of an entry; the first entry whose
       // total exceeds the voyage distance is the one the player is in.
-      if (num4 < this.Data_Appellation[i].totalDistance) {
-        num5 = i + 1;
+      if (distanceLeft < this.Data_Appellation[i].totalDistance) {
+        entryNumber = i + 1;
         this.nextDistance = 0f;
         // The first entry has no previous total, so its distances count from zero and nextDistance
         // starts at 0.
         if (i > 0) {
           // Converts the voyage distance into distance travelled inside this entry, while
           // nextDistance starts at the cumulative total where this entry begins.
-          num4 -= this.Data_Appellation[i - 1].totalDistance;
+          distanceLeft -= this.Data_Appellation[i - 1].totalDistance;
           this.nextDistance = this.Data_Appellation[i - 1].totalDistance;
         }
         // Each stepN subtracts one sub-distance and adds it to nextDistance, so nextDistance ends
         // as the cumulative distance at which the found level finishes.
-        if (num4 < this.Data_Appellation[i].distance1) {
-          num6 = 1;
+        if (distanceLeft < this.Data_Appellation[i].distance1) {
+          step = 1;
           this.nextDistance += this.Data_Appellation[i].distance1;
           break;
         }
-        num4 -= this.Data_Appellation[i].distance1;
+        distanceLeft -= this.Data_Appellation[i].distance1;
         this.nextDistance += this.Data_Appellation[i].distance1;
-        if (num4 < this.Data_Appellation[i].distance2) {
-          num6 = 2;
+        if (distanceLeft < this.Data_Appellation[i].distance2) {
+          step = 2;
           this.nextDistance += this.Data_Appellation[i].distance2;
           break;
         }
-        num4 -= this.Data_Appellation[i].distance2;
+        distanceLeft -= this.Data_Appellation[i].distance2;
         this.nextDistance += this.Data_Appellation[i].distance2;
-        if (num4 < this.Data_Appellation[i].distance3) {
-          num6 = 3;
+        if (distanceLeft < this.Data_Appellation[i].distance3) {
+          step = 3;
           this.nextDistance += this.Data_Appellation[i].distance3;
           break;
         }
-        num4 -= this.Data_Appellation[i].distance3;
+        distanceLeft -= this.Data_Appellation[i].distance3;
         this.nextDistance += this.Data_Appellation[i].distance3;
-        if (num4 < this.Data_Appellation[i].distance4) {
-          num6 = 4;
+        if (distanceLeft < this.Data_Appellation[i].distance4) {
+          step = 4;
           this.nextDistance += this.Data_Appellation[i].distance4;
           break;
         }
-        num4 -= this.Data_Appellation[i].distance4;
+        distanceLeft -= this.Data_Appellation[i].distance4;
         this.nextDistance += this.Data_Appellation[i].distance4;
         // If the distance lies past distance5 but still under totalDistance, no step matches and
         // the loop moves to the next entry with the already reduced distance.
-        if (num4 < this.Data_Appellation[i].distance5) {
-          num6 = 5;
+        if (distanceLeft < this.Data_Appellation[i].distance5) {
+          step = 5;
           this.nextDistance += this.Data_Appellation[i].distance5;
           break;
         }
       }
     }
-    // Converts entry and step into a level, for example the third entry (num5 = 3) at step 2 gives
+    // Converts entry and step into a level, for example the third entry (entryNumber = 3) at step 2 gives
     // (3 - 1) * 5 + 2 = 12. If no entry matched, the voyage is past the last entry and the level
     // becomes the one after it, 51 for ten entries.
-    num2 = (num5 - 1) * 5 + num6;
+    newLevel = (entryNumber - 1) * 5 + step;
     // A level change saves progress and shows the title reward instead of restarting the distance
     // timer, so the voyage does not move on while the reward is shown.
-    if (num != num2) {
-      MonoSingleton<jUserData>.inst.setLevel(num2);
+    if (currentLevel != newLevel) {
+      MonoSingleton<jUserData>.inst.setLevel(newLevel);
       jUserData_Fish.saveFish();
       MonoSingleton<jAchievementManager>.inst.saveAchievementCount();
       jUserData_Material.saveMaterial();
@@ -357,17 +356,17 @@ public class jMainManager : MonoSingleton<jMainManager> {
       }
     }
     if (jUserDefine.backgroundIndex == 1) {
-      GameObject gameObject = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("BG/BG_Day", typeof(GameObject))) as GameObject;
-      gameObject.transform.parent = this.object_Bg.transform;
-      gameObject.transform.localScale = Vector3.one;
-      gameObject.transform.localPosition = Vector3.zero;
+      GameObject background = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("BG/BG_Day", typeof(GameObject))) as GameObject;
+      background.transform.parent = this.object_Bg.transform;
+      background.transform.localScale = Vector3.one;
+      background.transform.localPosition = Vector3.zero;
       this.sprite_Island.color = Color.white;
     }
     else {
-      GameObject gameObject2 = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("BG/BG_Night", typeof(GameObject))) as GameObject;
-      gameObject2.transform.parent = this.object_Bg.transform;
-      gameObject2.transform.localScale = Vector3.one;
-      gameObject2.transform.localPosition = Vector3.zero;
+      GameObject background = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("BG/BG_Night", typeof(GameObject))) as GameObject;
+      background.transform.parent = this.object_Bg.transform;
+      background.transform.localScale = Vector3.one;
+      background.transform.localPosition = Vector3.zero;
       // The night background tints the island blue; the day one resets it to white.
       this.sprite_Island.color = new Color(0.234375f, 0.52734375f, 0.8984375f);
     }
@@ -447,8 +446,8 @@ public class jMainManager : MonoSingleton<jMainManager> {
 
   private void Start()
 	{
-    // -1 matches SleepTimeout.NeverSleep, so the screen stays on while the idle game runs.
-    Screen.sleepTimeout = -1;
+    // The screen stays on while the idle game runs.
+    Screen.sleepTimeout = SleepTimeout.NeverSleep;
     MonoSingleton<jAudioManager>.inst.playBgm("Main");
     Debug.LogError("setBackground");
     this.setBackground();
@@ -482,22 +481,22 @@ public class jMainManager : MonoSingleton<jMainManager> {
   /// </summary>
   public void refreshPremiumBox()
 	{
-    int num = 0;
-    bool[] array = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
+    int missingFishermanNumber = 0;
+    bool[] specialFishermen = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
     for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++) {
-      if (!array[i]) {
-        // num holds the 1-based index of the first missing special fisherman, or stays 0 when all
-        // are owned.
-        num = i + 1;
+      if (!specialFishermen[i]) {
+        // missingFishermanNumber holds the 1-based index of the first missing special fisherman, or
+        // stays 0 when all are owned.
+        missingFishermanNumber = i + 1;
         break;
       }
     }
-    if (num == 0) {
-      int petLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Dolphin);
-      int petLevel2 = jPetManager.getPetLevel(jPetManager.PetType.PetType_Parrot);
-      int petLevel3 = jPetManager.getPetLevel(jPetManager.PetType.PetType_RubberDuck);
-      int petLevel4 = jPetManager.getPetLevel(jPetManager.PetType.PetType_Mermaid);
-      if (petLevel > 0 && petLevel2 > 0 && petLevel3 > 0 && petLevel4 > 0) {
+    if (missingFishermanNumber == 0) {
+      int dolphinLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Dolphin);
+      int parrotLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Parrot);
+      int rubberDuckLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_RubberDuck);
+      int mermaidLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Mermaid);
+      if (dolphinLevel > 0 && parrotLevel > 0 && rubberDuckLevel > 0 && mermaidLevel > 0) {
         this.object_Button_PremiumBox.SetActive(false);
       }
     }
@@ -562,21 +561,21 @@ public class jMainManager : MonoSingleton<jMainManager> {
       Debug.Log("but IsEventIng");
       return;
     }
-    int num = 999;
+    int roll = 999;
     if (eventValue == 0) {
-      num = UnityEngine.Random.Range(0, 1000);
+      roll = UnityEngine.Random.Range(0, 1000);
     }
     else {
-      num = eventValue;
+      roll = eventValue;
     }
     // Half of ghost shop item 6 raises the sea monster chance; item value 20 gives 10, so the
     // monster range is 55 * 110 / 100 = 60 (truncated).
-    int num2 = MonoSingleton<jUserData>.inst.getGhostShopItemValue(6) / 2;
-    Debug.Log("바다괴물 보상 : " + num2 + "%증가");
-    int num3 = (int)(55f * (float)(100 + num2) / 100f);
+    int monsterBonus = MonoSingleton<jUserData>.inst.getGhostShopItemValue(6) / 2;
+    Debug.Log("바다괴물 보상 : " + monsterBonus + "%증가");
+    int monsterRange = (int)(55f * (100 + monsterBonus) / 100f);
     // Roll bands out of 1000: pirate ship 0 to 14, mystery island 15 to 59, disaster 60 to 104,
-    // then sea monster across num3 values; anything higher gives no event.
-    if (num < 15) {
+    // then sea monster across monsterRange values; anything higher gives no event.
+    if (roll < 15) {
       // The pirate ship needs at least the minimum gamble gold; below it the roll gives no event,
       // and it does not fall through to another one.
       if (MonoSingleton<jUserData>.inst.getGold() < jUserData.Gamble_Input_Min) {
@@ -585,15 +584,15 @@ public class jMainManager : MonoSingleton<jMainManager> {
       this.eventPlay();
       this.pirateShipManager.showPirateShip();
     }
-    else if (num < 60) {
+    else if (roll < 60) {
       this.eventPlay();
       this.showMysteryIsland();
     }
-    else if (num < 105) {
+    else if (roll < 105) {
       this.eventPlay();
       this.showNaturalDisaster();
     }
-    else if (num < 105 + num3) {
+    else if (roll < 105 + monsterRange) {
       this.eventPlay();
       this.showSeaMonster();
     }
@@ -625,38 +624,38 @@ public class jMainManager : MonoSingleton<jMainManager> {
       Debug.Log("but IsEventIng");
       return;
     }
-    int num = UnityEngine.Random.Range(0, 500);
+    int roll = UnityEngine.Random.Range(0, 500);
     if (_rand != 0) {
-      num = _rand;
+      roll = _rand;
     }
-    int num2 = MonoSingleton<jUserData>.inst.getGhostShopItemValue(2);
-    Debug.Log("황금 거북 레이더 : " + num2 + "%증가");
+    int radarBonus = MonoSingleton<jUserData>.inst.getGhostShopItemValue(2);
+    Debug.Log("황금 거북 레이더 : " + radarBonus + "%증가");
     // Ghost shop item 2 widens the turtle band and moves the special character band up with it;
     // with item value 10 the turtle shows for rolls below 110 and the character for rolls 110 to
     // 137.
-    if (num < 100 + num2) {
+    if (roll < 100 + radarBonus) {
       this.object_Button_GoldTurtle.SetActive(true);
       this.object_Button_GoldTurtle.GetComponent<Animation>().Play();
       MonoSingleton<jAudioManager>.inst.playSfx("turtle");
       Debug.Log("Show GoldTurtle");
     }
-    else if (num < 128 + num2) {
-      int num3 = 0;
-      bool[] array = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
+    else if (roll < 128 + radarBonus) {
+      int missingFishermanNumber = 0;
+      bool[] specialFishermen = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
       for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++) {
-        if (!array[i]) {
-          num3 = i + 1;
+        if (!specialFishermen[i]) {
+          missingFishermanNumber = i + 1;
           break;
         }
       }
       // When every special fisherman is owned, that roll shows nothing.
-      if (num3 == 0) {
+      if (missingFishermanNumber == 0) {
         return;
       }
       // Only the first missing character is shown and starts fishing after 3 seconds; all the
       // others are hidden.
       for (int j = 0; j < this.object_SpecialCharacter.Length; j++) {
-        if (num3 == j + 1) {
+        if (missingFishermanNumber == j + 1) {
           this.object_SpecialCharacter[j].SetActive(true);
           this.object_SpecialCharacter[j].GetComponent<jFisherMan>().Invoke("startFishing", 3f);
         }
@@ -742,12 +741,12 @@ public class jMainManager : MonoSingleton<jMainManager> {
     }
     // The prefab is loaded from "FishBoat/FishBoat_NN" and renamed to match, so the check above
     // works on the next call.
-    GameObject gameObject = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("FishBoat/FishBoat_" + usedFishBoat.ToString("00"), typeof(GameObject))) as GameObject;
-    gameObject.name = "FishBoat_" + usedFishBoat.ToString("00");
-    gameObject.transform.parent = this.object_FishBoat.transform;
-    gameObject.transform.localScale = Vector3.one;
-    gameObject.transform.localPosition = Vector3.zero;
-    gameObject.transform.localRotation = Quaternion.identity;
+    GameObject fishBoat = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("FishBoat/FishBoat_" + usedFishBoat.ToString("00"), typeof(GameObject))) as GameObject;
+    fishBoat.name = "FishBoat_" + usedFishBoat.ToString("00");
+    fishBoat.transform.parent = this.object_FishBoat.transform;
+    fishBoat.transform.localScale = Vector3.one;
+    fishBoat.transform.localPosition = Vector3.zero;
+    fishBoat.transform.localRotation = Quaternion.identity;
     List<UpgradeData> upgradeData_FishBoat = jUpgradeDataManager.getUpgradeData_FishBoat();
     // The speed is set again whenever the boat is rebuilt; the table is indexed from level 1.
     MonoSingleton<jUserData>.inst.setFishBoatSpeed(upgradeData_FishBoat[MonoSingleton<jUserData>.inst.getFishBoatLevel() - 1].boatSpeed);
@@ -798,15 +797,15 @@ public class jMainManager : MonoSingleton<jMainManager> {
   public void refreshFisheryPercent()
 	{
     int catchCount = MonoSingleton<jUserData>.inst.getCatchCount();
-    int num = MonoSingleton<jUserData>.inst.getMaxCatchCount();
+    int maxCatchCount = MonoSingleton<jUserData>.inst.getMaxCatchCount();
     // Item 4 triples the capacity used for the percentage.
     if (MonoSingleton<jMainManager>.inst.itemBagManager.isUsingItem(4)) {
-      num *= 3;
+      maxCatchCount *= 3;
     }
     // Limited to 100%; for example 150 caught with capacity 100 shows 100%. A capacity of 0
     // divides by zero.
-    float num2 = Mathf.Min(100f, (float)(catchCount * 100) / (float)num);
-    this.label_FisheryPercent.text = (int)num2 + "%";
+    float percent = Mathf.Min(100f, (float)(catchCount * 100) / (float)maxCatchCount);
+    this.label_FisheryPercent.text = (int)percent + "%";
 	}
 
   private void refreshPotion()
@@ -1014,8 +1013,8 @@ public class jMainManager : MonoSingleton<jMainManager> {
 	{
     // The skill index is the last character of the button name, so names must end in a single
     // digit.
-    int num = int.Parse(button.name.Substring(button.name.Length - 1, 1));
-    Debug.Log("button index : " + num);
+    int buttonIndex = int.Parse(button.name.Substring(button.name.Length - 1, 1));
+    Debug.Log("button index : " + buttonIndex);
     button.GetComponent<Animation>().Play();
     MonoSingleton<jAudioManager>.inst.playSfx("button");
 	}
