@@ -351,8 +351,8 @@ public class jMainManager : MonoSingleton<jMainManager> {
     // Old backgrounds are destroyed before the new one is added, so calling this again does not
     // stack backgrounds.
     if (this.object_Bg.transform.childCount > 0) {
-      foreach (Transform transform in this.object_Bg.transform) {
-        UnityEngine.Object.Destroy(transform.gameObject);
+      foreach (Transform child in this.object_Bg.transform) {
+        UnityEngine.Object.Destroy(child.gameObject);
       }
     }
     if (jUserDefine.backgroundIndex == 1) {
@@ -810,8 +810,8 @@ public class jMainManager : MonoSingleton<jMainManager> {
 
   private void refreshPotion()
 	{
-    foreach (jPosion current in this.itemBagManager.potions_Icon) {
-      current.checkPosion();
+    foreach (jPosion potion in this.itemBagManager.potions_Icon) {
+      potion.checkPosion();
     }
   }
 
@@ -1255,60 +1255,60 @@ public class jMainManager : MonoSingleton<jMainManager> {
   public void startFeverTime()
 	{
     GameObject original = Resources.Load<GameObject>("MainScene/Object_FeverTime");
-    GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-    gameObject.transform.SetParent(this.transform_EventParent);
-    gameObject.transform.localScale = Vector3.one;
-    gameObject.transform.localPosition = Vector3.zero;
-    gameObject.GetComponent<jFeverTimeManager>().startFeverTime();
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jFeverTimeManager>().startFeverTime();
 	}
 
   public void showSeaMonster()
 	{
     GameObject original = Resources.Load<GameObject>("MainScene/Object_SeaMonster");
-    GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-    gameObject.transform.SetParent(this.transform_EventParent);
-    gameObject.transform.localScale = Vector3.one;
-    gameObject.transform.localPosition = Vector3.zero;
-    gameObject.GetComponent<jSeaMonsterManager>().showSeaMonster();
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jSeaMonsterManager>().showSeaMonster();
 	}
 
   public void showMysteryIsland()
 	{
     GameObject original = Resources.Load<GameObject>("MainScene/Object_MysteryIsland");
-    GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-    gameObject.transform.SetParent(this.transform_EventParent);
-    gameObject.transform.localScale = Vector3.one;
-    gameObject.transform.localPosition = Vector3.zero;
-    gameObject.GetComponent<jMysteryIslandManager>().showMysteryIsland();
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jMysteryIslandManager>().showMysteryIsland();
 	}
 
   public void showNaturalDisaster()
 	{
     GameObject original = Resources.Load<GameObject>("MainScene/Object_Disaster");
-    GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-    gameObject.transform.SetParent(this.transform_EventParent);
-    gameObject.transform.localScale = Vector3.one;
-    gameObject.transform.localPosition = Vector3.zero;
-    gameObject.GetComponent<jNaturalDisasterManager>().showNaturalDisaster();
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jNaturalDisasterManager>().showNaturalDisaster();
 	}
 
   public void showTreasure(jTreasureManager.TreasureMode mode = jTreasureManager.TreasureMode.TreasureMode_TreasureBox, int index = 0)
 	{
     GameObject original = Resources.Load<GameObject>("MainScene/Object_Treasure");
-    GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-    gameObject.transform.SetParent(this.transform_EventParent);
-    gameObject.transform.localScale = Vector3.one;
-    gameObject.transform.localPosition = Vector3.zero;
-    gameObject.GetComponent<jTreasureManager>().showTreasure(mode, index);
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jTreasureManager>().showTreasure(mode, index);
 	}
 
   public void showTunaAuction()
 	{
     GameObject original = Resources.Load<GameObject>("MainScene/Object_Tuna");
-    GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-    gameObject.transform.SetParent(this.transform_EventParent);
-    gameObject.transform.localScale = Vector3.one;
-    gameObject.transform.localPosition = Vector3.zero;
-    gameObject.GetComponent<jTunaAuctionManager>().showTunaAuction();
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jTunaAuctionManager>().showTunaAuction();
 	}
 }
