@@ -636,11 +636,11 @@ public class jFisheryManager : MonoBehaviour
 		}
 
 		MonoSingleton<jSimplePopupManager>.inst.showSimplePopup( _popupMessage, 2.0f, jSimplePopupManager.PopupType.PopupType_Select, 
-			purchasFishBoat, string.Empty, null, string.Empty, "Cancel", "OK" );
+			purchaseFishery, string.Empty, null, string.Empty, "Cancel", "OK" );
 	}
 
 	//	어장 업그레이드 - 팝업 콜백
-	private void purchasFishBoat( string pram )
+	private void purchaseFishery( string pram )
 	{
 		int _requiredJewel = int.Parse( label_FisheryUpgradeJewel.text, System.Globalization.NumberStyles.AllowThousands );
 

@@ -13,11 +13,11 @@ public class jFishingFisherman : MonoBehaviour
 	{
 		// Levels 7 and below use look 0, and levels 15 and above use look 8. For example, level 10
 		// gives look 3.
-		int _value = Mathf.Max( 0, Mathf.Min( 8, MonoSingleton<jUserData>.inst.getFisherManLevel() - 7 ) );
+		int look = Mathf.Max( 0, Mathf.Min( 8, MonoSingleton<jUserData>.inst.getFisherManLevel() - 7 ) );
 
-		sprite_Body.spriteName = "fm" + _value + "_body";
-		sprite_Head.spriteName = "fm" + _value + "_head";
-		sprite_Hand.spriteName = "fm" + _value + "_fishing";
+		sprite_Body.spriteName = "fm" + look + "_body";
+		sprite_Head.spriteName = "fm" + look + "_head";
+		sprite_Hand.spriteName = "fm" + look + "_fishing";
 
 		sprite_Body.MakePixelPerfect();
 		sprite_Head.MakePixelPerfect();

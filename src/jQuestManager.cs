@@ -595,7 +595,7 @@ public class jQuestManager : MonoSingleton<jQuestManager>
 	}
 
 
-	void showContents(object obj)
+	void showContents(object withProgress)
 	{
 		string contents = currentQuestData.contents;
 		if (currentQuestIndex == 1)
@@ -611,7 +611,7 @@ public class jQuestManager : MonoSingleton<jQuestManager>
 			}
 		}
 
-		if (obj.Equals("true"))
+		if (withProgress.Equals("true"))
 		{
 			if (currentQuestIndex == 1)
 			{
