@@ -89,7 +89,7 @@ public class jAchievementManager : MonoSingleton<jAchievementManager> {
 			sendAchievement(achievementState[(int)type] + ((int)type * 5), type);
 		}
 		// save count
-		else if((int)type != 0)
+		else if(type != AchieveType.AchieveType_Fish)
 		{
 			saveAchievementCount();
 		}
