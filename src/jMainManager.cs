@@ -1,864 +1,1314 @@
+using System;
 using UnityEngine;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using UnityEngine.SocialPlatforms;
+using System.Collections;
+using System.Collections.Generic;
 
-public class jPopupMenuManager : MonoBehaviour
-{
-	public GameObject object_PopupMenu;
+public class jMainManager : MonoSingleton<jMainManager> {
+  
+  public jPopupMenuManager popupMenuManager;
+  
+  public jGhostShopManager ghostShopManager;
+  
+  public jFishBowlManager fishBowlManager;
+  
+  public jPuzzleManager puzzleManager;
+  
+  public jLotteryManager lotteryManager;
+  
+  public jDripPopupManager dripPopupManager;
+  
+  public jPirateShipManager pirateShipManager;
+  
+  public jAppellationManager appellationManager;
+  
+  public jFisherManManager fisherManManager;
+  
+  public jBeginnerGuideManager beginnerGuideManager;
+  
+  public jUpgradeBadgeManager upgradeBadgeManager;
+  
+  public jMidCheckManager midCheckManager;
+  
+  public jItemBagManager itemBagManager;
+  
+  public jPetManager petManager;
+  
+  public jPremiumPopupManager premiumPopupManager;
 
-	public UILabel label_Title;
-	public UILabel label_Distance;
+  public Transform transform_EventParent;
+  
+  public GameObject object_Bg;
+  
+  public UI2DSprite sprite_Island;
+  
+  public GameObject object_Buttons_Top;
+  
+  public GameObject object_Buttons_Top_Money;
+  
+  public GameObject object_Buttons_Top_Money_Bg;
+  
+  public GameObject object_Buttons_Top_Others;
+  
+  public GameObject object_Buttons_Side;
+  
+  public GameObject object_Button_Fishery;
+  
+  public GameObject object_Button_FishBowl;
+  
+  public GameObject object_Blind_FishBowl;
+  
+  public GameObject object_FishBowl_BerryMark;
+  
+  public UIGrid grid_Back;
+  
+  public GameObject object_Button_Back;
+  
+  public GameObject object_Button_Quest2;
+  
+  public GameObject object_Button_Quest3;
+  
+  public GameObject object_Button_Left;
+  
+  public GameObject object_Button_GoldTurtle;
+  
+  public GameObject object_Button_SpecialCharacter;
+  
+  public GameObject[] object_SpecialCharacter;
+  
+  public GameObject object_Button_PremiumBox;
+  
+  public GameObject object_ShadowBox;
+  
+  public UISprite sprite_Fishery;
+  
+  public UILabel label_FisheryLevel;
+  
+  public UILabel label_FisheryPercent;
+  
+  public UISprite sprite_FishBoat;
+  
+  public UILabel label_FishBoatLevel;
+  
+  public UILabel label_FishBoatSpeed;
+  
+  public UISprite sprite_Fishing;
+  
+  public UILabel label_FishingLevel;
+  
+  public UILabel label_FishingCount;
+  
+  public UILabel label_Gold;
 
-	public GameObject object_NormalBg;
-	public GameObject object_NormalBgBorder;
+  public UILabel label_Jewel;
+  
+  public UILabel label_Lottery;
+  
+  public UILabel label_Title;
+  
+  public UILabel label_Name;
+  
+  public UILabel label_Map_Level;
+  
+  public UILabel label_Map_Distance;
+  
+  public UIGrid grid_Skill;
+  
+  public GameObject object_Island;
+  
+  public UILabel label_IslandName;
+  
+  public GameObject object_ShipBase;
+  
+  public GameObject object_FishBoat;
+  
+  public jReviewManager reviewManager;
+  
+  public jBackButtonPopupManager backButtonPopupManager;
+  
+  private List<FisheryItemData> Data_Fish;
+  
+  private List<FisheryItemData> Data_Material;
+  
+  private List<AppellationData> Data_Appellation;
+  
+  public bool enableMenuButton;
+  
+  public float nextDistance;
+  
+  public CameraShake camShake;
 
-	public GameObject object_Map;
-	public jFishMapManager fishMapManager;
-
-	public GameObject object_Fishery;
-	public jFisheryManager fisheryManager;
-
-	public GameObject object_FishBoat;
-	public jFishBoatManager fishBoatManager;
-
-	public GameObject object_Fishing;
-	public jFishingManager fishingManager;
-
-	public GameObject object_MatTransformer;
-	public jMatTransformerManager transformerManager;
-
-	public void clickedButton_ClosePopupMenu()
+  public void setAppellationData()
 	{
-		// During the tutorial, the popup can be closed only at steps 8 and 13. Each of those steps
-		// is cleared before the close, and at any other step the button does nothing.
-		if (MonoSingleton<jTutorialManager>.inst.isTutorial)
-		{
-			if (MonoSingleton<jTutorialManager>.inst.stepIndex == 8)
-				MonoSingleton<jTutorialManager>.inst.step8_clear();
+    if (MonoSingleton<jUIManager>.inst.isJapanese()) {
+      this.label_Title.text = MonoSingleton<jUserData>.inst.getResetCount() + 1 + "回目の航海";
+    }
+    else {
+      this.label_Title.text = "Voyage #" + (MonoSingleton<jUserData>.inst.getResetCount() + 1);
+    }
+    this.label_Map_Level.text = "Lv." + MonoSingleton<jUserData>.inst.getLevel();
+  }
 
-			else if (MonoSingleton<jTutorialManager>.inst.stepIndex == 13)
-				MonoSingleton<jTutorialManager>.inst.step13_clear();
-
-			else
-				return;
-		}
-
-		MonoSingleton<jAudioManager>.inst.playSfx("button");
-
-		// Every content panel is switched off, so the next show call opens with only its own panel
-		// active.
-		object_PopupMenu.SetActive(false);
-
-		object_Map.SetActive(false);
-		object_Fishery.SetActive(false);
-		object_FishBoat.SetActive(false);
-		object_Fishing.SetActive(false);
-		object_MatTransformer.SetActive(false);
+  private void refreshAppellationData()
+	{
+    if (this.Data_Appellation == null) {
+      this.Data_Appellation = XmlParser.Read<AppellationData>(jUserDefine.localeCode + "/AppellationData", false, false);
+    }
+    int currentLevel = MonoSingleton<jUserData>.inst.getLevel();
+    int newLevel = 1;
+    int firstEntry = (currentLevel - 1) / 5 + 1;
+    float distanceLeft = MonoSingleton<jUserData>.inst.getDistance();
+    int entryNumber = this.Data_Appellation.Count + 1;
+    int step = 1;
+    // Walks the title table from the block that holds the current level; each entry covers five
+    // levels, so level 1 to 5 starts at entry 0 and level 6 to 10 at entry 1.
+    for (int i = firstEntry - 1; i < this.Data_Appellation.Count; i++) {
+      // totalDistance is the cumulative distance at the end of an entry; the first entry whose
+      // total exceeds the voyage distance is the one the player is in.
+      if (distanceLeft < this.Data_Appellation[i].totalDistance) {
+        entryNumber = i + 1;
+        this.nextDistance = 0f;
+        // The first entry has no previous total, so its distances count from zero and nextDistance
+        // starts at 0.
+        if (i > 0) {
+          // Converts the voyage distance into distance travelled inside this entry, while
+          // nextDistance starts at the cumulative total where this entry begins.
+          distanceLeft -= this.Data_Appellation[i - 1].totalDistance;
+          this.nextDistance = this.Data_Appellation[i - 1].totalDistance;
+        }
+        // Each stepN subtracts one sub-distance and adds it to nextDistance, so nextDistance ends
+        // as the cumulative distance at which the found level finishes.
+        if (distanceLeft < this.Data_Appellation[i].distance1) {
+          step = 1;
+          this.nextDistance += this.Data_Appellation[i].distance1;
+          break;
+        }
+        distanceLeft -= this.Data_Appellation[i].distance1;
+        this.nextDistance += this.Data_Appellation[i].distance1;
+        if (distanceLeft < this.Data_Appellation[i].distance2) {
+          step = 2;
+          this.nextDistance += this.Data_Appellation[i].distance2;
+          break;
+        }
+        distanceLeft -= this.Data_Appellation[i].distance2;
+        this.nextDistance += this.Data_Appellation[i].distance2;
+        if (distanceLeft < this.Data_Appellation[i].distance3) {
+          step = 3;
+          this.nextDistance += this.Data_Appellation[i].distance3;
+          break;
+        }
+        distanceLeft -= this.Data_Appellation[i].distance3;
+        this.nextDistance += this.Data_Appellation[i].distance3;
+        if (distanceLeft < this.Data_Appellation[i].distance4) {
+          step = 4;
+          this.nextDistance += this.Data_Appellation[i].distance4;
+          break;
+        }
+        distanceLeft -= this.Data_Appellation[i].distance4;
+        this.nextDistance += this.Data_Appellation[i].distance4;
+        // If the distance lies past distance5 but still under totalDistance, no step matches and
+        // the loop moves to the next entry with the already reduced distance.
+        if (distanceLeft < this.Data_Appellation[i].distance5) {
+          step = 5;
+          this.nextDistance += this.Data_Appellation[i].distance5;
+          break;
+        }
+      }
+    }
+    // Converts entry and step into a level, for example the third entry (entryNumber = 3) at step 2 gives
+    // (3 - 1) * 5 + 2 = 12. If no entry matched, the voyage is past the last entry and the level
+    // becomes the one after it, 51 for ten entries.
+    newLevel = (entryNumber - 1) * 5 + step;
+    // A level change saves progress and shows the title reward instead of restarting the distance
+    // timer, so the voyage does not move on while the reward is shown.
+    if (currentLevel != newLevel) {
+      MonoSingleton<jUserData>.inst.setLevel(newLevel);
+      jUserData_Fish.saveFish();
+      MonoSingleton<jAchievementManager>.inst.saveAchievementCount();
+      jUserData_Material.saveMaterial();
+      this.appellationManager.showAppellationReward(jAppellationManager.AppellationType.AppellationType_Single, null);
+    }
+    else {
+      // Stopping first keeps only one addMapDistance loop running, since this method is called
+      // from initGame and from the loop itself.
+      base.StopCoroutine("addMapDistance");
+      base.StartCoroutine("addMapDistance");
+    }
 	}
 
-	public void setTitle(string title, float position_x = 0f)
+  /// <summary>
+  /// Advances the voyage once per second. Boat speed is per hour, so each tick adds speed / 3600; a
+  /// speed of 36 adds 0.01 per second.
+  /// </summary>
+  private IEnumerator addMapDistance()
 	{
-		label_Title.text = title;
+    int speed_ship = MonoSingleton<jUserData>.inst.getFishBoatSpeed();
+    float distance = (float)speed_ship / 3600f;
+    yield return new WaitForSeconds(1f);
+    MonoSingleton<jUserData>.inst.addDistance(distance);
+    this.popupMenuManager.refreshMap();
+    float distance_ = MonoSingleton<jUserData>.inst.getDistance();
+    this.label_Map_Distance.text = distance_.ToString("N1") + "km";
+    // Reaching the level's end distance hands control to refreshAppellationData, which either
+    // levels up or restarts this loop; otherwise the loop schedules itself again.
+    if (distance_ >= this.nextDistance) {
+      this.refreshAppellationData();
+    }
+    else {
+      base.StartCoroutine("addMapDistance");
+    }
+  }
 
-		// Each title is placed by its x offset. Fishery passes -252, and the others use 0.
-		label_Title.transform.localPosition = new Vector3(position_x, 0f);
+  /// <summary>
+  /// New voyage: clears progress, adds the reward pearls and waits for the reset animation before
+  /// rebuilding the screen through initGame.
+  /// </summary>
+  public IEnumerator resetGame(int rewardBlackPearl)
+	{
+    MonoSingleton<jAudioManager>.inst.stopBgm(0f);
+    MonoSingleton<jAudioManager>.inst.playSfx("reset");
+    this.object_ShipBase.GetComponent<Animation>().Play("ShipReset");
+    // The distance loop is stopped before the data reset so it cannot add distance to the cleared
+    // voyage.
+    base.StopCoroutine("addMapDistance");
+    this.fisherManManager.stopFishing();
+    MonoSingleton<jUserData>.inst.addResetCount();
+    MonoSingleton<jUserData>.inst.resetGameData();
+    MonoSingleton<jQuestManager>.inst.resetQuestData();
+    MonoSingleton<jUserData>.inst.addBlackPearl(rewardBlackPearl);
+    List<UpgradeData> upgradeData_FishBoat = jUpgradeDataManager.getUpgradeData_FishBoat();
+    // The speed is read again from the upgrade table at the boat level left after the reset; the
+    // table is indexed from level 1, so a level of 0 would be out of range.
+    MonoSingleton<jUserData>.inst.setFishBoatSpeed(upgradeData_FishBoat[MonoSingleton<jUserData>.inst.getFishBoatLevel() - 1].boatSpeed);
+    yield return new WaitForSeconds(this.object_ShipBase.GetComponent<Animation>().GetClip("ShipReset").length);
+    MonoSingleton<jAudioManager>.inst.playBgm("Main");
+    jUserDefine.isWatingArriveIsland = false;
+    MonoSingleton<jQuestManager>.inst.refreshQuestState();
+    MonoSingleton<jQuestManager>.inst.refreshQuestMark();
+    this.fisherManManager.setFishingMaxCount();
+    this.fisherManManager.setFishingSpeed(1f);
+    this.fishBowlManager.removeAllMonster();
+    this.beginnerGuideManager.stopGuideMent();
+    base.StartCoroutine("initGame");
+    // The reset count was raised above, so 1 means this was the first reset; the dialogue waits 4
+    // seconds so initGame can finish its ship animation first.
+    if (MonoSingleton<jUserData>.inst.getResetCount() == 1) {
+      base.Invoke("firstResetDialogue", 4f);
+    }
 	}
 
-	public void showMap()
+  private void firstResetDialogue()
 	{
-		if (MonoSingleton<jUIManager>.inst.isJapanese())
-			setTitle("航海地図");
+    this.showShadowBox();
+    if (MonoSingleton<jUIManager>.inst.isJapanese()) {
+      MonoSingleton<jDialogueManager>.inst.showDialogue("イカ船長", "始めての取引をした気分はどうかな？\n少し物足りないだろうが黒真珠を上手に活用すればまた訪ねてくることになるだろう！\n初めての取引を記念する意味もかねてわずかだがゴールドをプレゼントしよう！", true);
+    }
+    else {
+      MonoSingleton<jDialogueManager>.inst.showDialogue("Squid Captain", "How does it feel to make your first deal?\nI know how you feel with this emptiness but you'll \nmost certainly find yourself using the best of Black Pearl and back to me\nHere are some berries to commemorate your first deal!", true);
+    }
+    MonoSingleton<jDialogueManager>.inst.showNameBox();
+    MonoSingleton<jDialogueManager>.inst.showButton_Next(new jDialogueManager.CALLBACK(this.clickedButton_FirstReset), 1f);
+    MonoSingleton<jDialogueManager>.inst.showMainCharacter_Supporter("Character_Captain", 0f, 0f, string.Empty);
+    MonoSingleton<jDialogueManager>.inst.hideSideCharacter();
+  }
 
-		else
-			setTitle("Voyage Map");
+  private void clickedButton_FirstReset(object obj)
+	{
+    // Gold is granted when the player moves past the first dialogue page, not when the reset
+    // happens.
+    MonoSingleton<jUserData>.inst.addGold(100000L, true);
+    if (MonoSingleton<jUIManager>.inst.isJapanese()) {
+      MonoSingleton<jDialogueManager>.inst.showDialogue(string.Empty, "100,000万ゴールドをゲットしました。\n受け取った黒真珠を用いて幽霊商店で能力数値を高めてみてね！", true);
+      MonoSingleton<jDialogueManager>.inst.showButton1("航海を続ける", Color.green, new jDialogueManager.CALLBACK(this.clickedButton_FirstReset_Continue), 1, 0);
+      MonoSingleton<jDialogueManager>.inst.showButton2("幽霊商店訪問", Color.yellow, new jDialogueManager.CALLBACK(this.clickedButton_FirstReset_GhostShop), 1, 0);
+    }
+    else {
+      MonoSingleton<jDialogueManager>.inst.showDialogue(string.Empty, "You got 100,000 gold.\nGo to the Ghost Shop and increase your skill\nwith the black pearls you earned.", true);
+      MonoSingleton<jDialogueManager>.inst.showButton1("No", Color.green, new jDialogueManager.CALLBACK(this.clickedButton_FirstReset_Continue), 1, 0);
+      MonoSingleton<jDialogueManager>.inst.showButton2("Yes", Color.yellow, new jDialogueManager.CALLBACK(this.clickedButton_FirstReset_GhostShop), 1, 0);
+    }
+    MonoSingleton<jDialogueManager>.inst.hideNameBox();
+    MonoSingleton<jDialogueManager>.inst.hideMainCharacter();
+    MonoSingleton<jDialogueManager>.inst.hideSideCharacter();
+  }
 
-		label_Distance.gameObject.SetActive(true);
+  private void clickedButton_FirstReset_Continue(object obj)
+	{
+    this.hideShadowBox();
+    MonoSingleton<jDialogueManager>.inst.hideDialogue();
+  }
 
-		object_PopupMenu.SetActive(true);
+  private void clickedButton_FirstReset_GhostShop(object obj)
+	{
+    this.hideShadowBox();
+    this.ghostShopManager.showGhostShop();
+  }
 
-		object_NormalBg.SetActive(true);
-		object_NormalBgBorder.SetActive(true);
-
-		object_Map.SetActive(true);
-
-		refreshMap();
+  private void setBackground()
+	{
+    // Old backgrounds are destroyed before the new one is added, so calling this again does not
+    // stack backgrounds.
+    if (this.object_Bg.transform.childCount > 0) {
+      foreach (Transform child in this.object_Bg.transform) {
+        UnityEngine.Object.Destroy(child.gameObject);
+      }
+    }
+    if (jUserDefine.backgroundIndex == 1) {
+      GameObject background = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("BG/BG_Day", typeof(GameObject))) as GameObject;
+      background.transform.parent = this.object_Bg.transform;
+      background.transform.localScale = Vector3.one;
+      background.transform.localPosition = Vector3.zero;
+      this.sprite_Island.color = Color.white;
+    }
+    else {
+      GameObject background = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("BG/BG_Night", typeof(GameObject))) as GameObject;
+      background.transform.parent = this.object_Bg.transform;
+      background.transform.localScale = Vector3.one;
+      background.transform.localPosition = Vector3.zero;
+      // The night background tints the island blue; the day one resets it to white.
+      this.sprite_Island.color = new Color(0.234375f, 0.52734375f, 0.8984375f);
+    }
 	}
 
-	public void refreshMap()
+  /// <summary>
+  /// Builds the main screen for a new session or after a reset. Menu buttons stay disabled until
+  /// the ship animation ends and no tutorial is running.
+  /// </summary>
+  public IEnumerator initGame()
 	{
-		// Refreshing is skipped while the map is hidden, so a call from outside never refreshes a
-		// closed map.
-		if (object_Map.activeSelf)
-		{
-			fishMapManager.refreshMap();
-
-			float remain = MonoSingleton<jUserData>.inst.getDistance();
-			// The distance is shown with one decimal place, for example 12.3km.
-			label_Distance.text = remain.ToString("N1") + "km";
-		}
+    // Mutes "alert" sounds while the screen is rebuilt; the ban is cleared at the end of this
+    // coroutine.
+    MonoSingleton<jAudioManager>.inst.bannedName = "alert";
+    this.hideSideButtons();
+    this.object_Buttons_Top.SetActive(true);
+    this.object_Buttons_Top_Others.SetActive(true);
+    this.object_Buttons_Top_Money.transform.localPosition = Vector3.zero;
+    this.object_Buttons_Top_Money_Bg.SetActive(false);
+    this.label_Name.text = MonoSingleton<jUserData>.inst.getName();
+    this.label_Map_Distance.text = MonoSingleton<jUserData>.inst.getDistance().ToString("N1") + "km";
+    jUserData_Fish.loadFish();
+    jUserData_Material.loadMaterial();
+    this.refreshData_Gold();
+    this.refreshData_Jewel();
+    this.refreshData_Lottery();
+    this.refreshFishBowl();
+    this.refreshFishBoat();
+    this.refreshFisherMan(false);
+    this.refreshQuestButton();
+    this.refreshManagementData();
+    this.refreshFisheryPercent();
+    this.refreshPotion();
+    this.object_ShipBase.GetComponent<Animation>().Play();
+    this.enableMenuButton = false;
+    this.upgradeBadgeManager.setUpgradeReq();
+    // Side buttons return 0.2 seconds after the ship's default clip ends.
+    yield return new WaitForSeconds(this.object_ShipBase.GetComponent<Animation>().clip.length + 0.2f);
+    this.showSideButtons();
+    // Cancelling first keeps one wave-sound chain alive when initGame runs again after a reset.
+    if (base.IsInvoking("playWaveSound")) {
+      base.CancelInvoke("playWaveSound");
+    }
+    this.playWaveSound();
+    if (!MonoSingleton<jUserData>.inst.getShownTutorial()) {
+      MonoSingleton<jTutorialManager>.inst.showTutorial();
+    }
+    else {
+      MonoSingleton<jTutorialManager>.inst.destroyTutorial();
+    }
+    // During the tutorial no fishing, distance, events or quests start here; they are left for
+    // later.
+    if (!MonoSingleton<jTutorialManager>.inst.isTutorial) {
+      this.enableMenuButton = true;
+      this.fisherManManager.startFishing();
+      this.setAppellationData();
+      this.refreshAppellationData();
+      MonoSingleton<jQuestManager>.inst.refreshQuestState();
+      MonoSingleton<jQuestManager>.inst.refreshQuestMark();
+      this.beginnerGuideManager.showGuideMent();
+      // Each random event timer is cancelled before it is scheduled again, so repeated initGame
+      // calls leave one 60-second timer of each kind.
+      if (base.IsInvoking("showSeaEvent_Rand")) {
+        base.CancelInvoke("showSeaEvent_Rand");
+      }
+      base.Invoke("showSeaEvent_Rand", 60f);
+      if (base.IsInvoking("showGoldTurtle_Rand")) {
+        base.CancelInvoke("showGoldTurtle_Rand");
+      }
+      base.Invoke("showGoldTurtle_Rand", 60f);
+      // Clears the event flag and shows a pending island arrival, if there is one.
+      this.eventEnd();
+      MonoSingleton<jTimeEventManager>.inst.checkTimeEvent();
+    }
+    MonoSingleton<jAudioManager>.inst.bannedName = string.Empty;
 	}
 
-	public void showFishery()
+  private void Start()
 	{
-		if (MonoSingleton<jUIManager>.inst.isJapanese())
-			setTitle("生け簀管理", -252f);
-
-		else
-			setTitle("Manage Fishery", -252f);
-
-		label_Distance.gameObject.SetActive(false);
-
-		object_PopupMenu.SetActive(true);
-
-		object_NormalBg.SetActive(true);
-		object_NormalBgBorder.SetActive(true);
-
-		object_Fishery.SetActive(true);
-
-		fisheryManager.showFishery();
+    // The screen stays on while the idle game runs.
+    Screen.sleepTimeout = SleepTimeout.NeverSleep;
+    MonoSingleton<jAudioManager>.inst.playBgm("Main");
+    Debug.LogError("setBackground");
+    this.setBackground();
+    this.refreshPremiumBox();
+    this.Data_Fish = MonoSingleton<jFishAndMaterialData>.inst.getFishData();
+    this.Data_Material = MonoSingleton<jFishAndMaterialData>.inst.getMaterialData();
+    this.Data_Appellation = XmlParser.Read<AppellationData>(jUserDefine.localeCode + "/AppellationData", false, false);
+    base.StartCoroutine("initGame");
+    if (jUserDefine.isUsableSPM) {
+      base.Invoke("showPremiumPopup", 300f);
+    }
 	}
 
-	public void refreshFisheryData()
+  /// <summary>
+  /// If a dialogue is open, the premium popup tries again after another 300 seconds instead of
+  /// covering it.
+  /// </summary>
+  private void showPremiumPopup()
 	{
-		// Refresh calls from outside are ignored while the fishery panel is closed.
-		if (!object_Fishery.activeSelf)
-			return;
+    if (MonoSingleton<jDialogueManager>.inst.isActive) {
+      base.Invoke("showPremiumPopup", 300f);
+    }
+    else {
+      this.premiumPopupManager.showPurchasePopup();
+    }
+  }
 
-		fisheryManager.refreshFisheryData();
-	}
-	public void refreshFisheryTable(int index = 0)
+  /// <summary>
+  /// The premium box stays visible while any special fisherman is missing or any of the four pets
+  /// is at level 0. This only hides it and never shows it again.
+  /// </summary>
+  public void refreshPremiumBox()
 	{
-		if (!object_Fishery.activeSelf)
-			return;
+    int missingFishermanNumber = 0;
+    bool[] specialFishermen = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
+    for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++) {
+      if (!specialFishermen[i]) {
+        // missingFishermanNumber holds the 1-based index of the first missing special fisherman, or
+        // stays 0 when all are owned.
+        missingFishermanNumber = i + 1;
+        break;
+      }
+    }
+    if (missingFishermanNumber == 0) {
+      int dolphinLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Dolphin);
+      int parrotLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Parrot);
+      int rubberDuckLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_RubberDuck);
+      int mermaidLevel = jPetManager.getPetLevel(jPetManager.PetType.PetType_Mermaid);
+      if (dolphinLevel > 0 && parrotLevel > 0 && rubberDuckLevel > 0 && mermaidLevel > 0) {
+        this.object_Button_PremiumBox.SetActive(false);
+      }
+    }
+  }
 
-		fisheryManager.refreshFisheryTable(index);
-	}
-
-	public void showFishBoat()
+  /// <summary>
+  /// Marks an event as running and closes every popup that could cover it; the random timers check
+  /// isPlayingEvent and skip while it is set.
+  /// </summary>
+  public void eventPlay()
 	{
-		if (MonoSingleton<jUIManager>.inst.isJapanese())
-			setTitle("漁船管理");
-
-		else
-			setTitle("Manage Boats");
-
-		label_Distance.gameObject.SetActive(false);
-
-		object_PopupMenu.SetActive(true);
-
-		object_NormalBg.SetActive(true);
-		object_NormalBgBorder.SetActive(true);
-
-		object_FishBoat.SetActive(true);
-
-		fishBoatManager.showFishBoat();
-	}
-	public void refreshFishBoat()
-	{
-		fishBoatManager.refreshFishBoatData();
-	}
-
-	public void showFishing()
-	{
-		if (MonoSingleton<jUIManager>.inst.isJapanese())
-			setTitle("釣り機管理");
-
-		else
-			setTitle("Manage Fishing");
-
-		label_Distance.gameObject.SetActive(false);
-
-		object_PopupMenu.SetActive(true);
-
-		object_NormalBg.SetActive(true);
-		object_NormalBgBorder.SetActive(true);
-
-		object_Fishing.SetActive(true);
-
-		fishingManager.showFishing();
+    jUserDefine.isPlayingEvent = true;
+    MonoSingleton<jSimplePopupManager>.inst.hideSimplePopup();
+    MonoSingleton<jAchievementManager>.inst.hideAchievement();
+    MonoSingleton<jCommonManager>.inst.hideEncyclopedia();
+    MonoSingleton<jEventManager>.inst.hideEvent();
+    this.popupMenuManager.clickedButton_ClosePopupMenu();
+    this.fishBowlManager.clickedButton_CloseFishBowl();
+    this.itemBagManager.closeItemBag();
+    this.puzzleManager.closePuzzle();
 	}
 
-	public void showMatTransformer()
+  public void eventEnd()
 	{
-		if (MonoSingleton<jUIManager>.inst.isJapanese())
-			setTitle("材料コンバータ");
-
-		else
-			setTitle("Material Converter");
-
-		label_Distance.gameObject.SetActive(false);
-
-		object_PopupMenu.SetActive(true);
-
-		object_NormalBg.SetActive(true);
-		object_NormalBgBorder.SetActive(true);
-
-		object_MatTransformer.SetActive(true);
-
-		// 보유값 갱신
-		transformerManager.refreshTransformer();
-
-		// 20190425 증가하는 값 표시
-		transformerManager.refreshTransformCost();
-	}
-	/// <summary>
-	/// index 0 refreshes the held amounts only. Any other index also plays the add animation for
-	/// that material.
-	/// </summary>
-	public void refreshTransformer(int index = 0)
-	{
-		// 20190411 추가 - 변환처리 완료후, 보유값 갱신용
-		if (object_MatTransformer.activeSelf)
-		{
-			transformerManager.refreshTransformer();
-
-			// if not 0ver : 효과연출
-			if (index != 0)
-			{
-				transformerManager.showAddAnimation(index);
-			}
-		}
-	}
-}
-
-
-public class jPosion : MonoBehaviour
-{
-	/** 포션 인덱스 */
-	public int posionIndex;
-
-	/** 이미지 오브젝트 */
-	public GameObject object_PosionImage;
-
-	/** 포션정보 오브젝트 */
-	public GameObject object_PosionInfo;
-
-	/** 포션 사용 중에 true */
-	public bool isUse;
-
-	/** 추가 시간 */
-	public int addTime;
-
-	/**
-	 * 포션 시간추가
-	 * 
-	*/
-	public void addPosionTime()
-	{
-		// 서버 시간 받아옴 - 20190912 위치 이전
-		MonoSingleton<jMainManager>.inst.itemBagManager.StartCoroutine(
-			MonoSingleton<jMainManager>.inst.itemBagManager.posionVerification(
-				new jItemBagManager.posionTimeCallBack(addTimeCallBack)));
+    jUserDefine.isPlayingEvent = false;
+    // An island arrival that came during another event is shown once that event ends.
+    if (jUserDefine.isWatingArriveIsland) {
+      this.appellationManager.Invoke("showAppellation", 1f);
+    }
 	}
 
-	/**
-	 * 포션 시간설정
-	 * 
-	*/
-	public void setPosionTime()
+  private void playWaveSound()
 	{
-		// 서버 시간 받아옴 - 20190912 위치 이전
-		MonoSingleton<jMainManager>.inst.itemBagManager.StartCoroutine(
-			MonoSingleton<jMainManager>.inst.itemBagManager.posionVerification(
-				new jItemBagManager.posionTimeCallBack(setTimeCallBack)));
+    MonoSingleton<jAudioManager>.inst.playSfx("wave");
+    // Plays the wave sound again after 10 to 29 whole seconds, since the int overload of
+    // Random.Range leaves out the upper value.
+    base.Invoke("playWaveSound", (float)UnityEngine.Random.Range(10, 30));
 	}
 
-	/// <summary>
-	/// Extends an active boost. The new end is the stored end time plus addTime minutes, not the
-	/// server time plus addTime. For example, an end time of 12:30 with addTime 30 becomes 13:00.
-	/// </summary>
-	private void addTimeCallBack(string packet)
+  private void showSeaEvent_Rand()
 	{
-		var json = new JSONObject(packet);
-
-		if (json == null)
-		{
-			showErrorMessage();
-			return;
-		}
-
-		string code = json.GetField("code").str;
-		if (code.Equals("Y"))
-		{
-			string time = json.GetField("desc").str;
-			if (time == null)
-			{
-				showErrorMessage();
-				return;
-			}
-
-			System.DateTime cur = System.DateTime.ParseExact(time,
-				"yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-
-			// 원래 종료시간에 새 값을 더함
-			System.DateTime oldEndTime = MonoSingleton<jMainManager>.inst.itemBagManager.getEndTime(posionIndex);
-
-			// 기존 종료시간에서 추가 시간을 더한 값으로 설정
-			System.DateTime newEndTime = oldEndTime.AddMinutes(addTime);
-
-
-			// 변경된 값을 저장
-			ES2.Save(newEndTime.ToBinary(), jItemBagManager.Posion_Item_Time + posionIndex);
-
-			// 포션 이미지 출력
-			setPosionState(true);
-
-			if (IsInvoking("hidePosionImage"))
-				CancelInvoke("hidePosionImage");
-
-			// 종료시점에 맞추어 타이머를 설정
-			int badgeTime = (int)(newEndTime - cur).TotalSeconds;
-			// The timer length is measured from server time, not device time. With the server at
-			// 12:40 and a new end of 13:00, badgeTime is 1200 seconds. Any earlier pending hide is
-			// cancelled first, so only the new end time can hide the image.
-			Invoke("hidePosionImage", badgeTime);
-
-			// 아이템 사용 1회
-			MonoSingleton<jMainManager>.inst.itemBagManager.posionItemUsed(posionIndex);
-		}
-
-		else
-			showErrorMessage();
+    this.showSeaEvent(0);
 	}
 
-	/// <summary>
-	/// Starts a boost from server time. The end time is now plus addTime minutes, and any
-	/// previously stored end time is overwritten.
-	/// </summary>
-	private void setTimeCallBack(string packet)
+  /// <summary>
+  /// eventValue 0 rolls at random from 0 to 999; any other value forces that roll.
+  /// </summary>
+  private void showSeaEvent(int eventValue = 0)
 	{
-		var json = new JSONObject(packet);
-
-		if (json == null)
-		{
-			showErrorMessage();
-			return;
-		}
-
-		string code = json.GetField("code").str;
-		if (code.Equals("Y"))
-		{
-			string time = json.GetField("desc").str;
-			if (time == null)
-			{
-				showErrorMessage();
-				return;
-			}
-
-			System.DateTime cur = System.DateTime.ParseExact(time,
-				"yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-
-			// 현재 시간에 추가 시간을 더한 값으로 설정
-			ES2.Save(cur.AddMinutes(addTime).ToBinary(), jItemBagManager.Posion_Item_Time + posionIndex);
-
-			// 포션 이미지 출력
-			setPosionState(true);
-
-			if (IsInvoking("hidePosionImage"))
-				CancelInvoke("hidePosionImage");
-
-			// 종료시점에 맞추어 타이머를 설정
-			Invoke("hidePosionImage", addTime * 60);
-
-			// 아이템 사용 1회
-			MonoSingleton<jMainManager>.inst.itemBagManager.posionItemUsed(posionIndex);
-		}
-
-		else
-			showErrorMessage();
+    if (!jUserDefine.isUsableEvent) {
+      return;
+    }
+    Debug.Log("================");
+    Debug.Log("Show Event");
+    // The next attempt is set up before the busy check, so a skipped roll still tries again after
+    // 60 seconds.
+    if (base.IsInvoking("showSeaEvent_Rand")) {
+      base.CancelInvoke("showSeaEvent_Rand");
+    }
+    base.Invoke("showSeaEvent_Rand", 60f);
+    if (jUserDefine.isPlayingEvent) {
+      Debug.Log("but IsEventIng");
+      return;
+    }
+    int roll = 999;
+    if (eventValue == 0) {
+      roll = UnityEngine.Random.Range(0, 1000);
+    }
+    else {
+      roll = eventValue;
+    }
+    // Half of ghost shop item 6 raises the sea monster chance; item value 20 gives 10, so the
+    // monster range is 55 * 110 / 100 = 60 (truncated).
+    int monsterBonus = MonoSingleton<jUserData>.inst.getGhostShopItemValue(6) / 2;
+    Debug.Log("바다괴물 보상 : " + monsterBonus + "%증가");
+    int monsterRange = (int)(55f * (100 + monsterBonus) / 100f);
+    // Roll bands out of 1000: pirate ship 0 to 14, mystery island 15 to 59, disaster 60 to 104,
+    // then sea monster across monsterRange values; anything higher gives no event.
+    if (roll < 15) {
+      // The pirate ship needs at least the minimum gamble gold; below it the roll gives no event,
+      // and it does not fall through to another one.
+      if (MonoSingleton<jUserData>.inst.getGold() < jUserData.Gamble_Input_Min) {
+        return;
+      }
+      this.eventPlay();
+      this.pirateShipManager.showPirateShip();
+    }
+    else if (roll < 60) {
+      this.eventPlay();
+      this.showMysteryIsland();
+    }
+    else if (roll < 105) {
+      this.eventPlay();
+      this.showNaturalDisaster();
+    }
+    else if (roll < 105 + monsterRange) {
+      this.eventPlay();
+      this.showSeaMonster();
+    }
+    else {
+      Debug.Log("No Event");
+    }
+    Debug.Log("================");
 	}
 
-	/// <summary>
-	/// This is the target of the Invoke calls, which find it by name. Renaming it would stop boosts
-	/// from ending on time.
-	/// </summary>
-	public void hidePosionImage()
+  private void showGoldTurtle_Rand()
 	{
-		setPosionState(false);
-
-		// 기존값은 되돌리는 처리
-		if (posionIndex == 3)
-			MonoSingleton<jMainManager>.inst.fisherManManager.setGreenPosionEffect(false);
-		else if (posionIndex == 4)
-			MonoSingleton<jMainManager>.inst.refreshFisheryPercent();
+    this.showGoldTurtle(0);
 	}
 
-	/**
-	 * 진행여부를 확인
-	 * 
-	 * 20170902 메인 진입시에 아이템 상태 확인
-	 * Q. 진입시에 포션상태에 대해서 별도로 호출해 주었으면 좋겠습니다.
-	 * 던전등에서 나왔을 때 포션이 없어지고 다시 돌아와 있는 문제가 발생합니다.
-
-	 * 2017-09-03:: 포션 상태 확인 함수 추가
-	 * checkPosion()
-	 * 포션 상태 확인 함수 : 서버통신 체크를 통한 실제 남은 시간 표시 // 20190912 - 15:49
-	 * 2019-09-12:: 서버 시간 통신 함수 이동
-	 * 
-	 */
-	public void checkPosion()
+  /// <summary>
+  /// _rand 0 rolls at random from 0 to 499; any other value forces that roll.
+  /// </summary>
+  public void showGoldTurtle(int _rand = 0)
 	{
-		// If the item is not in use, the image is hidden without asking the server.
-		if (!MonoSingleton<jMainManager>.inst.itemBagManager.getUsingItem(posionIndex))
-		{
-			hidePosionImage();
-			return;
-		}
-
-		Debug.LogError("checkPosion : " + posionIndex);
-		MonoSingleton<jMainManager>.inst.itemBagManager.StartCoroutine(
-			MonoSingleton<jMainManager>.inst.itemBagManager.posionVerification(
-				new jItemBagManager.posionTimeCallBack(checkCallBack)));
+    if (!jUserDefine.isUsableEvent) {
+      return;
+    }
+    Debug.Log("================");
+    if (base.IsInvoking("showGoldTurtle_Rand")) {
+      base.CancelInvoke("showGoldTurtle_Rand");
+    }
+    base.Invoke("showGoldTurtle_Rand", 60f);
+    if (jUserDefine.isPlayingEvent) {
+      Debug.Log("but IsEventIng");
+      return;
+    }
+    int roll = UnityEngine.Random.Range(0, 500);
+    if (_rand != 0) {
+      roll = _rand;
+    }
+    int radarBonus = MonoSingleton<jUserData>.inst.getGhostShopItemValue(2);
+    Debug.Log("황금 거북 레이더 : " + radarBonus + "%증가");
+    // Ghost shop item 2 widens the turtle band and moves the special character band up with it;
+    // with item value 10 the turtle shows for rolls below 110 and the character for rolls 110 to
+    // 137.
+    if (roll < 100 + radarBonus) {
+      this.object_Button_GoldTurtle.SetActive(true);
+      this.object_Button_GoldTurtle.GetComponent<Animation>().Play();
+      MonoSingleton<jAudioManager>.inst.playSfx("turtle");
+      Debug.Log("Show GoldTurtle");
+    }
+    else if (roll < 128 + radarBonus) {
+      int missingFishermanNumber = 0;
+      bool[] specialFishermen = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
+      for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++) {
+        if (!specialFishermen[i]) {
+          missingFishermanNumber = i + 1;
+          break;
+        }
+      }
+      // When every special fisherman is owned, that roll shows nothing.
+      if (missingFishermanNumber == 0) {
+        return;
+      }
+      // Only the first missing character is shown and starts fishing after 3 seconds; all the
+      // others are hidden.
+      for (int j = 0; j < this.object_SpecialCharacter.Length; j++) {
+        if (missingFishermanNumber == j + 1) {
+          this.object_SpecialCharacter[j].SetActive(true);
+          this.object_SpecialCharacter[j].GetComponent<jFisherMan>().Invoke("startFishing", 3f);
+        }
+        else {
+          this.object_SpecialCharacter[j].SetActive(false);
+        }
+      }
+      this.object_Button_SpecialCharacter.SetActive(true);
+      this.object_Button_SpecialCharacter.GetComponent<Animation>().Play();
+      MonoSingleton<jAudioManager>.inst.playSfx("turtle");
+      Debug.Log("Show SpecialCharacter");
+    }
+    Debug.Log("================");
 	}
 
-	/// <summary>
-	/// The pending hide is cancelled before the packet is parsed, so an error response leaves no
-	/// timer running. Only a valid server time re-arms it.
-	/// </summary>
-	private void checkCallBack(string packet)
+  public void refreshData_Gold()
 	{
-		if (IsInvoking("hidePosionImage"))
-			CancelInvoke("hidePosionImage");
-
-		var json = new JSONObject(packet);
-
-		if (json == null)
-		{
-			showErrorMessage();
-			return;
-		}
-
-		string code = json.GetField("code").str;
-		if (code.Equals("Y"))
-		{
-			string time = json.GetField("desc").str;
-			if (time == null)
-			{
-				showErrorMessage();
-				return;
-			}
-
-			// 현재 시간 계산
-			System.DateTime cur = System.DateTime.ParseExact(time,
-				"yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-
-			// 종료 시간 계산
-			System.DateTime endTime = MonoSingleton<jMainManager>.inst.itemBagManager.getEndTime(posionIndex);
-
-			Debug.Log("포션 : " + posionIndex + ", 불러온 시간 : " + cur.ToString());
-
-			// 실행 중이면 종료 처리를 위해서 타이머를 설정
-			int badgeTime = (int)(endTime - cur).TotalSeconds;
-			if (badgeTime >= 0)
-			{
-				Debug.Log("남은 시간 : " + badgeTime);
-				Invoke("hidePosionImage", badgeTime);
-
-				setPosionState(true);
-
-				// 이펙트를 다시 설정
-				if (posionIndex == 3)
-					MonoSingleton<jMainManager>.inst.fisherManManager.setGreenPosionEffect(true);
-				else if (posionIndex == 4)
-					MonoSingleton<jMainManager>.inst.refreshFisheryPercent();
-			}
-
-			// 종료 상태라면 정리
-			else
-				setPosionState(false);
-		}
-
-		else
-			showErrorMessage();
+    long gold = MonoSingleton<jUserData>.inst.getGold();
+    this.label_Gold.text = gold.ToString("N0");
 	}
 
-	/**
-	 * 포션상태 변경처리
-	 */
-	public void setPosionState(bool usable)
+  public void refreshData_Jewel()
 	{
-		{
-			if (usable)
-			{
-				// 이미지 출력
-				object_PosionImage.SetActive(true);
-
-				// 사용중
-				isUse = true;
-
-				// 이름 수정
-				gameObject.name = "Object_Posion_" + posionIndex.ToString("00");
-			}
-
-			else
-			{
-				// 이미지 숨김
-				object_PosionImage.SetActive(false);
-
-				// 정보창 숨김
-				object_PosionInfo.SetActive(false);
-
-				// 미사용중
-				isUse = false;
-
-				// 이름 수정
-				gameObject.name = "Object_Posion_" + (posionIndex + 10).ToString("00");
-			}
-		}
-
-		// 갱신
-		MonoSingleton<jMainManager>.inst.itemBagManager.refreshItemIcon();
+    int jewel = MonoSingleton<jUserData>.inst.getJewel();
+    this.label_Jewel.text = jewel.ToString("N0");
 	}
 
-	// 에러 경고를 출력하고 종료
-	private void showErrorMessage()
+  public void refreshData_Lottery()
 	{
-		MonoSingleton<jMainManager>.inst.itemBagManager.showErrorMessage();
+    int lottery = MonoSingleton<jUserData>.inst.getLottery();
+    this.label_Lottery.text = lottery.ToString("N0");
+    if (this.lotteryManager.isActive) {
+      this.lotteryManager.label_LotteryCount.text = MonoSingleton<jUserData>.inst.getLottery().ToString();
+    }
 	}
 
-	// 어플리케이션이 다시 실행됨 - 앱이 다시 포커싱됐을 때 처리를 위해 추가
-	private void OnApplicationPause(bool pause)
+  public void refreshQuestButton()
 	{
-		// Returning to the app re-reads server time, because Invoke timers do not track real time
-		// while paused. Pausing drops the timer, and checkPosion rebuilds it on resume.
-		if (pause == false)
-			checkPosion();
-
-		else
-		{
-			if (IsInvoking("hidePosionImage"))
-				CancelInvoke("hidePosionImage");
-		}
-	}
-}
-
-
-
-// 8.13 추가
-public class jPremiumPopupManager : MonoBehaviour
-{
-	public GameObject object_PremiumPopup;
-
-	public GameObject object_PremiumItem1;
-	public GameObject object_PremiumItem2;
-
-	// 우측 상단의 버튼을 이용해서 야채피쉬 팝업을 연다.
-	public void showPurchasePopup()
-	{
-		// 사용 가능 상태가 아니면 스킵
-		if (jUserDefine.isUsableSPM == false)
-			return;
-
-		// 이벤트 중에는 스킵
-		if (jUserDefine.isPlayingEvent == true)
-			return;
-
-		// 클릭을 막을 함수 계산, 강제 변경
-		jUserDefine.isUsableSPM = false;
-
-		// 보유 어부 조회
-		int ownSpecialFisherMan = 0;
-		// ownSpecialFisherMan holds the 1-based index of the first owned fisherman. It stays 0
-		// only when none is owned, and only in that case is the popup shown.
-		bool[] specialFisherMan = MonoSingleton<jUserData>.inst.getSpecialFisherman_All();
-		for (int i = 0; i < jUserData.SpecialFisherMan_Count; i++)
-		{
-			if (specialFisherMan[i] == true)
-			{
-				ownSpecialFisherMan = (i + 1);
-				break;
-			}
-		}
-
-		// 미보유 어부
-		if (ownSpecialFisherMan == 0)
-		{
-			MonoSingleton<jEventManager>.inst.hideEvent(); // 이벤트가 있으면 숨김
-
-			// 팝업 출력
-			object_PremiumPopup.SetActive(true);
-
-			object_PremiumItem1.SetActive(true);
-			object_PremiumItem2.SetActive(false);
-		}
+    // Quest buttons unlock at boat levels 5 and 7; the left button moves down 64 units for each
+    // hidden quest button.
+    if (MonoSingleton<jUserData>.inst.getFishBoatLevel() < 5) {
+      this.object_Button_Quest2.SetActive(false);
+      this.object_Button_Quest3.SetActive(false);
+      this.object_Button_Left.transform.localPosition = new Vector3(0f, 128f);
+    }
+    else if (MonoSingleton<jUserData>.inst.getFishBoatLevel() < 7) {
+      this.object_Button_Quest2.SetActive(true);
+      this.object_Button_Quest3.SetActive(false);
+      this.object_Button_Left.transform.localPosition = new Vector3(0f, 64f);
+    }
+    else {
+      this.object_Button_Quest2.SetActive(true);
+      this.object_Button_Quest3.SetActive(true);
+      this.object_Button_Left.transform.localPosition = Vector3.zero;
+    }
 	}
 
-
-	// * 버튼함수
-	// 팝업창의 닫기 버튼을 누른다.
-	public void clickedButton_Close()
+  public void refreshFishBowl()
 	{
-		MonoSingleton<jAudioManager>.inst.playSfx("button");
-
-		object_PremiumPopup.SetActive(false);
-
-		// 둘다 비활성화
-		object_PremiumItem1.SetActive(false);
-		object_PremiumItem2.SetActive(false);
+    if (MonoSingleton<jUserData>.inst.isShownFishBowl()) {
+      this.object_Button_FishBowl.SetActive(true);
+      this.object_Blind_FishBowl.SetActive(false);
+    }
+    else {
+      this.object_Button_FishBowl.SetActive(false);
+      this.object_Blind_FishBowl.SetActive(true);
+    }
+    this.fishBowlManager.checkFishBowlMark();
 	}
 
-	// * 버튼 함수
-	public void clickedButton_PurchaseItem1()
+  public void refreshFishBoat()
 	{
-		MonoSingleton<jAudioManager>.inst.playSfx("button");
-
-		// 1초 후에 팝업창을 제거한다.
-		Invoke("clickedButton_Close", 1f);
-
-		// 인앱결제
-		SA_Singleton<BecomeInappManager>.Instance.InappPurchase("bf_spm_30000");
+    int usedFishBoat = MonoSingleton<jUserData>.inst.getUsedFishBoat();
+    if (this.object_FishBoat.transform.childCount > 0) {
+      // The prefab name includes the boat index with two digits, so a boat that is already shown
+      // is kept and not built again.
+      if (this.object_FishBoat.transform.GetChild(0).name == "FishBoat_" + usedFishBoat.ToString("00")) {
+        return;
+      }
+      for (int i = 0; i < this.object_FishBoat.transform.childCount; i++) {
+        UnityEngine.Object.Destroy(this.object_FishBoat.transform.GetChild(i).gameObject);
+      }
+    }
+    // The prefab is loaded from "FishBoat/FishBoat_NN" and renamed to match, so the check above
+    // works on the next call.
+    GameObject fishBoat = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("FishBoat/FishBoat_" + usedFishBoat.ToString("00"), typeof(GameObject))) as GameObject;
+    fishBoat.name = "FishBoat_" + usedFishBoat.ToString("00");
+    fishBoat.transform.parent = this.object_FishBoat.transform;
+    fishBoat.transform.localScale = Vector3.one;
+    fishBoat.transform.localPosition = Vector3.zero;
+    fishBoat.transform.localRotation = Quaternion.identity;
+    List<UpgradeData> upgradeData_FishBoat = jUpgradeDataManager.getUpgradeData_FishBoat();
+    // The speed is set again whenever the boat is rebuilt; the table is indexed from level 1.
+    MonoSingleton<jUserData>.inst.setFishBoatSpeed(upgradeData_FishBoat[MonoSingleton<jUserData>.inst.getFishBoatLevel() - 1].boatSpeed);
 	}
 
-
-	// * 버튼 함수
-	public void clickedButton_PurchaseItem2(GameObject button)
+  public void refreshFisherMan(bool withFishing = true)
 	{
-		// The product is chosen by the last character of the button name. Only a single digit 0 to
-		// 9 parses, and the digit is offset by 13 into InAppProducts. For example, a name ending
-		// in "2" buys InAppProducts[15].
-		int premiumIndex = int.Parse(button.name.Substring(button.name.Length - 1, 1));
-		MonoSingleton<jAudioManager>.inst.playSfx("button");
-
-		// 1초 후에 팝업창을 제거한다.
-		Invoke("clickedButton_Close", 1f);
-
-		// 인앱 결제
-		FenrivikBilling.Instance.InappPurchaseProduct(FenrivikBilling.InAppProducts[13 + premiumIndex]);
-	}
-}
-
-public class jPuzzleManager : MonoBehaviour
-{
-	public GameObject object_Puzzle;		// 창
-	public GameObject[] object_puzzleTab;	// 탭
-
-	public jPuzzleTabButton[] object_puzzleButton;	// 버튼
-
-	public UILabel label_RewardState;
-	public UILabel label_Reward;
-	public GameObject object_Blind;
-	public GameObject object_Complete;
-
-	public GameObject object_RewardButton;
-
-	private int selectedTabIndex;
-
-	public void showPuzzle()
-	{
-		object_Puzzle.SetActive(true);
-
-		for (int i = 0; i < object_puzzleButton.Length; i++)
-		{
-			int count = MonoSingleton<jUserData>.inst.getPuzzleCount(i + 1);
-
-			// Each collected piece counts for 10%, so 10 pieces make 100%. The buttons are assumed
-			// to be in tab order, with button i matching puzzle i + 1.
-			object_puzzleButton[i].setPercent(count * 10);
-		}
-
-		// Tab indices are 1-based everywhere here, and selectedTabIndex - 1 indexes the arrays.
-		showTab(1);
+    this.fisherManManager.refreshFisherMan();
+    if (withFishing) {
+      this.fisherManManager.startFishing();
+    }
 	}
 
-	public void closePuzzle()
+  public void refreshManagementData()
 	{
-		object_Puzzle.SetActive(false);
-		MonoSingleton<jAudioManager>.inst.playSfx("button");
+    List<UpgradeData> upgradeData_Fishery = jUpgradeDataManager.getUpgradeData_Fishery();
+    int fisheryLevel = MonoSingleton<jUserData>.inst.getFisheryLevel();
+    // The fishery capacity is read from the upgrade row's desc text, so that text must be an
+    // integer or int.Parse throws.
+    MonoSingleton<jUserData>.inst.setMaxCatchCount(int.Parse(upgradeData_Fishery[fisheryLevel - 1].desc));
+    this.sprite_Fishery.spriteName = "fishery" + (fisheryLevel - 1).ToString();
+    this.label_FisheryLevel.text = "Lv." + fisheryLevel;
+    int fishBoatLevel = MonoSingleton<jUserData>.inst.getFishBoatLevel();
+    int fishBoatSpeed = MonoSingleton<jUserData>.inst.getFishBoatSpeed();
+    this.sprite_FishBoat.spriteName = "sh3_engine" + fishBoatLevel.ToString();
+    this.label_FishBoatLevel.text = "Lv." + fishBoatLevel;
+    this.label_FishBoatSpeed.text = fishBoatSpeed.ToString("N0") + "km";
+    int fisherManLevel = MonoSingleton<jUserData>.inst.getFisherManLevel();
+    this.sprite_Fishing.spriteName = "fs_man" + fisherManLevel.ToString();
+    this.label_FishingLevel.text = "Lv." + fisherManLevel;
+    if (MonoSingleton<jUIManager>.inst.isJapanese()) {
+      // The crew shown is capped at 8 even when the fisherman level is higher.
+      if (fisherManLevel > 8) {
+        this.label_FishingCount.text = "8人";
+      }
+      else {
+        this.label_FishingCount.text = fisherManLevel + "人";
+      }
+    }
+    else if (fisherManLevel > 8) {
+      this.label_FishingCount.text = "8 men";
+    }
+    else {
+      this.label_FishingCount.text = fisherManLevel + " men";
+    }
 	}
 
-	public void refreshPercent()
+  public void refreshFisheryPercent()
 	{
-
+    int catchCount = MonoSingleton<jUserData>.inst.getCatchCount();
+    int maxCatchCount = MonoSingleton<jUserData>.inst.getMaxCatchCount();
+    // Item 4 triples the capacity used for the percentage.
+    if (MonoSingleton<jMainManager>.inst.itemBagManager.isUsingItem(4)) {
+      maxCatchCount *= 3;
+    }
+    // Limited to 100%; for example 150 caught with capacity 100 shows 100%. A capacity of 0
+    // divides by zero.
+    float percent = Mathf.Min(100f, (float)(catchCount * 100) / (float)maxCatchCount);
+    this.label_FisheryPercent.text = (int)percent + "%";
 	}
 
-	public void showTab(int tabIndex)
+  private void refreshPotion()
 	{
-		selectedTabIndex = tabIndex;
+    foreach (jPosion potion in this.itemBagManager.potions_Icon) {
+      potion.checkPosion();
+    }
+  }
 
-		for (int i = 0; i < object_puzzleButton.Length; i++)
-		{
-			if (i + 1 == selectedTabIndex)
-			{
-				object_puzzleButton[i].setActiveButton(true);
-				object_puzzleTab[i].SetActive(true);
-			}
+  public List<FisheryItemData> getFishData()
+	{
+    if (this.Data_Fish == null) {
+      this.Data_Fish = MonoSingleton<jFishAndMaterialData>.inst.getFishData();
+    }
+    return this.Data_Fish;
+  }
 
-			else
-			{
-				object_puzzleButton[i].setActiveButton(false);
-				object_puzzleTab[i].SetActive(false);
-			}
-		}
+  public List<FisheryItemData> getMaterialData()
+	{
+    if (this.Data_Material == null) {
+      this.Data_Material = MonoSingleton<jFishAndMaterialData>.inst.getMaterialData();
+    }
+    return this.Data_Material;
+  }
 
-		int count = MonoSingleton<jUserData>.inst.getPuzzleCount(selectedTabIndex);
+  public FisheryItemData getMaterialData_Unit(int index)
+	{
+    if (this.Data_Material == null) {
+      this.Data_Material = MonoSingleton<jFishAndMaterialData>.inst.getMaterialData();
+    }
+    // index is 1-based, so index 1 returns the first material.
+    return this.Data_Material[index - 1];
+  }
 
-		for (int i = 0; i < count; i++)
-		{
-			// Pieces are found by child name "<tab name>_<n>" with n starting at 1. The first
-			// count pieces are shown in white to mark them as collected.
-			GameObject object_puzzleContent = object_puzzleTab[selectedTabIndex - 1].transform.FindChild(object_puzzleTab[selectedTabIndex - 1].name + "_" + (i + 1)).gameObject;
+  public void showShadowBox()
+	{
+    this.object_ShadowBox.SetActive(true);
+  }
 
-			object_puzzleContent.GetComponent<UISprite>().color = Color.white;
-
-		}
-
-		// 문구
-		if (MonoSingleton<jUIManager>.inst.isJapanese())
-		{
-			label_RewardState.text = "パズル" + (count * 10) + "％完了";
-		}
-		else
-		{
-			label_RewardState.text = "Puzzle " + (count * 10) + "% complete";
-		}
-
-	
-		label_Reward.text = "x" + jUserData.Puzzle_Reward_Jewel[selectedTabIndex - 1];
-
-		// The reward unlocks at 10 pieces. Below that the blind covers it. At 10 or more, the
-		// button pulses only until the reward has been claimed.
-		if (count < 10)
-		{
-			label_RewardState.color = new Color(0.8f, 0.8f, 0.8f);
-
-			object_Blind.SetActive(true);
-			object_Complete.SetActive(false);
-
-			object_RewardButton.GetComponent<TweenScale>().enabled = false;
-			// Disabling the tween leaves the scale wherever it stopped, so the scale is reset to
-			// one.
-			object_RewardButton.transform.localScale = Vector3.one;
-		}
-
-		else
-		{
-			label_RewardState.color = new Color(1f, 1f, 0f);
-
-			object_Blind.SetActive(false);
-
-			if (MonoSingleton<jUserData>.inst.getPuzzleRewardState(selectedTabIndex))
-			{
-				object_Complete.SetActive(true);
-
-				object_RewardButton.GetComponent<TweenScale>().enabled = false;
-				object_RewardButton.transform.localScale = Vector3.one;
-			}
-
-			else
-			{
-				object_Complete.SetActive(false);
-
-				object_RewardButton.GetComponent<TweenScale>().enabled = true;
-			}
-		}
+  public void hideShadowBox()
+	{
+    this.object_ShadowBox.SetActive(false);
 	}
 
-	public void showOpenAnimation(int index)
+  public void clickedButton_Fishery()
 	{
-		GameObject object_puzzleContent = object_puzzleTab[selectedTabIndex - 1].transform.FindChild(object_puzzleTab[selectedTabIndex - 1].name + "_" + (index)).gameObject;
-		object_puzzleContent.GetComponent<TweenColor>().enabled = true;
+    // During tutorial step 3 this button works even while menus are disabled. The step is cleared
+    // first, so the enabled check below does not open the fishery a second time.
+    if (MonoSingleton<jTutorialManager>.inst.isTutorial && MonoSingleton<jTutorialManager>.inst.stepIndex == 3) {
+      MonoSingleton<jTutorialManager>.inst.step3_clear();
+      MonoSingleton<jAudioManager>.inst.playSfx("button");
+      this.popupMenuManager.showFishery();
+    }
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.popupMenuManager.showFishery();
 	}
 
-	// 버튼처리 - 탭 변경처리
-	public void clickedButton_Tab(GameObject button)
+  public void clickedButton_FishBoat()
 	{
-		MonoSingleton<jAudioManager>.inst.playSfx("button");
-
-		// Tab buttons must end in a single digit from 1 to the tab count, because that digit is
-		// used as the tab index.
-		int index = int.Parse(button.name.Substring(button.name.Length - 1, 1));
-		showTab(index);
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.popupMenuManager.showFishBoat();
 	}
 
-	public void clickedButton_Reward()
+  public void clickedButton_Fishing()
 	{
-		// index holds the jewel amount for this tab, not a position. It is added and then the tab
-		// is marked as rewarded.
-		int index = jUserData.Puzzle_Reward_Jewel[selectedTabIndex - 1];
-		MonoSingleton<jUserData>.inst.addJewel(index, true);
-		MonoSingleton<jUserData>.inst.setPuzzleRewardState(selectedTabIndex);
-
-		if (MonoSingleton<jUIManager>.inst.isJapanese())
-			MonoSingleton<jMainManager>.inst.dripPopupManager.showDripPopup("謝礼として宝石" + index + "個をゲットしました。",
-				jDripPopupManager.FaceType.FaceType_Pleasure, jDripPopupManager.DurationType.DurationType_Short);
-
-		else
-			MonoSingleton<jMainManager>.inst.dripPopupManager.showDripPopup("You received " + index + " jewels as payment.",
-				jDripPopupManager.FaceType.FaceType_Pleasure, jDripPopupManager.DurationType.DurationType_Short);
-
-		// Here the view moves straight to the completed state without rebuilding the tab.
-		object_Blind.SetActive(false);
-		object_Complete.SetActive(true);
-
-		object_RewardButton.GetComponent<TweenScale>().enabled = false;
-		object_RewardButton.transform.localScale = Vector3.one;
-
-
-	}
-}
-
-public class jPuzzleTabButton : MonoBehaviour
-{
-	public UILabel label_Percent;
-
-	public void setActiveButton(bool isActive)
-	{
-		if (isActive)
-		{
-			gameObject.GetComponent<UISprite>().spriteName = "btn_p19_tap_sel";
-			gameObject.GetComponent<UIButton>().normalSprite = "btn_p19_tap_sel";
-		}
-		else
-		{
-			gameObject.GetComponent<UISprite>().spriteName = "btn_p19_tap_off";
-			gameObject.GetComponent<UIButton>().normalSprite = "btn_p19_tap_off";
-		}
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.popupMenuManager.showFishing();
 	}
 
-	public void setPercent(int percent_)
+  public void clickedButton_Gold()
 	{
-		label_Percent.text = percent_ + "%";
-	}
-}
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    MonoSingleton<jEventManager>.inst.showEvent(5);
+  }
 
-public class jQuestButton : MonoBehaviour
-{
-	public GameObject object_QuestionMark;
-	public GameObject object_ExclamationMark;
-
-	public void showQuestionMark()
+  public void clickedButton_Encyclopedia()
 	{
-		// The alert sound plays only when the mark changes from hidden to shown. Repeated calls
-		// stay silent.
-		if (!object_QuestionMark.activeSelf)
-			MonoSingleton<jAudioManager>.inst.playSfx("alert");
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    MonoSingleton<jCommonManager>.inst.showEncyclopedia();
+  }
 
-		object_QuestionMark.SetActive(true);
-		object_ExclamationMark.SetActive(false);
-	}
-	public void showExclamationMark()
+  public void clickedButton_Jewel()
 	{
-		if (!object_ExclamationMark.activeSelf)
-			MonoSingleton<jAudioManager>.inst.playSfx("alert");
-
-		object_QuestionMark.SetActive(false);
-		object_ExclamationMark.SetActive(true);
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    MonoSingleton<jEventManager>.inst.showEvent(6);
 	}
 
-	public void hideAllMarks()
+  public void clickedButton_Fishbowl()
 	{
-		object_QuestionMark.SetActive(false);
-		object_ExclamationMark.SetActive(false);
-	}
-}
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.fishBowlManager.showFishBowl();
+  }
 
-public class QuestData
-{
-	public int index;
-	public string name = string.Empty;
-	public string contents = string.Empty;
-	public string prologue = string.Empty;
-	public string epilogue = string.Empty;
-	/// <summary>
-	/// The reward type is float, and this class only holds values.
-	/// </summary>
-	public float reward;
+  public void clickedButton_GhostShop()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.ghostShopManager.showGhostShop();
+	}
+
+  public void clickedButton_Back()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    if (!MonoSingleton<jMainManager>.inst.backButtonPopupManager.isActive) {
+      MonoSingleton<jMainManager>.inst.backButtonPopupManager.showReview();
+    }
+	}
+
+  public void clickedButton_Quest1()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    MonoSingleton<jQuestManager>.inst.showQuest(1);
+	}
+
+  public void clickedButton_Quest2()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    MonoSingleton<jQuestManager>.inst.showQuest(2);
+	}
+
+  public void clickedButton_Quest3()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    MonoSingleton<jQuestManager>.inst.showQuest(3);
+	}
+
+  public void clickedButton_Achievement()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    jParseManager.LoginType loginType = jParseManager.inst.getLoginType();
+    if (loginType != jParseManager.LoginType.Type_GPG) {
+      MonoSingleton<jAchievementManager>.inst.showAchievementTable();
+    }
+    else {
+      PlayGamesPlatform.Activate();
+      if (PlayGamesPlatform.Instance.IsAuthenticated()) {
+        PlayGamesPlatform.Instance.ShowAchievementsUI();
+      }
+      else {
+        // Opens the achievements whatever the result of authentication, since the success flag is
+        // not checked.
+        Social.localUser.Authenticate(delegate(bool success) {
+          PlayGamesPlatform.Instance.ShowAchievementsUI();
+        });
+      }
+    }
+	}
+
+  private void OnGameCenterAuth(ISN_Result res)
+	{
+    // Unsubscribes before showing the achievements, so later authentication results do not open
+    // them again.
+    GameCenterManager.OnAuthFinished -= new Action<ISN_Result>(this.OnGameCenterAuth);
+    GameCenterManager.ShowAchievements();
+	}
+
+  public void clickedButton_Collection()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.puzzleManager.showPuzzle();
+	}
+
+  public void clickedButton_Skill(GameObject button)
+	{
+    // The skill index is the last character of the button name, so names must end in a single
+    // digit.
+    int buttonIndex = int.Parse(button.name.Substring(button.name.Length - 1, 1));
+    Debug.Log("button index : " + buttonIndex);
+    button.GetComponent<Animation>().Play();
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+	}
+
+  public void clickedButton_Premium()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    MonoSingleton<jEventManager>.inst.showEvent(1);
+  }
+
+  public void clickedButton_ItemBag()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.itemBagManager.showItemBag();
+	}
+
+  public void clickedButton_ItemShop()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    MonoSingleton<jEventManager>.inst.showEvent(3);
+	}
+
+  public void clickedButton_Map()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.popupMenuManager.showMap();
+	}
+
+  public void clickedButton_MatTransformer()
+	{
+    // Tutorial step 11 works the same way as step 3 in clickedButton_Fishery.
+    if (MonoSingleton<jTutorialManager>.inst.isTutorial && MonoSingleton<jTutorialManager>.inst.stepIndex == 11) {
+      MonoSingleton<jTutorialManager>.inst.step11_clear();
+      MonoSingleton<jAudioManager>.inst.playSfx("button");
+      this.popupMenuManager.showMatTransformer();
+    }
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.popupMenuManager.showMatTransformer();
+	}
+
+  public void clickedButton_LotteryTicket()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.lotteryManager.showLottery();
+	}
+
+  public void clickedButton_GoldTurtle()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.object_Button_GoldTurtle.SetActive(false);
+    this.startFeverTime();
+  }
+
+  public void clickedButton_SpecialChar()
+	{
+    if (!this.enableMenuButton) {
+      return;
+    }
+    MonoSingleton<jAudioManager>.inst.playSfx("button");
+    this.object_Button_SpecialCharacter.SetActive(false);
+    MonoSingleton<jEventManager>.inst.showEvent(2);
+	}
+
+  public void hideAllButtons()
+	{
+    this.object_Buttons_Side.SetActive(false);
+    this.object_Buttons_Top.SetActive(false);
+	}
+
+  public void showAllButtons()
+	{
+    this.object_Buttons_Side.SetActive(true);
+    this.object_Buttons_Top.SetActive(true);
+	}
+
+  public void showMoneyButton()
+	{
+    this.object_Buttons_Top_Money.transform.localPosition = new Vector3(68f, 0f);
+    this.object_Buttons_Top_Others.SetActive(false);
+    this.object_Buttons_Top_Money_Bg.SetActive(true);
+  }
+
+  public void hideMoneyButton()
+	{
+    this.object_Buttons_Top_Money.transform.localPosition = Vector3.zero;
+    this.object_Buttons_Top_Others.SetActive(true);
+    this.object_Buttons_Top_Money_Bg.SetActive(false);
+	}
+
+  public void hideSideButtons()
+	{
+    this.object_Buttons_Side.SetActive(false);
+  }
+
+  public void showSideButtons()
+	{
+    this.object_Buttons_Side.SetActive(true);
+	}
+
+  public void setMenuButtonEnable(bool enble_)
+	{
+    this.enableMenuButton = enble_;
+	}
+
+  public void playFisheryBounceAnimation(bool withMent = true)
+	{
+    if (!this.object_Button_Fishery.GetComponent<Animation>().isPlaying) {
+      this.object_Button_Fishery.GetComponent<Animation>().Play();
+      if (withMent) {
+        if (MonoSingleton<jUIManager>.inst.isJapanese()) {
+          MonoSingleton<jMainManager>.inst.dripPopupManager.showDripPopup("生け簀がいっぱいです。\n生け簀を空にするか、アップグレードしてください。", jDripPopupManager.FaceType.FaceType_Angry, jDripPopupManager.DurationType.DurationType_Short, 0f);
+        }
+        else {
+          MonoSingleton<jMainManager>.inst.dripPopupManager.showDripPopup("Your fishery is full.\nYou need to free up or upgrade your fishery.", jDripPopupManager.FaceType.FaceType_Angry, jDripPopupManager.DurationType.DurationType_Short, 0f);
+        }
+      }
+    }
+	}
+
+  public void playFishBowlBounceAnimation()
+	{
+    if (!this.object_Button_FishBowl.activeSelf) {
+      return;
+    }
+    this.object_Button_FishBowl.GetComponent<Animation>().Play();
+	}
+
+  public void showFishBowl_ForSeaMonster()
+	{
+    if (!this.object_Button_FishBowl.activeSelf) {
+      return;
+    }
+    // The fish bowl and its berry mark are raised to depths 516 and 517 so they show above the sea
+    // monster; hiding it sets them back to 116 and 117, and the mark stays one above the bowl.
+    this.object_Button_FishBowl.GetComponent<UISprite>().depth = 516;
+    this.object_FishBowl_BerryMark.GetComponent<UISprite>().depth = 517;
+	}
+
+  public void hideFishBowl_ForSeaMonster()
+	{
+    if (!this.object_Button_FishBowl.activeSelf) {
+      return;
+    }
+    this.object_Button_FishBowl.GetComponent<UISprite>().depth = 116;
+    this.object_FishBowl_BerryMark.GetComponent<UISprite>().depth = 117;
+	}
+
+  public IEnumerator showArriveIsland()
+	{
+    MonoSingleton<jAudioManager>.inst.playSfx("island");
+    this.eventPlay();
+    this.hideAllButtons();
+    this.object_Island.SetActive(true);
+    if (MonoSingleton<jUIManager>.inst.isJapanese()) {
+      // The level has already risen when the ship arrives, so the island number is the level minus
+      // 1.
+      this.label_IslandName.text = MonoSingleton<jUserData>.inst.getLevel() - 1 + "番目の島";
+    }
+    else {
+      this.label_IslandName.text = "Island #" + (MonoSingleton<jUserData>.inst.getLevel() - 1);
+    }
+    this.object_ShipBase.GetComponent<Animation>().Play("ArriveIsland");
+    // The camera shakes 1.4 seconds into the arrival animation.
+    yield return new WaitForSeconds(1.4f);
+    this.camShake.enabled = true;
+    this.camShake.shake = 0.5f;
+  }
+
+  public void showLeaveIsland()
+	{
+    jUserDefine.isWatingArriveIsland = false;
+    this.eventEnd();
+    this.object_Island.SetActive(false);
+    // Resets the ship's scale, which the arrival animation may have left changed.
+    this.object_ShipBase.transform.FindChild("Object_ShipParent").localScale = Vector3.one;
+    this.showAllButtons();
+	}
+
+  /// <summary>
+  /// Fish and material data are saved on pause and loaded again on resume, so changes made while
+  /// away are picked up.
+  /// </summary>
+  private void OnApplicationPause(bool pause)
+	{
+    if (pause) {
+      jUserData_Fish.saveFish();
+      MonoSingleton<jAchievementManager>.inst.saveAchievementCount();
+      jUserData_Material.saveMaterial();
+    }
+    else {
+      jUserData_Fish.loadFish();
+      jUserData_Material.loadMaterial();
+    }
+  }
+
+  private void OnDisable()
+	{
+    jUserData_Fish.saveFish();
+    jUserData_Material.saveMaterial();
+  }
+
+  public void playCameraShake()
+	{
+    this.camShake.enabled = true;
+    this.camShake.shake = 2.4f;
+	}
+
+  public void stopCameraShake()
+	{
+    this.camShake.enabled = false;
+	}
+
+  /// <summary>
+  /// Each event prefab is created under transform_EventParent with unit scale and zero position,
+  /// then started by its own manager component.
+  /// </summary>
+  public void startFeverTime()
+	{
+    GameObject original = Resources.Load<GameObject>("MainScene/Object_FeverTime");
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jFeverTimeManager>().startFeverTime();
+	}
+
+  public void showSeaMonster()
+	{
+    GameObject original = Resources.Load<GameObject>("MainScene/Object_SeaMonster");
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jSeaMonsterManager>().showSeaMonster();
+	}
+
+  public void showMysteryIsland()
+	{
+    GameObject original = Resources.Load<GameObject>("MainScene/Object_MysteryIsland");
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jMysteryIslandManager>().showMysteryIsland();
+	}
+
+  public void showNaturalDisaster()
+	{
+    GameObject original = Resources.Load<GameObject>("MainScene/Object_Disaster");
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jNaturalDisasterManager>().showNaturalDisaster();
+	}
+
+  public void showTreasure(jTreasureManager.TreasureMode mode = jTreasureManager.TreasureMode.TreasureMode_TreasureBox, int index = 0)
+	{
+    GameObject original = Resources.Load<GameObject>("MainScene/Object_Treasure");
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jTreasureManager>().showTreasure(mode, index);
+	}
+
+  public void showTunaAuction()
+	{
+    GameObject original = Resources.Load<GameObject>("MainScene/Object_Tuna");
+    GameObject eventObject = UnityEngine.Object.Instantiate<GameObject>(original);
+    eventObject.transform.SetParent(this.transform_EventParent);
+    eventObject.transform.localScale = Vector3.one;
+    eventObject.transform.localPosition = Vector3.zero;
+    eventObject.GetComponent<jTunaAuctionManager>().showTunaAuction();
+	}
 }

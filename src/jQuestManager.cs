@@ -595,7 +595,7 @@ public class jQuestManager : MonoSingleton<jQuestManager>
 	}
 
 
-	void showContents(object obj)
+	void showContents(object withProgress)
 	{
 		string contents = currentQuestData.contents;
 		if (currentQuestIndex == 1)
@@ -611,7 +611,7 @@ public class jQuestManager : MonoSingleton<jQuestManager>
 			}
 		}
 
-		if (obj.Equals("true"))
+		if (withProgress.Equals("true"))
 		{
 			if (currentQuestIndex == 1)
 			{
@@ -786,4 +786,17 @@ public class jQuestManager : MonoSingleton<jQuestManager>
 			MonoSingleton<jDialogueManager>.inst.showMainCharacter_Supporter("Character_Quest_Kancho", 0, 0, "Character_Quest_Kancho_Clear");
 		}
 	}
+}
+
+public class QuestData
+{
+	public int index;
+	public string name = string.Empty;
+	public string contents = string.Empty;
+	public string prologue = string.Empty;
+	public string epilogue = string.Empty;
+	/// <summary>
+	/// The reward type is float, and this class only holds values.
+	/// </summary>
+	public float reward;
 }
