@@ -509,10 +509,10 @@ public class jFisheryManager : MonoBehaviour
 				// Fish requested by the current quest are kept and not sold.
 				if( item.isQuestItem() == false )
 				{
-					if( item.fisheryItemType == 3 )
+					if( item.fisheryItemType == (int)jUserData.Fish_Type.Fish_Type_Special )
 					{
-						// Income is read back from each row's displayed price text. Type 3 rows
-						// pay in jewels, and all other rows pay in gold.
+						// Income is read back from each row's displayed price text. Special fish
+						// rows pay in jewels, and all other rows pay in gold.
 						int _currentCount = int.Parse( item.label_price.text, System.Globalization.NumberStyles.AllowThousands );
 
 						earned_Jewel += _currentCount;
